@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Controllers
+{
+    public class LoadingControllerSharedParams
+    {
+        public GameManager GameManager;
+    }
+}

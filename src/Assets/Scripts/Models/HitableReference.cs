@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Models
+{
+    public class HitableReference : MonoBehaviour
+    {
+        public GameObject HitableObject;
+    }
+}

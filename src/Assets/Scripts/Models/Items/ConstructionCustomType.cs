@@ -1,0 +1,12 @@
+/*
+ * Custom construction variants: window, door, or placed wall.
+ */
+namespace Assets.Scripts.Models.Items
+{
+    public enum ConstructionCustomType
+    {
+        Window,
+        Door,
+        WallPlaced
+    }
+}

@@ -1,0 +1,45 @@
+namespace Assets.Scripts.Models.Items
+{
+    using Controllers;
+    using WorkWithFiles;
+
+    public class ItemConvertor : ItemGroundPlaced
+    {
+        public int InventoryInputSlots;
+        public int InventoryOutputSlots;
+
+        public ItemConvertor() : base()
+        {
+            this.CraftCategory = CraftCategory.Common;
+        }
+
+        public static ItemConvertor GetModel(JSONObject jsonObj)
+        {
+            ItemConvertor retVal = new ItemConvertor();
+
+            retVal.Names = jsonObj.GetListStringField("names");
+            retVal.LocalizedName = jsonObj.GetStringField("localized_name");
+            retVal.Icon = jsonObj.GetStringField("icon");
+            retVal.Prefab = jsonObj.GetStringField("prefab");
+            retVal.TemplatePrefab = jsonObj.GetStringField("template_prefab");
+
+            string localizedDesc = jsonObj.GetStringField("localized_description");
+            if (!string.IsNullOrEmpty(localizedDesc))
+            {
+                retVal.LocalizedDescription = localizedDesc;
+            }
+
+            retVal.ShopPrice = new LockedData.LockedInt();
+            retVal.ShopPrice.Value = jsonObj.GetIntField("shop_price");
+            retVal.CraftTime = jsonObj.GetFloatField("craft_time");
+            retVal.CraftPointsToLearn = jsonObj.GetFloatField("craft_points_to_learn");
+            retVal.MaxConditionPoints = jsonObj.GetFloatField("max_condition_points");
+            retVal.NeedWorkbench = jsonObj.GetBoolField("need_workbench");
+            retVal.Recipe = jsonObj.GetDictStringInt("recipe");
+            retVal.InventoryInputSlots = jsonObj.GetIntField("inventory_input_slots");
+            retVal.InventoryOutputSlots = jsonObj.GetIntField("inventory_output_slots");
+
+            return retVal;
+        }
+    }
+}

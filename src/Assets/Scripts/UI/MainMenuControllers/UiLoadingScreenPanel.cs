@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace Assets.Scripts.UI.MainMenuControllers {
+    public class UiLoadingScreenPanel : UiMenuPanel {
+    }
+}

@@ -1,0 +1,11 @@
+/*
+ * Quality profile: Desktop by default, or Mobile.
+ */
+namespace BeautifyEffect
+{
+    public enum BEAUTIFY_QUALITY
+    {
+        Desktop,
+        Mobile
+    }
+}

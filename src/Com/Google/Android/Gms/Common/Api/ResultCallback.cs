@@ -1,0 +1,10 @@
+/*
+ * Callback receiving a completed result of type R, constrained to Result.
+ */
+namespace Com.Google.Android.Gms.Common.Api
+{
+    public interface ResultCallback<R> where R : Result
+    {
+        void onResult(R arg_Result_1);
+    }
+}

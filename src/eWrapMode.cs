@@ -1,0 +1,8 @@
+/// <summary>
+/// Wrap behaviour: ONCE by default, or LOOP to repeat.
+/// </summary>
+public enum eWrapMode
+{
+    ONCE,
+    LOOP
+}
