@@ -40,7 +40,7 @@ namespace Assets.Scripts.Controllers
     public InGameEventManager InGameEventManager;
 
     public GameMoney GameMoney { get; private set; }
-    public GameState CurrentGameState = GameState.None;
+    public GameState CurrentGameState = GameState.CoreScene;
     public Action<int> OnSceneLoadComplete;
     public RewardedVideoPlayer AdPlayer { get; private set; }
 
@@ -267,7 +267,7 @@ namespace Assets.Scripts.Controllers
 
     public void LoadMainMenu()
     {
-      if (CurrentGameState == GameState.None)
+      if (CurrentGameState == GameState.CoreScene)
         StartCoroutine(LoadMainSceneCoroutine());
       else if (CurrentGameState == GameState.LevelWasLoaded || 
                CurrentGameState == GameState.LevelResourcesLoaded || 
@@ -308,7 +308,7 @@ namespace Assets.Scripts.Controllers
       {
         var selector = FindObjectOfType<BackgroundCameraSelector>();
         selector.Initialize();
-        if (CurrentGameState == GameState.None) // загружаем сразу в меню (в разработке)
+        if (CurrentGameState == GameState.CoreScene) // загружаем сразу в меню (в разработке)
         {
           DataManager.ApplyMainSettings();
         }

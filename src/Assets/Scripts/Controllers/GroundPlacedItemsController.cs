@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Assets.Scripts.Controllers.CraftResources;
 using Assets.Scripts.Controllers.World.Base;
 using Assets.Scripts.Models;
-using Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Models.Interactive;
 using Assets.Scripts.Models.Items;
 using Assets.Scripts.Models.MultiplayerWorld;
@@ -57,7 +56,7 @@ namespace Assets.Scripts.Controllers
             
             foreach (GroundItemSaveModel item in items)
             {
-                ItemHolder ih = ItemHolderFactory.GetItem(item.BaseItemName, 1);
+                ItemHolder ih = FactoryManager.ItemHolderFactory.GetItem(item.BaseItemName, 1);
                 ItemGroundPlaced itemGroudPlaced = ih.Item as ItemGroundPlaced;
                 if (!string.IsNullOrEmpty(itemGroudPlaced.TemplatePrefab))
                 {

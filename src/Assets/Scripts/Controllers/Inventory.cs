@@ -4,7 +4,6 @@ using System.Linq;
 using Assets.Scripts.Controllers.World.Base;
 using UnityEngine;
 using Assets.Scripts.Models;
-using Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Models.Items;
 using Assets.Scripts.Models.SaveModels;
 
@@ -360,7 +359,7 @@ namespace Assets.Scripts.Controllers
         /// <param name="amount"></param>
         public void RemoveAmountResourceByName(string itemName, int amount)
         {
-            RemoveAmountResource(ItemBasePool.GetItem(itemName), amount);
+            RemoveAmountResource(FactoryManager.ItemBasePool.GetItem(itemName), amount);
         }
 
         /// <summary>

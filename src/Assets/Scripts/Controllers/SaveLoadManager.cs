@@ -1,7 +1,6 @@
 using System;
 using Assets.Scripts.Controllers.GameReferences;
 using Assets.Scripts.Models;
-using Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Models.SaveModels;
 using Assets.Scripts.Network;
 using Assets.Scripts.UI;
@@ -38,14 +37,14 @@ namespace Assets.Scripts.Controllers
             if (_gameManager.ReferencesManager._savedGameDebug)
             {
                 string base64 = _gameManager.ReferencesManager.GetReference(ReferencesNames.SaveGameTest);
-                CurrentSaveString = AES.Decrypt(base64, "");
+                CurrentSaveString = AES.Decrypt(base64, "<SAVE_ENCRYPTION_KEY>");
             }
             else
             {
                 if (!String.IsNullOrEmpty(_gameManager.NetworkService.User.SaveData))
                 {
                     var unziped = StringCompression.Decompress(_gameManager.NetworkService.User.SaveData);
-                    CurrentSaveString = AES.Decrypt(unziped, "");
+                    CurrentSaveString = AES.Decrypt(unziped, "<SAVE_ENCRYPTION_KEY>");
                 }
                 else
                 {
@@ -151,7 +150,7 @@ namespace Assets.Scripts.Controllers
             player.StartGameTime = DateTime.Now;
             player.TotalSecondsPlayed = 0;
 
-            player.Inventory.Add(ItemHolderFactory.GetItem("hook", 1));
+            player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("hook", 1));
             player.PlayerStatsManager.LoadDefaultSkillsData();
             player.LastAirDropDay = 0;
         }
@@ -222,7 +221,7 @@ namespace Assets.Scripts.Controllers
             var saveData = _gameManager.NetworkService.LoadSavedGame();
             if (!String.IsNullOrEmpty(saveData))
             {
-                var decrypt = AES.Decrypt(saveData, "");
+                var decrypt = AES.Decrypt(saveData, "<SAVE_ENCRYPTION_KEY>");
                 Debug.Log("GetProgressFromServer()" + decrypt);
                 return decrypt;
             }
@@ -269,7 +268,7 @@ namespace Assets.Scripts.Controllers
             {
                 foreach (var keyValuePair in mng.ItemsToAdd)
                 {
-                    _gameManager.LevelManager.Player.Inventory.Add(ItemHolderFactory.GetItem(keyValuePair.Key, keyValuePair.Value));
+                    _gameManager.LevelManager.Player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem(keyValuePair.Key, keyValuePair.Value));
                 }
             }
         }

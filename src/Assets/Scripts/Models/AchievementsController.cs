@@ -48,7 +48,7 @@ namespace Assets.Scripts.Models
             if (PlayerPrefs.HasKey(NOT_UPLOADED_ACHIEVEMENTS) && _gameManager.NetworkService.User.IsLoggedIn)
             {
                 var notUploadedAchievements = PlayerPrefs.GetString(NOT_UPLOADED_ACHIEVEMENTS);
-                CurrentAchievementsString = AES.Decrypt(notUploadedAchievements, "");
+                CurrentAchievementsString = AES.Decrypt(notUploadedAchievements, "ACHIEVEMENTS_KEY_PLACEHOLDER");
                 Debug.Log("ACHIEVEMENTS FROM LOCAL" + CurrentAchievementsString);
 
                 FillData();

@@ -63,7 +63,7 @@ namespace Assets.Scripts.Models
 
         public AnimalTemplate GetTemplate(AnimalType animalType)
         {
-            return ModelsManager.ModelsData.AnimalTemplates[_templateNames[animalType]];
+            return Controllers.ModelsManager.ModelsData.AnimalTemplates[_templateNames[animalType]];
         }
     }
 }

@@ -16,6 +16,12 @@ namespace Assets.Scripts.Models
             _gameManager = gameManager;
         }
 
+        public int GetMoneyAmount()
+        {
+            string money = _gameManager.NetworkService.User.Money;
+            return string.IsNullOrEmpty(money) ? 0 : int.Parse(AES.Decrypt(money, "MONEY_KEY_PLACEHOLDER"));
+        }
+
         public void WriteMoney(int newMoneyAmount, int delta)
         {
             ParseUser user = _gameManager.NetworkService.User;

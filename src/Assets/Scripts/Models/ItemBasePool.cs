@@ -47,14 +47,14 @@ namespace Assets.Scripts.Models
         {
             ItemBase retVal = null;
 
-            if (ModelsManager.ModelsData.AllItems.ContainsKey(itemId))
+            if (Controllers.ModelsManager.ModelsData.AllItems.ContainsKey(itemId))
             {
-                return ModelsManager.ModelsData.AllItems[itemId];
+                return Controllers.ModelsManager.ModelsData.AllItems[itemId];
             }
             
-            if (ModelsManager.ModelsData.ShopItems.ContainsKey(itemId))
+            if (Controllers.ModelsManager.ModelsData.ShopItems.ContainsKey(itemId))
             {
-                return ModelsManager.ModelsData.ShopItems[itemId];
+                return Controllers.ModelsManager.ModelsData.ShopItems[itemId];
             }
 
             Debug.LogError("Item not found : " + itemId);

@@ -42,7 +42,7 @@ namespace Assets.Scripts.Models
         {
             MaxSlots = 8;
             InitialItems = new Dictionary<string, int>();
-            if (LootBoxType == LootType.Usual)
+            if (LootBoxType == LootType.Simple)
             {
                 InitialItems["water_bottle"] = UnityEngine.Random.Range(1, 2);
                 InitialItems["canned_food_fish"] = UnityEngine.Random.Range(1, 2);

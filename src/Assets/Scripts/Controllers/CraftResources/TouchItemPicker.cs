@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Assets.Scripts.Models;
-using Assets.Scripts.Models.FactoryManager;
 using UnityEngine;
 using Random = UnityEngine.Random;
 
@@ -56,19 +55,19 @@ namespace Assets.Scripts.Controllers.CraftResources
 
         public void PickItem(SwimmingItemController swimItem)
         {
-            if(swimItem.ItemType == SwimmingItemType.Wood) _player.Inventory.Add(ItemHolderFactory.GetItem("wood",1));
-            if(swimItem.ItemType == SwimmingItemType.ScrapMetal) _player.Inventory.Add(ItemHolderFactory.GetItem("metal_scrap",1));
-            if(swimItem.ItemType == SwimmingItemType.Seaweed) _player.Inventory.Add(ItemHolderFactory.GetItem("seaweed",1));
-            if(swimItem.ItemType == SwimmingItemType.Bottle) _player.Inventory.Add(ItemHolderFactory.GetItem("bottle",1));
+            if(swimItem.ItemType == SwimmingItemType.Wood) _player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("wood",1));
+            if(swimItem.ItemType == SwimmingItemType.ScrapMetal) _player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("metal_scrap",1));
+            if(swimItem.ItemType == SwimmingItemType.Seaweed) _player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("seaweed",1));
+            if(swimItem.ItemType == SwimmingItemType.Bottle) _player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("bottle",1));
             if (swimItem.ItemType == SwimmingItemType.Loot)
             {
                 var count = _lootItems.Count;
                 var ind1 = Random.Range(0, count);
                 var ind2 = Random.Range(0, count);
                 var ind3 = Random.Range(0, count);
-                _player.Inventory.Add(ItemHolderFactory.GetItem(_lootItems[ind1],1));
-                _player.Inventory.Add(ItemHolderFactory.GetItem(_lootItems[ind2],1));
-                _player.Inventory.Add(ItemHolderFactory.GetItem(_lootItems[ind3],1));
+                _player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem(_lootItems[ind1],1));
+                _player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem(_lootItems[ind2],1));
+                _player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem(_lootItems[ind3],1));
             }
             swimItem.DestroyItem();
         }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Assets.Scripts.Controllers.GameTasks;
 using Assets.Scripts.Models;
-using Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Models.GameSettings;
 using Assets.Scripts.Multiplayer;
 using UnityEngine;
@@ -39,7 +38,7 @@ namespace Assets.Scripts.Controllers.MainManagers
             RandomInt = Random.Range(4, 102);
 
 
-            JsonMessageFactory.Init(_gameManager);
+            FactoryManager.JsonMessageFactory.Init(_gameManager);
             
             SettingsManager = new SettingsManager();
             SettingsManager.Initialize(_gameManager);

@@ -5,7 +5,6 @@ using Assets.Scripts.Controllers.World;
 using Assets.Scripts.Controllers.World.Farming;
 using Assets.Scripts.Controllers.World.Spawn;
 using Assets.Scripts.Models;
-using Assets.Scripts.Models.Animal;
 using Assets.Scripts.Models.Items;
 using Assets.Scripts.Models.MapConstructions;
 using Assets.Scripts.Models.MultiplayerWorld;

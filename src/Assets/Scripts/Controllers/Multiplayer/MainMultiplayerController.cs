@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Assets.Scripts.Models;
-using Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Models.Interactive;
 using Assets.Scripts.Models.Items;
 using Assets.Scripts.Multiplayer;
@@ -103,24 +102,24 @@ namespace Assets.Scripts.Controllers.Multiplayer
         private void SendWorldInformation()
         {
             List<Controllers.World.Base.WorldItem> worldItems = new List<Controllers.World.Base.WorldItem>(MultiplayerModels.MultiplayerWorld.WorldObjectsPool.WorldItemsPool.Values);
-            var wisJon = JsonMessageFactory.BuildMessage("JM_CreateWorldItem", worldItems, null);
+            var wisJon = FactoryManager.JsonMessageFactory.BuildMessage("JM_CreateWorldItem", worldItems, null);
 
             Dictionary<IBaseInteractive, ItemBase> interactiveObjects = new Dictionary<IBaseInteractive, ItemBase>();
             foreach (KeyValuePair<GameObject, string> pair in GameManager.LevelManager.GroundPlacedItemsController.PlacedItems)
             {
-                ItemBase item = ItemBasePool.GetItem(pair.Value);
+                ItemBase item = FactoryManager.ItemBasePool.GetItem(pair.Value);
                 IBaseInteractive interactiveObject = pair.Key.GetComponent<IBaseInteractive>();
                 if (item != null && interactiveObject != null)
                 {
                     interactiveObjects.Add(interactiveObject, item);
                 }
             }
-            var contentJson = JsonMessageFactory.BuildMessage("JM_CreateInteractiveItem", interactiveObjects, null);
+            var contentJson = FactoryManager.JsonMessageFactory.BuildMessage("JM_CreateInteractiveItem", interactiveObjects, null);
 
             List<Controllers.World.ResourceProducer> spawners = new List<Controllers.World.ResourceProducer>(MultiplayerModels.MultiplayerWorld.WorldObjectsPool.ResourceSpawnersPool.Values);
-            var resJson = JsonMessageFactory.BuildMessage("JM_CreateResourceSpawner", spawners, null);
+            var resJson = FactoryManager.JsonMessageFactory.BuildMessage("JM_CreateResourceSpawner", spawners, null);
 
-            var animalJson = JsonMessageFactory.BuildMessage("JM_CreateAnimals", null, null);
+            var animalJson = FactoryManager.JsonMessageFactory.BuildMessage("JM_CreateAnimals", null, null);
         }
 
         public void ReceiveWorldInformation()

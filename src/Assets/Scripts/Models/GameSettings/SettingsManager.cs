@@ -31,7 +31,7 @@ namespace Assets.Scripts.Models.GameSettings
         private JSONObject GetOptimalSettings()
         {
             JSONObject defaultJson =
-                ModelsManager.ModelsData.GameSettingsPresets["ios_default"].GetSerializedJson();
+                Controllers.ModelsManager.ModelsData.GameSettingsPresets["ios_default"].GetSerializedJson();
             return defaultJson;
         }
 

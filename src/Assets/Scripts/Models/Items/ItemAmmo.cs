@@ -24,7 +24,7 @@ namespace Assets.Scripts.Models.Items
                 retVal.LocalizedDescription = localizedDesc;
             }
 
-            retVal.ShopPrice = new LockedData.LockedInt();
+            retVal.ShopPrice = new Controllers.LockedData.LockedInt();
             retVal.ShopPrice.Value = jsonObj.GetIntField("shop_price");
             retVal.DamagePoints = jsonObj.GetFloatField("damage_points");
             retVal.CraftTime = jsonObj.GetFloatField("craft_time");

@@ -53,7 +53,7 @@ namespace Assets.Scripts.Models.Items
 
         public CraftCategory CraftCategory { get; protected set; }
 
-        public LockedData.LockedInt ShopPrice { get; protected set; }
+        public Controllers.LockedData.LockedInt ShopPrice { get; protected set; }
 
         public float CraftTime { get; protected set; }
 

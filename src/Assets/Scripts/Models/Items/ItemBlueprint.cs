@@ -25,7 +25,7 @@ namespace Assets.Scripts.Models.Items
                 retVal.LocalizedDescription = localizedDesc;
             }
 
-            retVal.ShopPrice = new LockedData.LockedInt();
+            retVal.ShopPrice = new Controllers.LockedData.LockedInt();
             retVal.ShopPrice.Value = jsonObj.GetIntField("shop_price");
             retVal.Item = jsonObj.GetStringField("item");
 

@@ -33,7 +33,7 @@ namespace Assets.Scripts.Models.Items
                 retVal.LocalizedDescription = localizedDesc;
             }
 
-            retVal.ShopPrice = new LockedData.LockedInt();
+            retVal.ShopPrice = new Controllers.LockedData.LockedInt();
             retVal.ShopPrice.Value = jsonObj.GetIntField("shop_price");
             retVal.CraftTime = jsonObj.GetFloatField("craft_time");
             retVal.CraftPointsToLearn = jsonObj.GetFloatField("craft_points_to_learn");

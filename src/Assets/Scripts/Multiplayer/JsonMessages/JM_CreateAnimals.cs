@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Assets.Scripts.Environment.Farming;
 using Assets.Scripts.Multiplayer.JsonMessages.InternalData;
 using Assets.Scripts.WorkWithFiles;
 using UnityEngine;

@@ -9,7 +9,6 @@
 using System.Collections.Generic;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Models;
-using Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Models.Items;
 using UnityEngine;
 
@@ -101,7 +100,7 @@ namespace Assets.Scripts.UI.Craft
                     // Needed amounts scale with the chosen amount: a recipe entry of 3 with an
                     // amount of 4 shows 12, followed by the owned count in brackets. RecipeLabels
                     // must hold at least as many labels as the recipe has entries.
-                    RecipeLabels[index].text = Localization.Get(ItemBasePool.GetItem(r.Key).LocalizedName) + " " + r.Value*_itemAmount +
+                    RecipeLabels[index].text = Localization.Get(FactoryManager.ItemBasePool.GetItem(r.Key).LocalizedName) + " " + r.Value*_itemAmount +
                                                " (" + currentAmount + ")";
                     index++;
                 }
@@ -156,7 +155,7 @@ namespace Assets.Scripts.UI.Craft
                 // be crafted.
                 var result = player.CraftController.CanStartCraft(_item, _itemAmount);
 
-                if (result != TryToStartCraftState.Succeded)
+                if (result != TryToStartCraftState.Ok)
                     return;
                 // The view state is not changed here. Update switches it to CraftInProgress once
                 // the controller reports the new craft, so this click does not also fall through

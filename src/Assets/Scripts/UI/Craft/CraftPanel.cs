@@ -9,7 +9,6 @@
 using System.Collections.Generic;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Models;
-using Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Models.Items;
 using Assets.Scripts.Models.SaveModels;
 using UnityEngine;
@@ -92,7 +91,7 @@ namespace Assets.Scripts.UI.Craft
         {
             foreach (var bp in _playerVC.PlayerParams.DefaultBlueprints)
             {
-                _items.Add(ItemBasePool.GetItem(bp));
+                _items.Add(FactoryManager.ItemBasePool.GetItem(bp));
             }
         }
 
@@ -151,7 +150,7 @@ namespace Assets.Scripts.UI.Craft
 
             foreach (var item in inputList.Items)
             {
-                var i = ItemBasePool.GetItem(item.ItemName);
+                var i = FactoryManager.ItemBasePool.GetItem(item.ItemName);
 
                 if (i != null)
                 {

@@ -6,7 +6,7 @@
 using System;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.World.Farming;
-using Assets.Scripts.Models.FactoryManager;
+using Assets.Scripts.Models;
 using UnityEngine;
 
 namespace Assets.Scripts.UI.Farming
@@ -35,7 +35,7 @@ namespace Assets.Scripts.UI.Farming
         {
             if (_gardenBed.CurrentPlant != null)
             {
-                var item = ItemBasePool.GetItem(_gardenBed.CurrentPlant.FinalItemName);
+                var item = FactoryManager.ItemBasePool.GetItem(_gardenBed.CurrentPlant.FinalItemName);
                 PlantIcon.spriteName = item.Icon;
                 PlantTitle.text = Localization.Get(item.LocalizedName);
                 // The localized template receives the item name and the final amount as its two

@@ -1,5 +1,4 @@
 using Assets.Scripts.Controllers;
-using Assets.Scripts.Models.Buildings;
 using UnityEngine;
 
 namespace Assets.Scripts.UI.HUD

@@ -22,7 +22,7 @@ namespace Assets.Scripts.UI.HUD
 		private void Update()
 		{
 			if (_playerViewController == null) return;
-			PlayerStats.PlayerStatChanging o2Level = _playerViewController.PlayerStatsManager.O2Level;
+			Models.PlayerStats.PlayerStatChanging o2Level = _playerViewController.PlayerStatsManager.O2Level;
 			bool flag = o2Level.CurrentValue < 100f;
 			if (flag)
 			{

@@ -78,7 +78,7 @@ namespace Assets.Scripts.UI.Menu
 
         private void InitPackSlots() {
             var num = 0;
-            var packItems = ModelsManager.ModelsData.ShopItems;
+            var packItems = Controllers.ModelsManager.ModelsData.ShopItems;
             foreach (var packItem in packItems) {
                 var reference = GameResourcesManager.AddChildFromReference(PacksGrid.gameObject, "ShopItemPackageSlot");
                 reference.name = "slot_" + num;

@@ -1,17 +1,13 @@
 using System;
 using Assets.Scripts.Controllers.MainManagers;
 using Assets.Scripts.Controllers.ModelsManager;
-using Assets.Scripts.Controllers.Multiplater;
-using Assets.Scripts.Controllers.Quest.Targets;
 using Assets.Scripts.Controllers.World;
 using Assets.Scripts.Controllers.World.Base;
-using Assets.Scripts.Controllers.World.Base.Animals;
 using Assets.Scripts.Models;
 using Assets.Scripts.Models.Base;
 using Assets.Scripts.Models.Interactive;
 using Assets.Scripts.Models.Items;
 using Assets.Scripts.Models.MultiplayerWorld;
-using Assets.Scripts.Models.Quest;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

@@ -1,4 +1,3 @@
-using Assets.Scripts.Environment.Farming;
 
 namespace Assets.Scripts.Multiplayer.JsonMessages.InternalData
 {

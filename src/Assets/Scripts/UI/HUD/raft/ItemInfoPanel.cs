@@ -206,7 +206,7 @@ namespace Assets.Scripts.UI.HUD.raft
 			if (itemPrice <= _playerMoneyAmount && itemPrice >= 0)
 			{
 				_playerMoneyAmount -= itemPrice;
-				_gameManager.GameMoney.WriteMoney(_playerMoneyAmount);
+				_gameManager.GameMoney.WriteMoney(_playerMoneyAmount, -itemPrice);
 			}
 		}
 
