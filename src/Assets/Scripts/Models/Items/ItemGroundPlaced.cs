@@ -1,0 +1,11 @@
+namespace Assets.Scripts.Models.Items
+{
+    public class ItemGroundPlaced : ItemBase
+    {
+        public string TemplatePrefab;
+
+        public ItemGroundPlaced() : base()
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Assets.Scripts.Models.Items
+{
+    public class ItemHandy : ItemBase
+    {
+        public string InHandPrefab;
+
+        public ItemHandy() : base()
+        {
+        }
+    }
+}
