@@ -1,0 +1,96 @@
+// The start: does Unity's part and no more. It names the scenes in build order, creates each scene's root objects
+// from Scenes/NAME.json (the prefab form of stubs/UnityEngine/Resources.cs), loads scene 0 and runs the frames.
+// Commands, one a line: click NAME, press KEY, wait SECONDS, show.
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.Json;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Host
+{
+    public static class GameHost
+    {
+        public const float FrameTime = 1f / 30f;
+
+        public static readonly string[] Scenes = { "CoreScene", "MainMenuSceneNew", "IntroScene", "MainIsland", "HarborIsland", "LootIsland" };
+
+        /// <summary>Real time between frames; tests set it to zero to run as fast as they can.</summary>
+        public static bool RealTime = true;
+
+        public static void Start()
+        {
+            Engine.Reset();
+            PlayerPrefs.Reload();
+            SceneManager.scenesInBuild.Clear();
+            SceneManager.scenesInBuild.AddRange(Scenes);
+            SceneManager.sceneBuilder = BuildScene;
+            SceneManager.LoadScene(0);
+            Frame();
+        }
+
+        private static void BuildScene(Scene scene)
+        {
+            var file = Path.Combine(AppContext.BaseDirectory, "Scenes", scene.name + ".json");
+            if (!File.Exists(file)) return;
+            using (var doc = JsonDocument.Parse(File.ReadAllText(file)))
+                foreach (var root in doc.RootElement.EnumerateArray())
+                    Engine.GoLive(Prefabs.Build(root.GetRawText()));
+        }
+
+        public static void Frame()
+        {
+            Engine.Step(FrameTime);
+            if (RealTime) Thread.Sleep((int)(FrameTime * 1000));
+        }
+
+        public static void Wait(float seconds)
+        {
+            for (float t = 0; t < seconds && !Application.quitRequested; t += FrameTime) Frame();
+        }
+
+        /// <summary>Runs one command; what it prints goes to the returned text.</summary>
+        public static string Execute(string line)
+        {
+            var parts = line.Trim().Split(new[] { ' ' }, 2);
+            var arg = parts.Length > 1 ? parts[1].Trim() : "";
+            switch (parts[0])
+            {
+                case "click":
+                    var go = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == arg);
+                    if (go == null) return "no active object " + arg + "\n";
+                    UICamera.Click(go);
+                    Frame();
+                    return "";
+                case "press":
+                    var key = (KeyCode)Enum.Parse(typeof(KeyCode), arg, true);
+                    Input.SetKey(key, true);
+                    Frame();
+                    Input.SetKey(key, false);
+                    Frame();
+                    return "";
+                case "wait":
+                    Wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
+                    return "";
+                case "show":
+                    return Show();
+                case "":
+                    return "";
+                default:
+                    return "unknown command: " + parts[0] + "\n";
+            }
+        }
+
+        /// <summary>The text of every active label: the screen.</summary>
+        public static string Show()
+        {
+            var text = new StringBuilder("---- screen ----\n");
+            foreach (var label in UnityEngine.Object.FindObjectsOfType<UILabel>().Where(l => l.enabled && !string.IsNullOrEmpty(l.text)))
+                text.Append(label.name).Append(": ").Append(label.text).Append('\n');
+            return text.Append("----------------\n").ToString();
+        }
+    }
+}
