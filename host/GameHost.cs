@@ -60,7 +60,7 @@ namespace Host
             switch (parts[0])
             {
                 case "click":
-                    var go = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == arg);
+                    var go = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => ("/" + PathOf(t)).EndsWith("/" + arg)).Select(t => t.gameObject).LastOrDefault();
                     if (go == null) return "no active object " + arg + "\n";
                     UICamera.Click(go);
                     Frame();
@@ -82,6 +82,12 @@ namespace Host
                 default:
                     return "unknown command: " + parts[0] + "\n";
             }
+        }
+
+        // An object is named by its name, or by the end of its path (Panel/Button); the newest match wins.
+        private static string PathOf(Transform t)
+        {
+            return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
         }
 
         /// <summary>The text of every active label: the screen.</summary>

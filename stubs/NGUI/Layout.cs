@@ -100,6 +100,13 @@ public class UIScrollBar : MonoBehaviour
         }
     }
 
+    // A click on the bar moves its thumb one step on (a tenth without steps), back to 0 after the end.
+    private void OnClick()
+    {
+        float step = numberOfSteps > 1 ? 1f / (numberOfSteps - 1) : 0.1f;
+        value = value >= 1f - step / 2 ? 0f : value + step;
+    }
+
     private float Snap(float v)
     {
         return numberOfSteps > 1 ? Mathf.RoundToInt(v * (numberOfSteps - 1)) / (float)(numberOfSteps - 1) : v;

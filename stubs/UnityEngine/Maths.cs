@@ -119,6 +119,15 @@ namespace UnityEngine
             return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(half));
         }
 
+        /// <summary>The rotation that turns forward (Z) to the direction, keeping Y up.</summary>
+        public static Quaternion LookRotation(Vector3 forward)
+        {
+            forward = forward.normalized;
+            float yaw = (float)Math.Atan2(forward.x, forward.z) * Mathf.Rad2Deg;
+            float pitch = -(float)Math.Asin(Mathf.Clamp(forward.y, -1f, 1f)) * Mathf.Rad2Deg;
+            return Euler(pitch, yaw, 0);
+        }
+
         public static Quaternion Euler(float x, float y, float z)
         {
             return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);

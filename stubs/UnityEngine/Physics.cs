@@ -87,6 +87,7 @@ namespace UnityEngine
     {
         public float mass { get; set; } = 1f;
         public bool useGravity { get; set; } = true;
+        public bool isKinematic { get; set; }
     }
 
     public class Collision

@@ -23,6 +23,9 @@ namespace UnityEngine
 
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 
+        /// <summary>False: the start runs on a desktop, with keyboard and mouse.</summary>
+        public static bool isMobilePlatform { get; set; }
+
         /// <summary>Set by Quit; the start ends its frame loop on it.</summary>
         public static bool quitRequested { get; private set; }
 
@@ -96,6 +99,11 @@ namespace UnityEngine
         {
             JsonElement v;
             return Values.TryGetValue(key, out v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defaultValue;
+        }
+
+        public static void DeleteKey(string key)
+        {
+            if (Values.Remove(key)) Save();
         }
 
         public static void SetInt(string key, int value) { Set(key, value); }

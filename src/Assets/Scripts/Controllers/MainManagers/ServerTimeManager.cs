@@ -14,7 +14,7 @@ namespace Assets.Scripts.Controllers.MainManagers
 
         static ServerTimeManager()
         {
-            Client = new RestClient("http://www.google.com/");
+            Client = new RestClient(Assets.Scripts.Network.ParseRestApi.ServerUrl);
             Client.Timeout = 5000;
         }
         public static void SetFirstLaunchTime()

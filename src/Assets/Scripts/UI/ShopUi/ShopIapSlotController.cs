@@ -76,9 +76,9 @@ namespace Assets.Scripts.UI.ShopUi
 
         private void SetPrice()
         {
-            if (GalberelInAppController.m_StoreController != null)
+            if (OihInAppController.m_StoreController != null)
             {
-                Product p = GalberelInAppController.m_StoreController.products.WithID(_itemModel.InnerName);
+                Product p = OihInAppController.m_StoreController.products.WithID(_itemModel.InnerName);
                 BuyButton.Label.text = p.metadata.localizedPriceString + " " + p.metadata.isoCurrencyCode;
             }
             else

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Controllers.World.Base
+{
+    public class BaseWorldObject : MonoBehaviour
+    {
+    }
+}
