@@ -23,6 +23,7 @@ namespace Host
 
         public static void Start()
         {
+            System.Reflection.Assembly.Load("Game");
             Engine.Reset();
             PlayerPrefs.Reload();
             SceneManager.scenesInBuild.Clear();

@@ -44,7 +44,7 @@ namespace UnityEngine
 
         internal static void Log(string condition, string stackTrace, LogType type)
         {
-            Console.Error.WriteLine(type == LogType.Log ? condition : type + ": " + condition);
+            Console.Error.WriteLine(type == LogType.Log ? condition : type == LogType.Exception ? condition + "\n" + stackTrace : type + ": " + condition);
             var handler = logMessageReceived;
             if (handler != null) handler(condition, stackTrace, type);
         }

@@ -23,10 +23,10 @@ namespace UnityEngine
     {
         private static readonly Dictionary<string, Object> _loaded = new Dictionary<string, Object>();
 
-        /// <summary>The folder that Resources reads: UNITY_RESOURCES_PATH, else Resources beside the program.</summary>
+        /// <summary>The folder that Resources reads: UNITY_RESOURCES_PATH, else Assets/Resources beside the program.</summary>
         public static string Folder
         {
-            get { return Environment.GetEnvironmentVariable("UNITY_RESOURCES_PATH") ?? Path.Combine(AppContext.BaseDirectory, "Resources"); }
+            get { return Environment.GetEnvironmentVariable("UNITY_RESOURCES_PATH") ?? Path.Combine(AppContext.BaseDirectory, "Assets", "Resources"); }
         }
 
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }

@@ -45,7 +45,8 @@ namespace UnityEngine.SceneManagement
             _pendingOperation = new AsyncOperation();
         }
 
-        /// <summary>At the end of a frame: the old scene goes (all but DontDestroyOnLoad), the new one is built, then OnLevelWasLoaded.</summary>
+        /// <summary>At the end of a frame: the old scene goes (all but DontDestroyOnLoad), the new one is built, then
+        /// OnLevelWasLoaded (not for the first scene of the run, as in Unity).</summary>
         internal static void LoadPending()
         {
             if (_pending == null) return;
@@ -54,10 +55,11 @@ namespace UnityEngine.SceneManagement
             _pending = null;
             foreach (var go in Engine.LiveObjects().Where(g => g.transform.parent == null && !g.dontDestroyOnLoad))
                 Engine.DestroyNow(go);
+            bool first = _active.name == null;
             _active = scene;
             if (sceneBuilder != null) sceneBuilder(scene);
             operation.isDone = true;
-            Engine.Broadcast("OnLevelWasLoaded", scene.buildIndex);
+            if (!first) Engine.Broadcast("OnLevelWasLoaded", scene.buildIndex);
         }
 
         internal static void Reset()
