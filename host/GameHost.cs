@@ -61,7 +61,11 @@ namespace Host
             switch (parts[0])
             {
                 case "click":
-                    var go = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => ("/" + PathOf(t)).EndsWith("/" + arg)).Select(t => t.gameObject).LastOrDefault();
+                    // "click NAME N" takes the Nth of several objects of that name, oldest first.
+                    int n;
+                    var name = arg.Split(' ')[0];
+                    var matches = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => ("/" + PathOf(t)).EndsWith("/" + name)).Select(t => t.gameObject).ToList();
+                    var go = int.TryParse(arg.Substring(name.Length).Trim(), out n) ? matches.ElementAtOrDefault(n - 1) : matches.LastOrDefault();
                     if (go == null) return "no active object " + arg + "\n";
                     UICamera.Click(go);
                     Frame();

@@ -1,0 +1,67 @@
+using System;
+using System.IO;
+using System.Linq;
+using AccountService;
+using Assets.Scripts.Controllers;
+using Host;
+using UnityEngine;
+
+namespace Tests
+{
+    /// <summary>
+    /// Starts the program as the start does, on a machine of its own (a PlayerPrefs folder), with or without the
+    /// account server stand-in, and runs frames until the game reaches a state.
+    /// </summary>
+    public class GameStart : IDisposable
+    {
+        public readonly string Machine = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        public AccountServer Server;
+
+        public GameStart(bool withServer = false)
+        {
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Machine);
+            // One address for every start: the game asks the time of it once a run.
+            const int port = 18765;
+            if (withServer)
+            {
+                Server = new AccountServer(port, Path.Combine(Machine, "accounts.json"), Path.Combine(AppContext.BaseDirectory, "Assets", "Resources", "References"), 1, TextWriter.Null);
+                Server.Start();
+            }
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port + "/");
+            // With the server the game waits on its answers in real time, as it does on a device.
+            GameHost.RealTime = withServer;
+        }
+
+        /// <summary>A new start of the program on this machine, run until the main menu is up.</summary>
+        public GameManager ToMenu()
+        {
+            GameHost.Start();
+            var gameManager = UnityEngine.Object.FindObjectOfType<GameManager>();
+            Until(() => gameManager.CurrentGameState == GameState.MainMenu && UnityEngine.Object.FindObjectsOfType<Transform>().Any(t => t.name == "MainMenuPanel"));
+            GameHost.Frame();
+            return gameManager;
+        }
+
+        public static void Until(Func<bool> condition, float seconds = 30f)
+        {
+            for (float t = 0; !condition(); t += GameHost.FrameTime)
+            {
+                if (t > seconds) throw new TimeoutException("the game did not get there in " + seconds + " s");
+                GameHost.Frame();
+            }
+        }
+
+        public static void Click(string name) { GameHost.Execute("click " + name); }
+
+        public void Dispose()
+        {
+            Engine.Reset();
+            if (Server != null) Server.Stop();
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+            PlayerPrefs.Reload();
+            GameHost.RealTime = true;
+            try { Directory.Delete(Machine, true); } catch (IOException) { }
+        }
+    }
+}

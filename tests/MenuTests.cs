@@ -1,0 +1,84 @@
+using System;
+using System.Linq;
+using Assets.Scripts.Controllers.GiveawaySystem;
+using Assets.Scripts.Models;
+using Assets.Scripts.UI.MainMenuControllers;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class MenuTests
+    {
+        [Fact]
+        public void TheStartReachesTheMenuAndShowsThePlayerId()
+        {
+            using (var start = new GameStart())
+            {
+                var gameManager = start.ToMenu();
+                var panel = UnityEngine.Object.FindObjectOfType<UiMainMenuPanel>();
+                Assert.Equal("Player Id: " + gameManager.NetworkService.User.UserName, panel.PlayerIdText.text);
+                Assert.False(gameManager.NetworkService.User.IsLoggedIn);
+            }
+        }
+
+        [Fact]
+        public void OptionsAreSavedOnTheAccountAndApplied()
+        {
+            using (var start = new GameStart())
+            {
+                var gameManager = start.ToMenu();
+                GameStart.Click("OptionsButton");
+                var quality = UnityEngine.Object.FindObjectsOfType<UiMenuSlider>().Single(s => s.Title.text == "video_options-quality");
+                int before = QualitySettings.GetQualityLevel();
+                UICamera.Click(quality.ScrollBar.gameObject);
+                GameStart.Click("SaveAndCloseButton");
+
+                int after = QualitySettings.GetQualityLevel();
+                Assert.Equal((before + 1) % 5, after);
+                Assert.Equal(after, (int)gameManager.NetworkService.User.Settings["GraphicsQuality"].n);
+                GameStart.Until(() => gameManager.NetworkService.LocalUserData.Contains("\"GraphicsQuality\":" + after));
+                Assert.NotNull(UnityEngine.Object.FindObjectOfType<UiMainMenuPanel>());
+            }
+        }
+
+        [Fact]
+        public void TheDailyBonusIsClaimedOnceAndNotOfferedAgainThatDay()
+        {
+            using (var start = new GameStart(withServer: true))
+            {
+                start.ToMenu();
+                PlayerPrefs.SetString("FirstLaunchTime", DateTime.UtcNow.ToString());
+
+                var gameManager = start.ToMenu();
+                var money = gameManager.GameMoney.GetMoneyAmount();
+                Assert.True(gameManager.GiveawayManager.DailyBonusAvailable);
+                GameStart.Click("Day1/GetBonusButton");
+                Assert.Equal(money + 20, gameManager.GameMoney.GetMoneyAmount());
+                Assert.Equal("1", PlayerPrefs.GetString("TakedDailyBonus"));
+
+                gameManager = start.ToMenu();
+                Assert.False(gameManager.GiveawayManager.DailyBonusAvailable);
+                Assert.Equal(DailyBonusState.Taked, gameManager.GiveawayManager.DailyBonusesModels[0].State);
+                Assert.Null(UnityEngine.Object.FindObjectOfType<UiDailyBonusPanel>());
+            }
+        }
+
+        [Fact]
+        public void AnAchievementsProgressIsStoredAndReadBack()
+        {
+            using (var start = new GameStart(withServer: true))
+            {
+                var gameManager = start.ToMenu();
+                GameStart.Until(() => gameManager.NetworkService.User.IsLoggedIn);
+                var achievements = gameManager.DataManager.SocialManager.AchievementsController;
+                achievements.Increment(AchievementType.Lumberjack, 7);
+                achievements.SaveLocalAchievements();
+
+                gameManager = start.ToMenu();
+                var json = gameManager.DataManager.SocialManager.AchievementsController.GetSerializedJson();
+                Assert.Equal(7, (int)json["Lumberjack"]["CurrentValue"].n);
+            }
+        }
+    }
+}
