@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Assets.Scripts.Controllers.GiveawaySystem;
+using Assets.Scripts.Controllers.MainManagers;
 using Assets.Scripts.Models;
 using Assets.Scripts.UI.MainMenuControllers;
 using UnityEngine;
@@ -29,7 +30,7 @@ namespace Tests
             {
                 var gameManager = start.ToMenu();
                 GameStart.Click("OptionsButton");
-                var quality = UnityEngine.Object.FindObjectsOfType<UiMenuSlider>().Single(s => s.Title.text == "video_options-quality");
+                var quality = UnityEngine.Object.FindObjectsOfType<UiMenuSlider>().Single(s => s.Title.text == "Video quality");
                 int before = QualitySettings.GetQualityLevel();
                 UICamera.Click(quality.ScrollBar.gameObject);
                 GameStart.Click("SaveAndCloseButton");
@@ -48,7 +49,8 @@ namespace Tests
             using (var start = new GameStart(withServer: true))
             {
                 start.ToMenu();
-                PlayerPrefs.SetString("FirstLaunchTime", DateTime.UtcNow.ToString());
+                GameStart.Until(() => ServerTimeManager.CurrentServerTime != null);
+                ServerTimeManager.SetFirstLaunchTime();
 
                 var gameManager = start.ToMenu();
                 var money = gameManager.GameMoney.GetMoneyAmount();
