@@ -119,6 +119,16 @@ namespace UnityEngine
             return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(half));
         }
 
+        /// <summary>The shortest rotation that turns one direction into another.</summary>
+        public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
+        {
+            var axis = Vector3.Cross(fromDirection, toDirection);
+            float angle = Vector3.Angle(fromDirection, toDirection);
+            if (axis.sqrMagnitude < 1e-10f)
+                axis = Math.Abs(fromDirection.x) < 0.9f ? Vector3.Cross(fromDirection, Vector3.right) : Vector3.Cross(fromDirection, Vector3.up);
+            return AngleAxis(angle, axis);
+        }
+
         /// <summary>The rotation that turns forward (Z) to the direction, keeping Y up.</summary>
         public static Quaternion LookRotation(Vector3 forward)
         {

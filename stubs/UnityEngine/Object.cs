@@ -295,7 +295,11 @@ namespace UnityEngine
             set { rotation = Quaternion.LookRotation(value); }
         }
 
-        public Vector3 up { get { return rotation * Vector3.up; } }
+        public Vector3 up
+        {
+            get { return rotation * Vector3.up; }
+            set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
+        }
 
         public Vector3 right { get { return rotation * Vector3.right; } }
 

@@ -50,6 +50,15 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>A world point in screen pixels (z: its distance in front of the camera).</summary>
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            float h = (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2);
+            float aspect = (float)Screen.width / Screen.height;
+            var local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            return new Vector3((local.x / (local.z * h * aspect) + 1) / 2 * Screen.width, (local.y / (local.z * h) + 1) / 2 * Screen.height, local.z);
+        }
+
         public Ray ViewportPointToRay(Vector3 position)
         {
             float h = (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2);
