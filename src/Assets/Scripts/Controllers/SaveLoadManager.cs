@@ -118,6 +118,7 @@ namespace Assets.Scripts.Controllers
                         Debug.LogWarning("LoadingGame");
                         PlacePlayer();
                         ApplyWorldModel();
+                        SavedGameLoaded();
                     }
                     break;
                 case LoadManagerState.Travel:

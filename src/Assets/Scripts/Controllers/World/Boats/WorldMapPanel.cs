@@ -100,8 +100,9 @@ namespace Assets.Scripts.Controllers.World.Boats
             var saveLoadManager = GameManager.DataManager.SaveLoadManager;
             GameManager.DisplayManager.LoaderScreen.Show();
             UiMenuPanel.ClearAllPanels();
-            GameManager.LevelManager.CurrentScene = islandName;
             saveLoadManager.TravelToScene(islandName);
+            GameManager.LevelManager.ClearAllSubmanagers();
+            GameManager.DisplayManager.ClearUi();
         }
 
         public bool CanTravel()

@@ -1,0 +1,233 @@
+using System;
+using System.IO;
+using System.Linq;
+using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.World.Boats;
+using Assets.Scripts.Models;
+using Assets.Scripts.Models.MapConstructions;
+using Assets.Scripts.UI.HUD;
+using Assets.Scripts.UI.InventoryControllers;
+using Assets.Scripts.UI.Menu;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Into a level, through the program's own start: the menu's new game and continue, save, travel, the clock,
+    /// the survival stats, death and the keyboard. Each test is a fresh machine (a PlayerPrefs folder) with no
+    /// account server to reach.
+    /// </summary>
+    public class LevelTests : IDisposable
+    {
+        private readonly GameStart _start = new GameStart();
+
+        public void Dispose()
+        {
+            _start.Dispose();
+        }
+
+        private static GameManager Game { get { return UnityEngine.Object.FindObjectOfType<GameManager>(); } }
+
+        private static PlayerViewController Player { get { return Game.LevelManager.Player; } }
+
+        private static void FramesUntil(Func<bool> done)
+        {
+            GameStart.Until(done);
+        }
+
+        private static void Click(string name)
+        {
+            Assert.Equal("", GameHost.Execute("click " + name));
+        }
+
+        private void StartToMenu()
+        {
+            _start.ToMenu();
+        }
+
+        private void NewGame()
+        {
+            StartToMenu();
+            Click("NewGameButton");
+            Click("YesButton");
+            FramesUntil(() => Game.CurrentGameState == GameState.LevelInitialized);
+            GameHost.Wait(0.1f);
+        }
+
+        // Continue, the dead view's load and travel all end in a level whose saved state is back.
+        private static void FramesUntilLevel(string scene)
+        {
+            FramesUntil(() => Game.LevelManager.CurrentScene == scene && Game.CurrentGameState >= GameState.LevelResourcesLoaded
+                              && Player != null && Player.Inventory != null);
+            GameHost.Frame();
+        }
+
+        private static void SaveFromOptions()
+        {
+            Click("OptionsButton");
+            Click("SaveButton");
+            Click("YesButton");
+        }
+
+        private static void TravelTo(string island)
+        {
+            GameHost.Execute("press E");
+            Click(island);
+            FramesUntilLevel(island);
+        }
+
+        private static bool HasHook(PlayerViewController player)
+        {
+            return player.Inventory.Slots.Concat(player.Inventory.QuickSlots).Any(h => h != null && h.Item.Names.Contains("hook"));
+        }
+
+        private static Vector3[] Constructions()
+        {
+            return UnityEngine.Object.FindObjectsOfType<ConstructionObject>().Select(c => c.transform.position).OrderBy(p => p.x).ToArray();
+        }
+
+        [Fact]
+        public void ANewGameStartsOnTheMainIslandWithAHookTheStartTimeAndThePrePlacedFoundations()
+        {
+            NewGame();
+
+            Assert.Equal("MainIsland", Game.LevelManager.CurrentScene);
+            Assert.True(HasHook(Player));
+            var clock = Game.LevelManager.WorldController.GameTimeController;
+            Assert.Equal(122, clock.GetCurrentGameDay());
+            Assert.InRange(clock.GetCurrentCycleTime(), 130f, 131f);
+            Assert.Equal(new[] { new Vector3(-6, 0.25f, 10), new Vector3(-3, 0.25f, 10) }, Constructions());
+            Assert.Null(UnityEngine.Object.FindObjectOfType<Assets.Scripts.Controllers.PrePlacedConstructions>());
+            Assert.Contains("TimeLabel: 2 : 36", GameHost.Show());
+        }
+
+        [Fact]
+        public void ASaveLivesThroughARestartAndContinueBringsBackThePlayerOnItsIsland()
+        {
+            NewGame();
+            TravelTo("HarborIsland");
+            GameHost.Execute("press W");
+            var position = Player.CachedTransform.position;
+            Player.PlayerStatsManager.Thirst.SetValue(42f);
+            var day = Game.LevelManager.WorldController.GameTimeController.GetCurrentGameDay();
+            SaveFromOptions();
+            GameHost.Wait(1f);
+
+            StartToMenu();
+            Click("ContinueGameButton");
+            FramesUntilLevel("HarborIsland");
+
+            Assert.Equal(position, Player.CachedTransform.position);
+            Assert.True(HasHook(Player));
+            Assert.InRange(Player.PlayerStatsManager.Thirst.CurrentValue, 41f, 42f);
+            Assert.Equal(day, Game.LevelManager.WorldController.GameTimeController.GetCurrentGameDay());
+            Assert.Empty(Constructions());
+        }
+
+        [Fact]
+        public void TravelKeepsEachIslandsOwnObjects()
+        {
+            NewGame();
+            var mainIslandFoundations = Constructions();
+
+            TravelTo("HarborIsland");
+            Assert.Empty(Constructions());
+            Assert.Single(UnityEngine.Object.FindObjectsOfType<PlayerMainHUD>());
+            Assert.Equal(new Vector3(10, 0, -10), Player.CachedTransform.position);
+
+            TravelTo("MainIsland");
+            Assert.Equal(mainIslandFoundations, Constructions());
+            Assert.Single(UnityEngine.Object.FindObjectsOfType<PlayerMainHUD>());
+        }
+
+        [Fact]
+        public void LootCratesSpawnOnTheFarLootZonesOfAnIslandOnLoad()
+        {
+            NewGame();
+            TravelTo("LootIsland");
+
+            var crates = UnityEngine.Object.FindObjectsOfType<LootInventoryBox>();
+            Assert.Equal(6, crates.Length);
+            Assert.All(crates, c => Assert.NotNull(c.GetInventory()));
+
+            TravelTo("MainIsland");
+            var crate = Assert.Single(UnityEngine.Object.FindObjectsOfType<LootInventoryBox>());
+            Assert.Equal("FarLootZone", crate.transform.parent.parent.name);
+        }
+
+        [Fact]
+        public void ADayPassesOnTheClockAndTheHudShowsTheNewTime()
+        {
+            NewGame();
+            var clock = Game.LevelManager.WorldController.GameTimeController;
+            clock.SetCurrentCycleTime(clock.GetFullCycleTime() - 1f);
+
+            GameHost.Wait(2f);
+
+            Assert.Equal(123, clock.GetCurrentGameDay());
+            Assert.Equal(0, clock.Hours);
+            Assert.Contains("TimeLabel: 0 : 01", GameHost.Show());
+            Assert.InRange(UnityEngine.Object.FindObjectOfType<TOD_Sky>().Cycle.Hour, 0f, 0.1f);
+        }
+
+        [Fact]
+        public void HungerAndThirstFallOverTimeAndTheHudBarsFollow()
+        {
+            NewGame();
+
+            GameHost.Wait(10f);
+
+            var stats = Player.PlayerStatsManager;
+            Assert.InRange(stats.Hunger.CurrentValue, 99.4f, 99.6f);
+            Assert.InRange(stats.Thirst.CurrentValue, 99.1f, 99.3f);
+            Assert.Equal(100f, stats.Health.CurrentValue);
+            var bars = UnityEngine.Object.FindObjectOfType<UiPlayerLifeStatsView>();
+            Assert.Equal(stats.Hunger.CurrentValue / 100f, bars.HungerView.FillSprite.fillAmount, 3);
+            Assert.Equal(stats.Thirst.CurrentValue / 100f, bars.ThirstView.FillSprite.fillAmount, 3);
+        }
+
+        [Fact]
+        public void DeathShowsTheDeadViewWhichLoadsTheLastSave()
+        {
+            NewGame();
+            SaveFromOptions();
+            var saved = Player.CachedTransform.position;
+            GameHost.Execute("press W");
+            Assert.NotEqual(saved, Player.CachedTransform.position);
+
+            Player.PlayerStatsManager.Health.SetValue(0f);
+            GameHost.Frame();
+            Assert.True(Player.IsDead);
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<UiDeadView>());
+
+            Click("LoadLastSaveButton");
+            FramesUntilLevel("MainIsland");
+
+            Assert.False(Player.IsDead);
+            Assert.Equal(100f, Player.PlayerStatsManager.Health.CurrentValue);
+            Assert.Equal(saved, Player.CachedTransform.position);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<UiDeadView>());
+        }
+
+        [Fact]
+        public void KeysMoveThePlayerOpenTheInventoryAndUseWhatIsAhead()
+        {
+            NewGame();
+            var start = Player.CachedTransform.position;
+
+            GameHost.Execute("press W");
+            Assert.True(Player.CachedTransform.position.z > start.z + 0.1f);
+            Assert.Equal(start.y, Player.CachedTransform.position.y);
+
+            GameHost.Execute("press I");
+            Assert.True(Player.Interface.InventoryPanel.IsShowing);
+            GameHost.Execute("press I");
+            Assert.False(Player.Interface.InventoryPanel.IsShowing);
+
+            GameHost.Execute("press E");
+            Assert.True(UnityEngine.Object.FindObjectOfType<WorldMapPanel>().IsShowing);
+        }
+    }
+}
