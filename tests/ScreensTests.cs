@@ -1,0 +1,161 @@
+using System;
+using System.Linq;
+using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.Multiplayer;
+using Assets.Scripts.Models;
+using Assets.Scripts.Models.PlayerItems.ItemControllers;
+using Assets.Scripts.UI.HUD;
+using Assets.Scripts.UI.Menu;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The remaining screens of a level, from a new game: help, tutorial, error log, the multiplayer menu and the
+    /// construction type panel. No button of the in-game options reaches the help or the error log, and nothing calls
+    /// SaveLoadManager.ShowTutorial: those openers are sent as messages by name (as Unity's SendMessage reaches them);
+    /// nothing in the game opens the multiplayer menu, so the test shows its view as the other in-game views are shown.
+    /// </summary>
+    public class ScreensTests : IDisposable
+    {
+        private readonly GameStart _start = new GameStart();
+
+        public void Dispose()
+        {
+            _start.Dispose();
+        }
+
+        private static GameManager Game { get { return UnityEngine.Object.FindObjectOfType<GameManager>(); } }
+
+        private static PlayerViewController Player { get { return Game.LevelManager.Player; } }
+
+        private static void Click(string name)
+        {
+            Assert.Equal("", GameHost.Execute("click " + name));
+        }
+
+        private void NewGame()
+        {
+            _start.ToMenu();
+            Click("NewGameButton");
+            Click("YesButton");
+            GameStart.Until(() => Game.CurrentGameState == GameState.LevelInitialized);
+            GameHost.Wait(0.1f);
+        }
+
+        private static void Send(Component target, string handler)
+        {
+            Engine.Send(target, handler, (object)null);
+            GameHost.Frame();
+        }
+
+        private static UiIngameOptionsView Options { get { return UnityEngine.Object.FindObjectOfType<UiIngameOptionsView>(); } }
+
+        [Fact]
+        public void TheHelpScreenLoadsTheHelpViewOfAnItemByNameAndBackAndCloseWork()
+        {
+            NewGame();
+            Send(Options, "OnHelpClicked");
+            Assert.True(Player.MoveController.Locked);
+            Assert.Contains("Label: Resource mining", GameHost.Show());
+
+            Click("CategoryButtonsGrid/HelpButton 1");
+            Click("CategoryItemsGrid/HelpButton 5");
+            Assert.Contains("HelpText: Resource mining: ore", GameHost.Show());
+            Assert.Equal("help_resource_mining-ore", UnityEngine.Object.FindObjectOfType<UiHelperScreenView>().ContentPlacer.transform.GetChild(0).name);
+
+            Click("BackButton");
+            Assert.DoesNotContain("HelpText:", GameHost.Show());
+            Assert.Contains("Label: Water", GameHost.Show());
+            Click("BackButton");
+            Assert.Contains("Label: Weapons", GameHost.Show());
+            Assert.DoesNotContain("Label: Water", GameHost.Show());
+
+            Click("CloseWindowButton");
+            Assert.Null(UnityEngine.Object.FindObjectOfType<UiHelperScreenView>());
+            Assert.False(Player.MoveController.Locked);
+        }
+
+        [Fact]
+        public void TheTutorialStepsForwardAndBackAndItsLastStepHidesIt()
+        {
+            NewGame();
+            Send(Game.DataManager.SaveLoadManager, "ShowTutorial");
+            var tutorial = UnityEngine.Object.FindObjectOfType<TutorialHUDPanel>();
+            Func<string> step = () => string.Join(",", tutorial.States.Where(s => s.activeInHierarchy).Select(s => s.name));
+            Assert.Equal("Step1", step());
+
+            Click("TutorialHUDPanel/Root/NextButton");
+            Assert.Equal("Step2", step());
+            Click("TutorialHUDPanel/Root/BackButton");
+            Assert.Equal("Step1", step());
+            Click("TutorialHUDPanel/Root/NextButton");
+            Click("TutorialHUDPanel/Root/NextButton");
+            Assert.Equal("Step3", step());
+            Assert.Contains("Step3: Press E to use what is ahead of you", GameHost.Show());
+
+            Click("TutorialHUDPanel/Root/NextButton");
+            Assert.False(tutorial.IsShowing);
+            Assert.Equal("", step());
+        }
+
+        [Fact]
+        public void TheErrorLogPagesThroughTheLoggedErrors()
+        {
+            NewGame();
+            Debug.LogError("first error");
+            Debug.LogError("second error");
+            var errors = Game.DataManager.GameErrors;
+            Send(Options, "OnErrorLogButtonClicked");
+            Assert.Contains("ErrorsCount: Errors: " + errors.Count, GameHost.Show());
+            Assert.Contains("CurrentError: Error: 1\nCurrentErrorType: " + errors[0].Condition + "\n", GameHost.Show());
+
+            Click("PrevErrorButton");
+            Assert.Contains("CurrentError: Error: " + errors.Count + "\nCurrentErrorType: second error\n", GameHost.Show());
+            Click("NextErrorButton");
+            Assert.Contains("CurrentError: Error: 1\n", GameHost.Show());
+        }
+
+        [Fact]
+        public void TheMultiplayerMenuTakesAnIpOnTheKeypadAndHostsALocalServer()
+        {
+            NewGame();
+            var view = (UiIngameMultiplayerView)Game.DisplayManager.ShowView("IngameMultiplayerPanel");
+            view.Init(Game);
+
+            Click("IngameMultiplayerPanel/Root/ButtonsGrid/ConnectToServerButton");
+            foreach (var c in "10.0.0.27") Click("Digit" + (c == '.' ? "Dot" : c.ToString()));
+            Click("ClearButton");
+            Assert.Contains("IpAdressLabel: 10.0.0.2\n", GameHost.Show());
+            Click("EnterServerIpPanel/Root/ConnectToServerButton");
+            Assert.False(UnityEngine.Object.FindObjectOfType<UiEnterServerIpPanel>().IsShowing);
+
+            view.Show();
+            Click("StartLocalServerButton");
+            Assert.Equal(MultiplayerControllerState.Host, Game.MultiplayerManager.MainMultiplayerController.MpState);
+            view.Show();
+            Assert.Contains("MyIpAdressLabel: My IP Adress is: server wasnt created", GameHost.Show());
+            Assert.True(view.DisconnectButton.activeInHierarchy);
+            Assert.False(view.StartLocalServerButton.activeInHierarchy);
+        }
+
+        [Fact]
+        public void TheBuildingHammerOpensTheConstructionTypePanelWhichSetsWhatIsBuilt()
+        {
+            NewGame();
+            Player.PlayerEquipmentController.SelectItem(FactoryManager.ItemHolderFactory.GetItem("building_hammer", 1));
+
+            Click("ShowConstructionTypeSelectPanelButton");
+            Click("ConstructionTypeSelectPanel/Root/WallModeButton");
+
+            var hammer = (ConstructionItemController)Player.PlayerEquipmentController.GetCurrentItemController();
+            Assert.Equal(CurrentConstructionType.Wall, hammer.GetCurrentConstructionType());
+            var panel = UnityEngine.Object.FindObjectOfType<UiConstructionTypeSelectPanel>();
+            Assert.Equal(Color.green, panel.WallModeButton.IconSprite.color);
+            Assert.Equal(Localization.Get("item_wood_wall"), panel.SelectedInfo.NameLabel.text);
+            Assert.Equal("0/3", panel.SelectedInfo.RecipeItems[0].CountLabel.text);
+        }
+    }
+}
