@@ -54,7 +54,7 @@ namespace Assets.Scripts.Controllers.World
             var playerHeadObject = otherCollider.GetComponent<PlayerHeadObject>();
             if (playerHeadObject != null)
             {
-                return;
+                playerHeadObject.UnderWater(true);
             }
         }
 
@@ -75,7 +75,7 @@ namespace Assets.Scripts.Controllers.World
             var playerHeadObject = otherCollider.GetComponent<PlayerHeadObject>();
             if (playerHeadObject != null)
             {
-                return;
+                playerHeadObject.UnderWater(false);
             }
         }
 
