@@ -1,6 +1,6 @@
 // The start: does Unity's part and no more. It names the scenes in build order, creates each scene's root objects
 // from Scenes/NAME.json (the prefab form of stubs/UnityEngine/Resources.cs), loads scene 0 and runs the frames.
-// Commands, one a line: click NAME, press KEY, wait SECONDS, show.
+// Commands, one a line: click NAME, drag FROM TO, press KEY, wait SECONDS, show.
 using System;
 using System.IO;
 using System.Linq;
@@ -64,10 +64,21 @@ namespace Host
                     // "click NAME N" takes the Nth of several objects of that name, oldest first.
                     int n;
                     var name = arg.Split(' ')[0];
-                    var matches = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => ("/" + PathOf(t)).EndsWith("/" + name)).Select(t => t.gameObject).ToList();
-                    var go = int.TryParse(arg.Substring(name.Length).Trim(), out n) ? matches.ElementAtOrDefault(n - 1) : matches.LastOrDefault();
+                    var go = int.TryParse(arg.Substring(name.Length).Trim(), out n) ? Find(name).ElementAtOrDefault(n - 1) : Find(name).LastOrDefault();
                     if (go == null) return "no active object " + arg + "\n";
                     UICamera.Click(go);
+                    Frame();
+                    return "";
+                case "drag":
+                    // "drag FROM TO": FROM is dragged and dropped on TO, as NGUI tells them: OnDragStart and
+                    // OnDragEnd to FROM, OnDrop(FROM) to TO.
+                    var ends = arg.Split(' ');
+                    var from = Find(ends[0]).LastOrDefault();
+                    var to = ends.Length > 1 ? Find(ends[1]).LastOrDefault() : null;
+                    if (from == null || to == null) return "no active object " + (from == null ? ends[0] : arg.Substring(ends[0].Length).Trim()) + "\n";
+                    Notify(from, "OnDragStart");
+                    Notify(to, "OnDrop", from);
+                    Notify(from, "OnDragEnd");
                     Frame();
                     return "";
                 case "press":
@@ -87,6 +98,17 @@ namespace Host
                 default:
                     return "unknown command: " + parts[0] + "\n";
             }
+        }
+
+        // The active objects of a name, or of the end of a path (Panel/Button), oldest first.
+        private static System.Collections.Generic.List<GameObject> Find(string name)
+        {
+            return UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => ("/" + PathOf(t)).EndsWith("/" + name)).Select(t => t.gameObject).ToList();
+        }
+
+        private static void Notify(GameObject go, string message, params object[] args)
+        {
+            foreach (var mb in go.GetComponents<MonoBehaviour>()) Engine.Send(mb, message, args);
         }
 
         // An object is named by its name, or by the end of its path (Panel/Button); the newest match wins.

@@ -216,7 +216,7 @@ namespace Assets.Scripts.Controllers
                 if (itemDict.Key.IsStackable)
                 {
                     // Check is enough place in existing item holders
-                    amount = AmountCanBePlacedInExistingItemHolders(itemDict.Key, itemDict.Value);
+                    amount -= AmountCanBePlacedInExistingItemHolders(itemDict.Key, itemDict.Value);
                     
                     // Not enough place in exist, need new ItemHolders
                     if (amount > 0)

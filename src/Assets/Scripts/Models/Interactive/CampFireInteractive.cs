@@ -195,7 +195,7 @@ namespace Assets.Scripts.Models.Interactive
                             {
                                 // Each result entry is a key and amount passed to the item
                                 // factory, so one food unit can yield several stacks.
-                                PlaceResult(FactoryManager.ItemHolderFactory.GetItem(convert.Key, convert.Value));
+                                if (!PlaceResult(FactoryManager.ItemHolderFactory.GetItem(convert.Key, convert.Value))) return;
                             }
                             slot.Amount -= 1;
                             if (slot.Amount == 0)
@@ -215,10 +215,12 @@ namespace Assets.Scripts.Models.Interactive
             }
         }
 
-        private void PlaceResult(ItemHolder itemHolder)
+        // False when the output finds no room; the caller then keeps its input.
+        private bool PlaceResult(ItemHolder itemHolder)
         {
-            DestinationInventory.Add(itemHolder);
+            var placed = DestinationInventory.Add(itemHolder);
             _panel.Refresh();
+            return placed;
         }
 
         /// <summary>

@@ -154,7 +154,7 @@ namespace Assets.Scripts.Models.Interactive
                             _energyAccumulated -= 10;
                             foreach (var convert in food.Conversion.ConvertResult)
                             {
-                                PlaceResult(FactoryManager.ItemHolderFactory.GetItem(convert.Key, convert.Value));
+                                if (!PlaceResult(FactoryManager.ItemHolderFactory.GetItem(convert.Key, convert.Value))) return;
                             }
                             slot.Amount -= 1;
                             if (slot.Amount == 0)
@@ -194,10 +194,12 @@ namespace Assets.Scripts.Models.Interactive
             LightGameObject.SetActive(true);
         }
 
-        private void PlaceResult(ItemHolder itemHolder)
+        // False when the output finds no room; the caller then keeps its input.
+        private bool PlaceResult(ItemHolder itemHolder)
         {
-            DestinationInventory.Add(itemHolder);
+            var placed = DestinationInventory.Add(itemHolder);
             _panel.Refresh();
+            return placed;
         }
         
         /// <summary>

@@ -65,7 +65,7 @@ namespace Assets.Scripts.Models.Interactive
             {
                 foreach (var convert in item.Conversion.ConvertResult)
                 {
-                    PlaceResult(FactoryManager.ItemHolderFactory.GetItem(convert.Key, convert.Value));
+                    if (!PlaceResult(FactoryManager.ItemHolderFactory.GetItem(convert.Key, convert.Value))) return;
                 }
                 // One source unit is used per call however many result entries were produced, so a
                 // stack of 3 needs three calls; the slot is nulled when it reaches zero.
@@ -85,10 +85,12 @@ namespace Assets.Scripts.Models.Interactive
             _gameManager.LevelManager.Player.PlayerStatsManager.Thirst.UpdateStat(1000);
         }
 
-        private void PlaceResult(ItemHolder itemHolder)
+        // False when the output finds no room; the caller then keeps its input.
+        private bool PlaceResult(ItemHolder itemHolder)
         {
-            DestinationInventory.Add(itemHolder);
+            var placed = DestinationInventory.Add(itemHolder);
             _panel.Refresh();
+            return placed;
         }
         
         /// <summary>

@@ -1,6 +1,7 @@
 namespace Assets.Scripts.Models.Items
 {
-    public class ItemFarming : ItemBase
+    // A ground-placed item that things grow in (a garden bed); its data is loaded with the furniture.
+    public class ItemFarming : ItemFurniture
     {
         public ItemFarming() : base()
         {

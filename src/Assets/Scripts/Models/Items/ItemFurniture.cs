@@ -12,7 +12,8 @@ namespace Assets.Scripts.Models.Items
 
         public static ItemFurniture GetModel(JSONObject jsonObj)
         {
-            ItemFurniture retVal = new ItemFurniture();
+            // A "farming" entry (a garden bed) is an ItemFarming, which the farming manager looks for.
+            ItemFurniture retVal = jsonObj.GetBoolField("farming") ? new ItemFarming() : new ItemFurniture();
 
             retVal.Names = jsonObj.GetListStringField("names");
             retVal.LocalizedName = jsonObj.GetStringField("localized_name");

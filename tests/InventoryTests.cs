@@ -1,0 +1,214 @@
+using System;
+using System.Linq;
+using Assets.Scripts;
+using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.World.Base;
+using Assets.Scripts.Models;
+using Assets.Scripts.Models.Interactive;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The inventory's jobs in a new game, through the program's own start: stacks dragged between slots, crafting,
+    /// the shop, the campfire, an item box over a save and a garden bed. Drags are the NGUI messages the slots
+    /// handle (the start's drag command); Use is the E key on what is in front of the player.
+    /// </summary>
+    public class InventoryTests : IDisposable
+    {
+        private readonly GameStart _start = new GameStart();
+
+        public void Dispose()
+        {
+            _start.Dispose();
+        }
+
+        private static GameManager Game { get { return UnityEngine.Object.FindObjectOfType<GameManager>(); } }
+
+        private static PlayerViewController Player { get { return Game.LevelManager.Player; } }
+
+        private static void Run(string command)
+        {
+            Assert.Equal("", GameHost.Execute(command));
+        }
+
+        private void NewGame()
+        {
+            _start.ToMenu();
+            Run("click NewGameButton");
+            Run("click YesButton");
+            GameStart.Until(() => Game.CurrentGameState == GameState.LevelInitialized);
+            GameHost.Wait(0.1f);
+        }
+
+        private static void Give(string item, int amount)
+        {
+            Player.Inventory.AddItemsPack(FactoryManager.ItemBasePool.GetItem(item), amount);
+        }
+
+        private static string Stack(ItemHolder holder)
+        {
+            return holder == null ? "-" : holder.Item.Names[0] + " " + holder.Amount;
+        }
+
+        private static string Slot(InventoryBase inventory, int i)
+        {
+            return Stack(inventory.Slots[i]);
+        }
+
+        private static int Money { get { return Game.GameMoney.GetMoneyAmount(); } }
+
+        [Fact]
+        public void AStackDraggedOnAnotherSlotMergesMovesOrSwaps()
+        {
+            NewGame();
+            Give("rope", 15);
+            Player.Inventory.Slots[5] = FactoryManager.ItemHolderFactory.GetItem("rope", 10);
+            Run("press I");
+
+            Run("drag PlayerInventoryPanel/SlotsGrid/Slot_5 PlayerInventoryPanel/SlotsGrid/Slot_1");
+            Assert.Equal("rope 20", Slot(Player.Inventory, 1));
+            Assert.Equal("rope 5", Slot(Player.Inventory, 5));
+
+            Run("drag PlayerInventoryPanel/SlotsGrid/Slot_5 PlayerInventoryPanel/SlotsGrid/Slot_7");
+            Assert.Equal("-", Slot(Player.Inventory, 5));
+            Assert.Equal("rope 5", Slot(Player.Inventory, 7));
+
+            Run("drag PlayerInventoryPanel/SlotsGrid/Slot_0 PlayerInventoryPanel/SlotsGrid/Slot_1");
+            Assert.Equal("rope 20", Slot(Player.Inventory, 0));
+            Assert.Equal("hook 1", Slot(Player.Inventory, 1));
+            Assert.Contains("AmountLabel: 20\n", GameHost.Show());
+        }
+
+        [Fact]
+        public void ACraftTakesItsResourcesAndGivesItsResultAndShortResourcesRefuseIt()
+        {
+            NewGame();
+            Give("seaweed", 4);
+            Run("press I");
+            Run("click ResourceCategory");
+            Run("click CraftSlot 1");
+            Run("click PlusButton");
+            Assert.Contains("RecipeLabel_0: item_seaweed 4 (4)", GameHost.Show());
+
+            Run("click StartCraftButton");
+            Assert.Equal(0, Player.Inventory.GetAmountResourceByName("seaweed"));
+            Assert.Equal("rope", Player.CraftController.CurrentCraft.ItemName);
+            GameHost.Wait(4.5f);
+            Assert.Null(Player.CraftController.CurrentCraft);
+            Assert.Equal(2, Player.Inventory.GetAmountResourceByName("rope"));
+
+            Run("click StartCraftButton");
+            Assert.Null(Player.CraftController.CurrentCraft);
+            Assert.Equal(2, Player.Inventory.GetAmountResourceByName("rope"));
+        }
+
+        [Fact]
+        public void APackBoughtForCapsLandsInTheInventoryAndShortCapsAFullInventoryOrTheStoreRefuse()
+        {
+            NewGame();
+            Run("click OpenShopButton");
+            Run("click WatchAdButton");
+            Run("click WatchAdButton");
+            Assert.Equal(60, Money);
+            Assert.Contains("GoldAmountLabel: 60", GameHost.Show());
+
+            Run("click ItemsModeButton");
+            Run("click PacksGrid/slot_0/BuyButton");
+            Assert.Equal(10, Money);
+            Assert.Equal(new[] { 20, 10, 10 }, new[] { "wood", "rope", "nail" }.Select(Player.Inventory.GetAmountResourceByName));
+            Assert.Contains("GoldAmountLabel: 10", GameHost.Show());
+
+            Run("click PacksGrid/slot_0/BuyButton");
+            Assert.Equal(10, Money);
+            Assert.Equal(20, Player.Inventory.GetAmountResourceByName("wood"));
+
+            Run("click WatchAdButton");
+            Give("stone", 20 * 20);
+            Run("click PacksGrid/slot_1/BuyButton");
+            Assert.Equal(40, Money);
+            Assert.Equal(0, Player.Inventory.GetAmountResourceByName("cooked_fish"));
+
+            Run("click MoneyModeButton");
+            Run("click ContentGrid/slot_0/BuyButton");
+            Assert.Equal(40, Money);
+            Assert.Contains("WarningText: The purchase failed.", GameHost.Show());
+        }
+
+        [Fact]
+        public void ACampfireBurnsWoodAndCooksRawFish()
+        {
+            NewGame();
+            Give("wood", 3);
+            Give("raw_fish", 2);
+            for (int i = 0; i < 15; i++) Run("press A");
+            Run("press E");
+
+            Run("drag PlayerInventoryPanel/SlotsGrid/Slot_1 CampfirePanel/SourcePanel/SlotsGrid/Slot_0");
+            Run("drag PlayerInventoryPanel/SlotsGrid/Slot_2 CampfirePanel/SourcePanel/SlotsGrid/Slot_1");
+            Run("click CampfirePanel/StartButton");
+            GameHost.Wait(32f);
+
+            var campfire = UnityEngine.Object.FindObjectOfType<CampFireInteractive>();
+            Assert.Equal("cooked_fish 1", Slot(campfire.DestinationInventory, 0));
+            Assert.Equal("raw_fish 1", Slot(campfire.SourceInventory, 1));
+            Assert.Equal("-", Slot(campfire.SourceInventory, 0));
+        }
+
+        [Fact]
+        public void ABoxKeepsItsItemsOverASave()
+        {
+            NewGame();
+            // What issue 10's placing ends with: the box stands in front of the player, kept with the ground items.
+            var placed = GameResourcesManager.InstantiateFromReference("item_box");
+            placed.transform.position = new Vector3(0f, 0f, 1.5f);
+            Game.LevelManager.GroundPlacedItemsController.ItemPlaced(FactoryManager.ItemBasePool.GetItem("item_box"), placed);
+            Give("rope", 10);
+            Run("press E");
+            Run("drag PlayerInventoryPanel/SlotsGrid/Slot_1 InventoryBoxPanel/SlotsGrid/Slot_0");
+            Assert.Equal("-", Slot(Player.Inventory, 1));
+            Run("click InteractiveHUDPanel/Background");
+            Run("click OptionsButton");
+            Run("click SaveButton");
+            Run("click YesButton");
+
+            _start.ToMenu();
+            Run("click ContinueGameButton");
+            GameStart.Until(() => Game.CurrentGameState >= GameState.LevelResourcesLoaded && Player != null && Player.Inventory != null);
+            GameHost.Wait(0.1f);
+            Run("press E");
+            var box = UnityEngine.Object.FindObjectsOfType<InventoryBox>().Single(b => b.GetType() == typeof(InventoryBox));
+            Assert.Equal("rope 10", Slot(box.GetInventory(), 0));
+
+            Run("drag InventoryBoxPanel/SlotsGrid/Slot_0 PlayerInventoryPanel/SlotsGrid/Slot_1");
+            Assert.Equal("rope 10", Slot(Player.Inventory, 1));
+            Assert.Equal("-", Slot(box.GetInventory(), 0));
+        }
+
+        [Fact]
+        public void AGardenBedGrowsAPlantedSeedIntoItsCrop()
+        {
+            NewGame();
+            // What issue 10's placing ends with: the bed stands in front of the player, kept by the farming manager.
+            var farming = Game.LevelManager.FarmingManager;
+            var bed = farming.PlaceGardenBed(new Vector3(0f, 0f, 1.5f), Vector3.zero, "garden_bed");
+            farming.ItemPlaced(FactoryManager.ItemBasePool.GetItem("garden_bed"), bed.gameObject);
+            Give("potato_seeds", 1);
+            Run("press E");
+            Run("drag PlayerInventoryPanel/SlotsGrid/Slot_1 GardenBedPanel/SlotsGrid/Slot_0");
+            Run("click PlantButton");
+            Assert.Equal("potato", bed.CurrentPlant.PlantName);
+            Assert.Equal("-", Slot(bed.MainInventory, 0));
+
+            // Two hours of real time, which the bed reads from the clock.
+            bed.PlantTime = DateTime.Now.AddHours(-2.1);
+            GameHost.Wait(2.1f);
+
+            Assert.Null(bed.CurrentPlant);
+            Assert.Equal("potato 3", Slot(bed.MainInventory, 0));
+            Assert.Contains("AmountLabel: 3\n", GameHost.Show());
+        }
+    }
+}
