@@ -8,8 +8,8 @@ using UnityEngine;
 namespace Assets.Scripts.Controllers
 {
     /// <summary>
-    /// Keeps the constructions of the level (foundations, walls...) and their custom parts (windows, doors),
-    /// rebuilds them from the save models and serializes them back.
+    /// Keeps the constructions of the level (foundations, walls...) and their custom parts (windows, doors):
+    /// places new ones, forgets broken ones, rebuilds them from the save models and serializes them back.
     /// </summary>
     public class ConstructionManager : MonoBehaviour
     {
@@ -69,6 +69,23 @@ namespace Assets.Scripts.Controllers
             }
         }
 
+        public ConstructionObject PlaceConstructionObject(ItemConstruction item, Vector3 position, Quaternion rotation)
+        {
+            return CreateConstructionObject(item, position, rotation, string.Empty);
+        }
+
+        public ConstructionCustomObject PlaceCustomObject(ItemConstructionCustom item, ConstructionCustomPartPlacer placer)
+        {
+            var customObject = CreateCustomObject(item, string.Empty);
+            placer.MainObject.AddCustomChild(customObject, placer.MainObject.GetPlacerId(placer));
+            return customObject;
+        }
+
+        public void RemoveConstructionObject(ConstructionObject constructionObject)
+        {
+            _constructionObjects.Remove(constructionObject);
+        }
+
         private ConstructionObject CreateConstructionObject(ItemConstruction item, Vector3 position, Quaternion rotation, string id)
         {
             var go = GameResourcesManager.InstantiateFromReference(item.Prefab, _constructionsRoot, false);
@@ -77,6 +94,7 @@ namespace Assets.Scripts.Controllers
 
             var constructionObject = go.GetComponent<ConstructionObject>();
             constructionObject.Init(item, id);
+            constructionObject.Manager = this;
             _constructionObjects.Add(constructionObject);
             return constructionObject;
         }

@@ -34,6 +34,8 @@ namespace Assets.Scripts.Models
         public PlayerParams PlayerParams { get; private set; }
         public PlayerInterface Interface { get; private set; }
 
+        public IMoveable CarriedObject { get; private set; }
+
         public bool AutoAimMode { get; set; }
         public AnimalController NearAnimal { get; set; }
 
@@ -209,6 +211,44 @@ namespace Assets.Scripts.Models
             {
                 itemController.Attack();
             }
+            else
+            {
+                CarryOrPlace();
+            }
+        }
+
+        // With empty hands the attack picks up the movable object ahead, and puts down what is carried.
+        private void CarryOrPlace()
+        {
+            if (CarriedObject != null)
+            {
+                CarriedObject.Place();
+                DropToGround(((MonoBehaviour) CarriedObject).transform);
+                CarriedObject = null;
+                return;
+            }
+            var ray = PlayerCamera.ViewportPointToRay(new Vector3(0.5f, 0.5f, 0f));
+            RaycastHit rayHit;
+            if (RaycastIgnorePlayer(ray, out rayHit, UseDistance))
+            {
+                var moveable = rayHit.collider.gameObject.GetComponent<IMoveable>();
+                if (moveable != null && moveable.Grab(this))
+                {
+                    CarriedObject = moveable;
+                }
+            }
+        }
+
+        private static void DropToGround(Transform placed)
+        {
+            var ownColliders = placed.GetComponentsInChildren<Collider>().Where(c => c.enabled).ToList();
+            ownColliders.ForEach(c => c.enabled = false);
+            RaycastHit hit;
+            if (Physics.Raycast(new Ray(placed.position, Vector3.down), out hit, 10f))
+            {
+                placed.position = hit.point;
+            }
+            ownColliders.ForEach(c => c.enabled = true);
         }
 
         public void JumpButtonClicked(GameObject go)

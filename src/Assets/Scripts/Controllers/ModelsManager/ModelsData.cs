@@ -77,6 +77,13 @@ namespace Assets.Scripts.Controllers.ModelsManager
             }
             Items["construction"] = constructions;
 
+            var customConstructions = new Dictionary<string, ItemBase>();
+            foreach (var data in items["construction_custom"].ConvertToDictStringObject())
+            {
+                customConstructions[data.Key] = ItemConstructionCustom.GetModel(data.Value);
+            }
+            Items["construction_custom"] = customConstructions;
+
             var seedsData = items["seeds"].ConvertToDictStringObject();
             var seeds = new Dictionary<string, ItemBase>();
             foreach (var data in seedsData)
@@ -89,7 +96,7 @@ namespace Assets.Scripts.Controllers.ModelsManager
 
             var special = new Dictionary<string, ItemBase>();
             special["fishing_rod"] = RaftBaseHandItem.GetModel(specialData["fishing_rod"]);
-            special["hatchet"] = RaftBaseHandItem.GetModel(specialData["hatchet"]);
+            special["hatchet"] = ItemTool.GetModel(specialData["hatchet"]);
             special["hook"] = RaftBaseHandItem.GetModel(specialData["hook"]);
             special["spear"] = RaftBaseHandItem.GetModel(specialData["spear"]);
             special["building_hammer"] = RaftBaseHandItem.GetModel(specialData["building_hammer"]);

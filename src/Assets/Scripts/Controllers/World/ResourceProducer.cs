@@ -45,11 +45,11 @@ namespace Assets.Scripts.Controllers.World
                     _player.Inventory.Add(itemHolder);
                     string text = string.Format(Localization.Get("item_added_to_inventory"), itemHolder.Amount + " " + Localization.Get(itemHolder.Item.LocalizedName));
 
-                    if (itemHolder.Item.Names.Contains("Wood"))
+                    if (itemHolder.Item.Names.Contains("wood"))
                     {
                         GameManager.DataManager.SocialManager.AchievementsController.Increment(AchievementType.Lumberjack,itemHolder.Amount);
                     }
-                    else if (itemHolder.Item.Names.Contains("Stone"))
+                    else if (itemHolder.Item.Names.Contains("stone"))
                     {
                         GameManager.DataManager.SocialManager.AchievementsController.Increment(AchievementType.Miner,itemHolder.Amount);
                     }

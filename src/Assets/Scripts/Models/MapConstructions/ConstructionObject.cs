@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.World.Base;
 using Assets.Scripts.Models.Items;
 using Assets.Scripts.Models.SaveModels;
 using UnityEngine;
@@ -7,10 +9,13 @@ namespace Assets.Scripts.Models.MapConstructions
 {
     /// <summary>
     /// A placed construction part (foundation, wall, floor...). Its custom parts (windows, doors)
-    /// sit on the ConstructionCustomPartPlacers among its children, by the placer's index.
+    /// sit on the ConstructionCustomPartPlacers among its children, by the placer's index. Hits wear it down;
+    /// a broken part takes its custom parts with it and gives its recipe back as world items.
     /// </summary>
-    public class ConstructionObject : MonoBehaviour
+    public class ConstructionObject : MonoBehaviour, IHitable, IDamageable
     {
+        public ConstructionManager Manager { get; set; }
+
         private ItemConstruction _item;
         private string _id;
 
@@ -50,6 +55,45 @@ namespace Assets.Scripts.Models.MapConstructions
             _customChildren[placerId] = customObject;
         }
 
+        public int GetPlacerId(ConstructionCustomPartPlacer placer)
+        {
+            return _placers.IndexOf(placer);
+        }
+
+        public bool IsPlacerFree(ConstructionCustomPartPlacer placer)
+        {
+            var placerId = GetPlacerId(placer);
+            return placerId >= 0 && (!_customChildren.ContainsKey(placerId) || _customChildren[placerId] == null);
+        }
+
+        public void Hit(ItemBase item, float damageCoeff)
+        {
+            _hp -= item.DamagePoints * damageCoeff;
+            if (_hp <= 0f)
+            {
+                DestroyConstruction();
+            }
+        }
+
+        public MaterialType GetMaterialType()
+        {
+            return MaterialType.Wood;
+        }
+
+        private void DestroyConstruction()
+        {
+            foreach (var customObject in new List<ConstructionCustomObject>(_customChildren.Values))
+            {
+                if (customObject != null)
+                {
+                    customObject.DestroyCustomObject();
+                }
+            }
+            Manager.RemoveConstructionObject(this);
+            Manager.GameManager.LevelManager.Player.CreateWorldObjectFromRecipe(_item);
+            Destroy(gameObject);
+        }
+
         public void CustomChildWasDestroyed(ConstructionCustomObject customObject)
         {
             _customChildren.Remove(customObject.IdInParent);
@@ -83,6 +127,16 @@ namespace Assets.Scripts.Models.MapConstructions
         public float GetHp()
         {
             return _hp;
+        }
+
+        public float GetMaxHp()
+        {
+            return _item.MaxConditionPoints;
+        }
+
+        public bool NeedShowDamage()
+        {
+            return true;
         }
     }
 }

@@ -49,6 +49,12 @@ namespace Assets.Scripts.Models.MultiplayerWorld
             }
         }
 
+        public static void AddResourceSpawner(ResourceProducer spawner, int globalId)
+        {
+            spawner.GlobalId = GetGlobalId(globalId);
+            ResourceSpawnersPool[spawner.GlobalId] = spawner;
+        }
+
         public static void RemoveResourceSpawner(ResourceProducer spawner)
         {
             ResourceProducer registered;

@@ -29,6 +29,7 @@ namespace Assets.Scripts.Models.PlayerItems
         {
             if (_currentItemController != null)
             {
+                _currentItemController.Deselect();
                 UnityEngine.Object.Destroy(_currentItemController);
                 _currentItemController = null;
             }
@@ -45,10 +46,14 @@ namespace Assets.Scripts.Models.PlayerItems
                 {
                     _currentItemController = _player.gameObject.AddComponent<RaftFishingRodController>();
                 }
-                else if (names.Contains("building_hammer") || names.Contains("modern_hammer"))
+                else if (names.Contains("building_hammer") || names.Contains("modern_hammer") || itemHolder.Item is ItemConstructionCustom)
                 {
                     _currentItemController = _player.gameObject.AddComponent<ConstructionItemController>();
                     hudMode = MainHudMode.Construction;
+                }
+                else if (itemHolder.Item is ItemGroundPlaced)
+                {
+                    _currentItemController = _player.gameObject.AddComponent<GroundItemPlacementController>();
                 }
                 else
                 {
@@ -56,7 +61,14 @@ namespace Assets.Scripts.Models.PlayerItems
                 }
                 _currentItemController.Init(_player, itemHolder);
             }
-            _player.Interface.MainHud.SwitchHudMode(hudMode);
+            var hud = _player.Interface.MainHud;
+            hud.SwitchHudMode(hudMode);
+            hud.SetCenterInfoText(itemHolder != null ? Localization.Get(itemHolder.Item.LocalizedName) : string.Empty);
+            // No item of the game takes ammo, so the ammo widget goes away whatever is selected.
+            if (OnAmmoChange != null)
+            {
+                OnAmmoChange(null, 0, -1, null);
+            }
         }
 
         public void RotateClicked()

@@ -1,7 +1,8 @@
 /*
  * The HUD row of the player's quick slots. On Start it finds the game manager and makes one
  * "InventorySlot" per quick slot of the player's inventory, then shows them again whenever the
- * inventory asks for a quick slots refresh.
+ * inventory asks for a quick slots refresh. A click on a slot puts its item in the player's hands,
+ * a second click on the same slot empties them.
  */
 using System.Collections.Generic;
 using Assets.Scripts.Controllers;
@@ -30,6 +31,7 @@ namespace Assets.Scripts.UI.InventoryControllers
                 InventorySlotController slotController = slotObj.GetComponent<InventorySlotController>();
                 slotController.IsQuickSlot = true;
                 slotController.Init(_gameManager, _inventory, i);
+                UIEventListener.Get(slotObj).onClick += OnSlotClicked;
                 Slots.Add(slotController);
             }
             SlotsGrid.Reposition();
@@ -46,6 +48,18 @@ namespace Assets.Scripts.UI.InventoryControllers
                 }
                 slotController.UpdateView();
             }
+        }
+
+        private void OnSlotClicked(GameObject go)
+        {
+            var equipment = _gameManager.LevelManager.Player.PlayerEquipmentController;
+            var itemHolder = go.GetComponent<InventorySlotController>().ItemHolder;
+            var current = equipment.GetCurrentItemController();
+            if (itemHolder != null && current != null && current.SelectedItem == itemHolder)
+            {
+                itemHolder = null;
+            }
+            equipment.SelectItem(itemHolder);
         }
 
         private void Update()

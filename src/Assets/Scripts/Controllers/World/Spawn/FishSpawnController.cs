@@ -71,6 +71,8 @@ namespace Assets.Scripts.Controllers.World.Spawn
 
             foreach (var fish in _fishPool)
             {
+                if (fish.Key == null)
+                    continue;
                 var fishController = fish.Key.GetComponent<FishController>();
                 if (fishController.IsDead || !fish.Value)
                     continue;

@@ -36,7 +36,95 @@ namespace Assets.Scripts.Controllers.World.Spawn
             _resourceProducersRoot = CreateRootObject("ResourceProducersRoot", _poolObjectsRoot.transform);
             _worldItemsRoot = CreateRootObject("WorldItemsRoot", _poolObjectsRoot.transform);
             _animalsRoot = CreateRootObject("AnimalsRoot", _poolObjectsRoot.transform);
+            InitSpawnZones();
         }
+
+        #region Spawn zones
+
+        // Placers farther than this from the player give their objects back to the pool.
+        private const float ActiveDistance = 60f;
+        private const float PlacersCheckInterval = 1f;
+
+        private readonly List<ResourceProducerWorldPlacer> _zoneProducerPlacers = new List<ResourceProducerWorldPlacer>();
+        private readonly List<WorldItemSpawnPlacer> _zoneItemPlacers = new List<WorldItemSpawnPlacer>();
+        private float _placersCheckTimer;
+
+        // Each spawn zone of the level rolls its placers once; the placers near the player get a
+        // pooled object.
+        private void InitSpawnZones()
+        {
+            foreach (var zone in FindObjectsOfType<SpawnZone>())
+            {
+                zone.Init(_gameManager);
+                var producersZone = zone as ResourceProducersSpawnZone;
+                if (producersZone != null)
+                {
+                    _zoneProducerPlacers.AddRange(producersZone.ResourceProducerPlacers);
+                }
+                var itemsZone = zone as WorldItemsSpawnZone;
+                if (itemsZone != null)
+                {
+                    _zoneItemPlacers.AddRange(itemsZone.WorldItemsPlacers);
+                }
+            }
+            UpdatePlacers();
+        }
+
+        private void Update()
+        {
+            _placersCheckTimer -= Time.deltaTime;
+            if (_placersCheckTimer <= 0f)
+            {
+                UpdatePlacers();
+            }
+        }
+
+        private void UpdatePlacers()
+        {
+            _placersCheckTimer = PlacersCheckInterval;
+            var player = _gameManager.LevelManager.Player;
+            if (player == null)
+            {
+                return;
+            }
+            var playerPosition = player.CachedTransform.position;
+            foreach (var placer in _zoneProducerPlacers)
+            {
+                var isNear = (placer.Position - playerPosition).sqrMagnitude < ActiveDistance * ActiveDistance;
+                if (isNear && !_producerPlacers.ContainsKey(placer))
+                {
+                    EnableProducerPlacer(placer);
+                    var producer = _producerPlacers[placer] as ResourceProducer;
+                    if (producer != null)
+                    {
+                        WorldObjectsPool.AddResourceSpawner(producer, -1);
+                    }
+                }
+                else if (!isNear && _producerPlacers.ContainsKey(placer))
+                {
+                    var producer = _producerPlacers[placer] as ResourceProducer;
+                    if (producer != null)
+                    {
+                        WorldObjectsPool.RemoveResourceSpawner(producer);
+                    }
+                    DisableResourceProducer(placer);
+                }
+            }
+            foreach (var placer in _zoneItemPlacers)
+            {
+                var isNear = (placer.Position - playerPosition).sqrMagnitude < ActiveDistance * ActiveDistance;
+                if (isNear && !placer.IsCollected && !_worldItemPlacers.ContainsKey(placer))
+                {
+                    EnableWorldItemPlacer(placer);
+                }
+                else if (!isNear && _worldItemPlacers.ContainsKey(placer))
+                {
+                    DisableWorldItemPlacer(placer);
+                }
+            }
+        }
+
+        #endregion
 
         /// <summary>
         /// Creates game object, that will 

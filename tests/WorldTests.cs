@@ -1,0 +1,248 @@
+using System;
+using System.Linq;
+using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.CraftResources;
+using Assets.Scripts.Controllers.World;
+using Assets.Scripts.Controllers.World.Base;
+using Assets.Scripts.Models;
+using Assets.Scripts.Models.MapConstructions;
+using Assets.Scripts.Models.MultiplayerWorld;
+using Assets.Scripts.Models.PlayerItems.ItemControllers;
+using Assets.Scripts.UI.HUD;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Hands and the world, from a new game on the main island: items equipped from the quick slots, gathering,
+    /// debris, fishing and building. Each test is a fresh machine with no account server to reach.
+    /// </summary>
+    public class WorldTests : IDisposable
+    {
+        private readonly GameStart _start = new GameStart();
+
+        public void Dispose()
+        {
+            _start.Dispose();
+        }
+
+        private static GameManager Game { get { return UnityEngine.Object.FindObjectOfType<GameManager>(); } }
+
+        private static PlayerViewController Player { get { return Game.LevelManager.Player; } }
+
+        private void NewGame()
+        {
+            _start.ToMenu();
+            Click("NewGameButton");
+            Click("YesButton");
+            GameStart.Until(() => Game.CurrentGameState == GameState.LevelInitialized);
+            GameHost.Wait(0.1f);
+        }
+
+        private static void Click(string name)
+        {
+            Assert.Equal("", GameHost.Execute("click " + name));
+        }
+
+        // An item put in a quick slot, as the inventory panel would.
+        private static void PutInQuickSlot(int slot, string item, int amount = 1)
+        {
+            Player.Inventory.QuickSlots[slot] = FactoryManager.ItemHolderFactory.GetItem(item, amount);
+            Player.Inventory.NeedsRefreshQuickSlots = true;
+            GameHost.Frame();
+        }
+
+        private static int Amount(string item)
+        {
+            return Player.Inventory.GetAmountResourceByName(item);
+        }
+
+        private static void StandAt(float x, float z)
+        {
+            Player.CachedTransform.position = new Vector3(x, 0f, z);
+            GameHost.Frame();
+        }
+
+        private static float Achievement(string name)
+        {
+            return Game.DataManager.SocialManager.AchievementsController.GetSerializedJson()[name]["CurrentValue"].n;
+        }
+
+        [Fact]
+        public void AHatchetFromTheQuickSlotsGathersWoodFromTheZonesTreeUntilItIsGoneAndASpearGathersNothing()
+        {
+            NewGame();
+            PutInQuickSlot(1, "hatchet");
+            PutInQuickSlot(2, "spear");
+            var tree = UnityEngine.Object.FindObjectsOfType<ResourceProducer>().Single(p => p.ProducerType == ResourceProducerType.Tree);
+            Assert.Contains(tree, WorldObjectsPool.ResourceSpawnersPool.Values);
+            StandAt(tree.transform.position.x, tree.transform.position.z - 2f);
+            var strength = Player.PlayerStatsManager.UpgradableStats["Strength"].CurrentValue;
+            var agility = Player.PlayerStatsManager.UpgradableStats["Agility"].CurrentValue;
+
+            Click("QuickSlot_2");
+            GameHost.Execute("press Q");
+            Assert.Equal(0, Amount("wood"));
+
+            Click("QuickSlot_1");
+            Assert.Contains("CentralInfoLabel: item_hatchet", GameHost.Show());
+            GameHost.Execute("press Q");
+            var wood = Amount("wood");
+            Assert.InRange(wood, 2, 3);
+            Assert.Equal(wood, Achievement("Lumberjack"));
+            Assert.True(Player.PlayerStatsManager.UpgradableStats["Strength"].CurrentValue > strength);
+            Assert.True(Player.PlayerStatsManager.UpgradableStats["Agility"].CurrentValue > agility);
+
+            for (int i = 0; i < 30 && tree != null; i++)
+            {
+                GameHost.Execute("press Q");
+                GameHost.Wait(0.1f);
+            }
+            GameHost.Wait(1.2f);
+            Assert.True(tree == null);
+            Assert.DoesNotContain(tree, WorldObjectsPool.ResourceSpawnersPool.Values);
+            Assert.InRange(Amount("wood"), 18, 30);
+        }
+
+        private static SwimmingItemController LoneDebris(SwimmingItemType type)
+        {
+            var all = UnityEngine.Object.FindObjectsOfType<SwimmingItemController>();
+            return all.FirstOrDefault(d => d.ItemType == type && all.All(o => o == d || (o.transform.position - d.transform.position).magnitude > 2f));
+        }
+
+        [Fact]
+        public void ATouchOnFloatingDebrisPutsItsWoodInTheInventoryAndRemovesIt()
+        {
+            NewGame();
+            // Debris spawns at two points: a piece of wood that has drifted away from the others.
+            SwimmingItemController debris = null;
+            GameStart.Until(() => (debris = LoneDebris(SwimmingItemType.Wood)) != null);
+            // The player walks to the shore where the debris drifts by.
+            StandAt(debris.transform.position.x, debris.transform.position.z - 1.5f);
+            var screenPoint = Camera.main.WorldToScreenPoint(debris.transform.position);
+
+            Input.SetMouse(true, screenPoint);
+            GameHost.Frame();
+            Input.SetMouse(false, screenPoint);
+            GameHost.Frame();
+
+            Assert.Equal(1, Amount("wood"));
+            Assert.True(debris == null);
+        }
+
+        [Fact]
+        public void TheRodsLineHooksTheNearestFishAndTwoPullsKillItForARawFish()
+        {
+            NewGame();
+            PutInQuickSlot(1, "fishing_rod");
+            Click("QuickSlot_1");
+            // On the shore, the water three steps ahead.
+            StandAt(10f, 3f);
+            var fishSpawn = Game.LevelManager.FishSpawnController;
+            GameStart.Until(() => fishSpawn.NearFish != null);
+            var fish = fishSpawn.NearFish;
+
+            GameHost.Execute("press Q");
+            var rod = (RaftFishingRodController) Player.PlayerEquipmentController.GetCurrentItemController();
+            Assert.True(rod.LineInWater);
+            GameHost.Execute("press Q");
+            Assert.False(fish.IsDead);
+            GameHost.Execute("press Q");
+
+            Assert.True(fish == null);
+            Assert.Equal(1, Amount("raw_fish"));
+            Assert.False(rod.LineInWater);
+        }
+
+        private static Vector3[] Constructions()
+        {
+            return UnityEngine.Object.FindObjectsOfType<ConstructionObject>().Select(c => c.transform.position).OrderBy(p => p.x).ToArray();
+        }
+
+        private static void ChooseConstructionType(string modeButton)
+        {
+            Click("ConstructionTypeButton");
+            Click(modeButton);
+        }
+
+        [Fact]
+        public void AFoundationPlacedWithTheHammerTakesItsRecipeAndIsSavedAndRebuilt()
+        {
+            NewGame();
+            Player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("wood", 5));
+            Player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("rope", 1));
+            PutInQuickSlot(1, "building_hammer");
+            StandAt(-10f, 0f);
+
+            Click("QuickSlot_1");
+            Assert.Equal(MainHudMode.Construction, Player.Interface.MainHud.HudMode);
+            ChooseConstructionType("FoundationModeButton");
+            var screen = GameHost.Show();
+            Assert.Contains("NameLabel: item_wood_foundation", screen);
+            Assert.Contains("CountLabel: 5/4", screen);
+            Assert.Contains("CountLabel: 1/1", screen);
+            Click("CloseWindowButton");
+            Click("RotateButton");
+            var hammer = (ConstructionItemController) Player.PlayerEquipmentController.GetCurrentItemController();
+            Assert.Equal(90f, hammer.Ghost.transform.rotation.eulerAngles.y, 2);
+            GameHost.Execute("press Q");
+
+            Assert.Equal(1, Amount("wood"));
+            Assert.Equal(0, Amount("rope"));
+            var placed = new Vector3(-10f, 0f, 4f);
+            Assert.Contains(placed, Constructions());
+            GameHost.Execute("press Q");
+            Assert.Equal(3, Constructions().Length);
+
+            Click("OptionsButton");
+            Click("SaveButton");
+            Click("YesButton");
+            GameHost.Wait(1f);
+            _start.ToMenu();
+            Click("ContinueGameButton");
+            GameStart.Until(() => Game.CurrentGameState >= GameState.LevelResourcesLoaded && Player != null && Player.Inventory != null);
+            GameHost.Frame();
+
+            Assert.Contains(placed, Constructions());
+            Assert.Equal(3, Constructions().Length);
+            Assert.Equal(1, Amount("wood"));
+        }
+
+        [Fact]
+        public void AWindowSnapsToTheWallsPlacerAndBreakingThemGivesTheirRecipesBack()
+        {
+            NewGame();
+            Player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("wood", 3));
+            Player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("nail", 2));
+            PutInQuickSlot(1, "building_hammer");
+            PutInQuickSlot(2, "wood_window");
+            PutInQuickSlot(3, "hatchet");
+            StandAt(-10f, 0f);
+            Click("QuickSlot_1");
+            ChooseConstructionType("WallModeButton");
+            Click("CloseWindowButton");
+            GameHost.Execute("press Q");
+            var wall = UnityEngine.Object.FindObjectsOfType<ConstructionObject>().Single(c => c.transform.position == new Vector3(-10f, 0f, 4f));
+            Assert.Equal(0, Amount("wood"));
+
+            StandAt(-10f, 2f);
+            Click("QuickSlot_2");
+            GameHost.Execute("press Q");
+            var window = UnityEngine.Object.FindObjectOfType<ConstructionCustomObject>();
+            Assert.Equal("WindowPlacer", window.transform.parent.name);
+            Assert.Null(Player.Inventory.QuickSlots[2]);
+
+            Click("QuickSlot_3");
+            for (int i = 0; i < 20 && wall != null; i++)
+            {
+                GameHost.Execute("press Q");
+            }
+
+            Assert.True(wall == null);
+            var refund = UnityEngine.Object.FindObjectsOfType<WorldItem>().Where(w => (w.transform.position - Player.CachedTransform.position).magnitude < 3f).Select(w => w.ItemHolder.Item.Names[0] + " " + w.ItemHolder.Amount).OrderBy(t => t);
+            Assert.Equal(new[] { "nail 2", "rope 1", "wood 2", "wood 3" }, refund);
+        }
+    }
+}
