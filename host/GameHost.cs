@@ -1,6 +1,6 @@
 // The start: does Unity's part and no more. It names the scenes in build order, creates each scene's root objects
 // from Scenes/NAME.json (the prefab form of stubs/UnityEngine/Resources.cs), loads scene 0 and runs the frames.
-// Commands, one a line: click NAME, press KEY, wait SECONDS, show.
+// Commands, one a line: click NAME, drag NAME NAME, press KEY, wait SECONDS, show.
 using System;
 using System.IO;
 using System.Linq;
@@ -70,6 +70,17 @@ namespace Host
                     UICamera.Click(go);
                     Frame();
                     return "";
+                case "drag":
+                    // "drag FROM TO": an NGUI drag of the active object FROM dropped on TO (names as for click).
+                    var ends = arg.Split(' ');
+                    var from = ends.Length == 2 ? Find(ends[0]) : null;
+                    var to = ends.Length == 2 ? Find(ends[1]) : null;
+                    if (from == null || to == null) return "no active objects " + arg + "\n";
+                    Notify(from, "OnDragStart");
+                    Notify(to, "OnDrop", from);
+                    Notify(from, "OnDragEnd");
+                    Frame();
+                    return "";
                 case "press":
                     var key = (KeyCode)Enum.Parse(typeof(KeyCode), arg, true);
                     Input.SetKey(key, true);
@@ -87,6 +98,16 @@ namespace Host
                 default:
                     return "unknown command: " + parts[0] + "\n";
             }
+        }
+
+        private static GameObject Find(string name)
+        {
+            return UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => ("/" + PathOf(t)).EndsWith("/" + name)).Select(t => t.gameObject).LastOrDefault();
+        }
+
+        private static void Notify(GameObject go, string message, params object[] args)
+        {
+            foreach (var mb in go.GetComponents<MonoBehaviour>()) Engine.Send(mb, message, args);
         }
 
         // An object is named by its name, or by the end of its path (Panel/Button); the newest match wins.

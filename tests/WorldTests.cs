@@ -5,6 +5,7 @@ using Assets.Scripts.Controllers.CraftResources;
 using Assets.Scripts.Controllers.World;
 using Assets.Scripts.Controllers.World.Base;
 using Assets.Scripts.Models;
+using Assets.Scripts.Models.Interactive;
 using Assets.Scripts.Models.MapConstructions;
 using Assets.Scripts.Models.MultiplayerWorld;
 using Assets.Scripts.Models.PlayerItems.ItemControllers;
@@ -168,6 +169,28 @@ namespace Tests
         }
 
         [Fact]
+        public void TheThrownHookLandsInTheWaterAndIsPulledBack()
+        {
+            NewGame();
+            PutInQuickSlot(1, "hook");
+            StandAt(10f, 3f);
+            Click("QuickSlot_1");
+
+            GameHost.Execute("press Q");
+            var hookController = (RaftHookController) Player.PlayerEquipmentController.GetCurrentItemController();
+            var hook = hookController.Hook;
+            GameStart.Until(() => hook.HookState != HookState.FlyForward, 3f);
+            Assert.Equal(HookState.EndPoint, hook.HookState);
+            Assert.InRange(hook.transform.position.z, 5f, 8f);
+            Assert.InRange(hook.transform.position.y, 0.8f, 1.2f);
+            Assert.NotEqual(RaftHookController.HookMode.Stay, hookController.HookState);
+
+            GameHost.Execute("press Q");
+            GameStart.Until(() => hookController.HookState == RaftHookController.HookMode.Stay, 3f);
+            Assert.True(hook == null);
+        }
+
+        [Fact]
         public void AFoundationPlacedWithTheHammerTakesItsRecipeAndIsSavedAndRebuilt()
         {
             NewGame();
@@ -243,6 +266,43 @@ namespace Tests
             Assert.True(wall == null);
             var refund = UnityEngine.Object.FindObjectsOfType<WorldItem>().Where(w => (w.transform.position - Player.CachedTransform.position).magnitude < 3f).Select(w => w.ItemHolder.Item.Names[0] + " " + w.ItemHolder.Amount).OrderBy(t => t);
             Assert.Equal(new[] { "nail 2", "rope 1", "wood 2", "wood 3" }, refund);
+        }
+
+        [Fact]
+        public void ACampfireIsPlacedWhereItsPreviewStandsCarriedElsewhereAndHitUntilItBreaks()
+        {
+            NewGame();
+            PutInQuickSlot(1, "campfire");
+            PutInQuickSlot(2, "hatchet");
+            StandAt(-10f, 0f);
+
+            Click("QuickSlot_1");
+            var preview = ((GroundItemPlacementController) Player.PlayerEquipmentController.GetCurrentItemController()).Preview;
+            Assert.Equal(new Vector3(-10f, 0f, 3f), preview.transform.position);
+            GameHost.Execute("press Q");
+            var campfire = UnityEngine.Object.FindObjectOfType<CampFireInteractive>();
+            Assert.Equal(new Vector3(-10f, 0f, 3f), campfire.transform.position);
+            Assert.Null(Player.Inventory.QuickSlots[1]);
+            Assert.True(preview == null);
+            Assert.Contains(campfire.gameObject, Game.LevelManager.GroundPlacedItemsController.PlacedItems.Keys);
+
+            // The player looks down at it; empty hands pick it up and put it down where they carried it.
+            Player.MoveController.RotationY = -30f;
+            GameHost.Wait(0.2f);
+            GameHost.Execute("press Q");
+            Assert.Same(Player.CarryObjectPoint.transform, campfire.transform.parent);
+            StandAt(-8f, 0f);
+            GameHost.Execute("press Q");
+            Assert.Equal(new Vector3(-8f, 0f, 1.5f), campfire.transform.position);
+            Assert.NotSame(Player.CarryObjectPoint.transform, campfire.transform.parent);
+
+            StandAt(-8f, -1.5f);
+            Click("QuickSlot_2");
+            GameHost.Execute("press Q");
+            Assert.False(campfire == null);
+            GameHost.Execute("press Q");
+            Assert.True(campfire == null);
+            Assert.Empty(Game.LevelManager.GroundPlacedItemsController.PlacedItems);
         }
     }
 }
