@@ -8,7 +8,8 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers
     /// A ground-placed item in hand (a box, campfire, furnace, bed, garden bed). Its preview (the item's
     /// template prefab, moved by its GroundPlacementItemController or, for a garden bed, its
     /// FarmingPlacementController) starts on the ground ahead; an attack puts the item itself there, registers
-    /// it with the level and takes it from the hand.
+    /// it with the level and takes it from the hand. An item whose prefabs the game does not ship is held as a
+    /// plain hand item.
     /// </summary>
     public class GroundItemPlacementController : BaseItemController
     {
@@ -22,6 +23,10 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers
         {
             base.Init(player, selectedItem);
             var item = (ItemGroundPlaced) selectedItem.Item;
+            if (GameResourcesManager.LoadPrefabFromReference(item.TemplatePrefab) == null || GameResourcesManager.LoadPrefabFromReference(item.Prefab) == null)
+            {
+                return;
+            }
             Preview = GameResourcesManager.InstantiateFromReference(item.TemplatePrefab);
             Preview.transform.position = GroundPointAhead();
             var groundPlacement = Preview.GetComponent<GroundPlacementItemController>();
@@ -38,6 +43,11 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers
 
         public override void Attack()
         {
+            if (Preview == null)
+            {
+                base.Attack();
+                return;
+            }
             if (_farmingPlacement != null && !_farmingPlacement.IsReady)
             {
                 return;
