@@ -147,7 +147,7 @@ namespace Tests
             NewGame();
             Player.PlayerEquipmentController.SelectItem(FactoryManager.ItemHolderFactory.GetItem("building_hammer", 1));
 
-            Click("ShowConstructionTypeSelectPanelButton");
+            Click("ConstructionTypeButton");
             Click("ConstructionTypeSelectPanel/Root/WallModeButton");
 
             var hammer = (ConstructionItemController)Player.PlayerEquipmentController.GetCurrentItemController();
