@@ -173,7 +173,7 @@ namespace Tests
         }
 
         [Fact]
-        public void HungerAndThirstFallOverTimeAndTheHudBarsFollow()
+        public void HungerThirstAndOxygenFallOverTimeAndTheHudBarsFollow()
         {
             NewGame();
 
@@ -186,6 +186,12 @@ namespace Tests
             var bars = UnityEngine.Object.FindObjectOfType<UiPlayerLifeStatsView>();
             Assert.Equal(stats.Hunger.CurrentValue / 100f, bars.HungerView.FillSprite.fillAmount, 3);
             Assert.Equal(stats.Thirst.CurrentValue / 100f, bars.ThirstView.FillSprite.fillAmount, 3);
+
+            // With the head under water the oxygen runs out, and its bar shows.
+            Player.CachedTransform.position = new Vector3(0f, -1.5f, 30f);
+            GameHost.Wait(2f);
+            Assert.InRange(stats.O2Level.CurrentValue, 85f, 95f);
+            Assert.True(UnityEngine.Object.FindObjectOfType<UiOxygenLevelView>().RootObj.activeSelf);
         }
 
         [Fact]
