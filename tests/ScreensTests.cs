@@ -51,13 +51,13 @@ namespace Tests
             GameHost.Frame();
         }
 
-        private static UiIngameOptionsView Options { get { return UnityEngine.Object.FindObjectOfType<UiIngameOptionsView>(); } }
 
         [Fact]
         public void TheHelpScreenLoadsTheHelpViewOfAnItemByNameAndBackAndCloseWork()
         {
             NewGame();
-            Send(Options, "OnHelpClicked");
+            Click("OptionsButton");
+            Click("HelpButton");
             Assert.True(Player.MoveController.Locked);
             Assert.Contains("Label: Resource mining", GameHost.Show());
 
@@ -75,6 +75,7 @@ namespace Tests
 
             Click("CloseWindowButton");
             Assert.Null(UnityEngine.Object.FindObjectOfType<UiHelperScreenView>());
+            Click("CloseWindowButton");
             Assert.False(Player.MoveController.Locked);
         }
 
@@ -108,7 +109,8 @@ namespace Tests
             Debug.LogError("first error");
             Debug.LogError("second error");
             var errors = Game.DataManager.GameErrors;
-            Send(Options, "OnErrorLogButtonClicked");
+            Click("OptionsButton");
+            Click("ErrorLogButton");
             Assert.Contains("ErrorsCount: Errors: " + errors.Count, GameHost.Show());
             Assert.Contains("CurrentError: Error: 1\nCurrentErrorType: " + errors[0].Condition + "\n", GameHost.Show());
 

@@ -79,3 +79,15 @@ public class EventDelegate
             if (d._callback != null) d._callback();
     }
 }
+
+// A button wired in its prefab to a handler: on a click it sends functionName, with the button, to target's scripts.
+public class UIButtonMessage : MonoBehaviour
+{
+    public GameObject target;
+    public string functionName;
+
+    private void OnClick()
+    {
+        foreach (var mb in target.GetComponents<MonoBehaviour>()) Engine.Send(mb, functionName, gameObject);
+    }
+}
