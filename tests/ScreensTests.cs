@@ -128,9 +128,9 @@ namespace Tests
             view.Init(Game);
 
             Click("IngameMultiplayerPanel/Root/ButtonsGrid/ConnectToServerButton");
-            foreach (var c in "10.0.0.27") Click("Digit" + (c == '.' ? "Dot" : c.ToString()));
+            foreach (var c in "127.0.0.12") Click("Digit" + (c == '.' ? "Dot" : c.ToString()));
             Click("ClearButton");
-            Assert.Contains("IpAdressLabel: 10.0.0.2\n", GameHost.Show());
+            Assert.Contains("IpAdressLabel: 127.0.0.1\n", GameHost.Show());
             Click("EnterServerIpPanel/Root/ConnectToServerButton");
             Assert.False(UnityEngine.Object.FindObjectOfType<UiEnterServerIpPanel>().IsShowing);
 
