@@ -21,8 +21,9 @@ namespace UnityEngine
         public static void Step(float deltaTime)
         {
             Time.Advance(deltaTime);
-            foreach (var mb in Behaviours().Where(b => !b.started && b.isActiveAndEnabled))
+            foreach (var mb in Behaviours())
             {
+                // Checked one by one: a Start may enable, disable or start others.
                 if (mb.started || !mb.isActiveAndEnabled) continue;
                 mb.started = true;
                 Send(mb, "Start");
@@ -50,7 +51,7 @@ namespace UnityEngine
             _objects.Clear();
             _coroutines.Clear();
             _toDestroy.Clear();
-            Time.Advance(-1f);
+            Time.Reset();
             SceneManagement.SceneManager.Reset();
         }
 
@@ -390,9 +391,14 @@ namespace UnityEngine
         public static float smoothDeltaTime { get; private set; }
         public static int frameCount { get; private set; }
 
+        internal static void Reset()
+        {
+            time = deltaTime = smoothDeltaTime = 0;
+            frameCount = 0;
+        }
+
         internal static void Advance(float dt)
         {
-            if (dt < 0) { time = 0; deltaTime = 0; smoothDeltaTime = 0; frameCount = 0; return; }
             frameCount++;
             time += dt;
             deltaTime = dt;
