@@ -269,6 +269,24 @@ namespace Tests
         }
 
         [Fact]
+        public void AGardenBedIsPlacedFromItsItemWhereThePlayerLooks()
+        {
+            NewGame();
+            PutInQuickSlot(1, "garden_bed");
+            StandAt(-10f, 0f);
+            Player.MoveController.RotationY = -30f;
+
+            Click("QuickSlot_1");
+            GameHost.Wait(0.5f);
+            GameHost.Execute("press Q");
+
+            var bed = UnityEngine.Object.FindObjectsOfType<Assets.Scripts.Controllers.World.Farming.GardenBedController>().Single();
+            Assert.Equal(0f, bed.transform.position.y, 3);
+            Assert.InRange(bed.transform.position.z, 1f, 4f);
+            Assert.Null(Player.Inventory.QuickSlots[1]);
+        }
+
+        [Fact]
         public void ACampfireIsPlacedWhereItsPreviewStandsCarriedElsewhereAndHitUntilItBreaks()
         {
             NewGame();
