@@ -3,8 +3,10 @@ using System.IO;
 using System.Linq;
 using AccountService;
 using Assets.Scripts.Controllers;
+using Assets.Scripts.Models;
 using Host;
 using UnityEngine;
+using Xunit;
 
 namespace Tests
 {
@@ -51,7 +53,21 @@ namespace Tests
             }
         }
 
-        public static void Click(string name) { GameHost.Execute("click " + name); }
+        /// <summary>A new start, run to the menu, then New Game confirmed, until the level is up.</summary>
+        public void NewGame()
+        {
+            ToMenu();
+            Click("NewGameButton");
+            Click("YesButton");
+            Until(() => Game.CurrentGameState == GameState.LevelInitialized);
+            GameHost.Wait(0.1f);
+        }
+
+        public static GameManager Game { get { return UnityEngine.Object.FindObjectOfType<GameManager>(); } }
+
+        public static PlayerViewController Player { get { return Game.LevelManager.Player; } }
+
+        public static void Click(string name) { Assert.Equal("", GameHost.Execute("click " + name)); }
 
         public void Dispose()
         {

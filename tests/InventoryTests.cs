@@ -9,6 +9,8 @@ using Host;
 using UnityEngine;
 using Xunit;
 
+using static Tests.GameStart;
+
 namespace Tests
 {
     /// <summary>
@@ -25,22 +27,9 @@ namespace Tests
             _start.Dispose();
         }
 
-        private static GameManager Game { get { return UnityEngine.Object.FindObjectOfType<GameManager>(); } }
-
-        private static PlayerViewController Player { get { return Game.LevelManager.Player; } }
-
         private static void Run(string command)
         {
             Assert.Equal("", GameHost.Execute(command));
-        }
-
-        private void NewGame()
-        {
-            _start.ToMenu();
-            Run("click NewGameButton");
-            Run("click YesButton");
-            GameStart.Until(() => Game.CurrentGameState == GameState.LevelInitialized);
-            GameHost.Wait(0.1f);
         }
 
         private static void Give(string item, int amount)
@@ -63,7 +52,7 @@ namespace Tests
         [Fact]
         public void AStackDraggedOnAnotherSlotMergesMovesOrSwaps()
         {
-            NewGame();
+            _start.NewGame();
             Give("rope", 15);
             Player.Inventory.Slots[5] = FactoryManager.ItemHolderFactory.GetItem("rope", 10);
             Run("press I");
@@ -85,7 +74,7 @@ namespace Tests
         [Fact]
         public void ACraftTakesItsResourcesAndGivesItsResultAndShortResourcesRefuseIt()
         {
-            NewGame();
+            _start.NewGame();
             Give("seaweed", 4);
             Run("press I");
             Run("click ResourceCategory");
@@ -108,7 +97,7 @@ namespace Tests
         [Fact]
         public void APackBoughtForCapsLandsInTheInventoryAndShortCapsAFullInventoryOrTheStoreRefuse()
         {
-            NewGame();
+            _start.NewGame();
             Run("click OpenShopButton");
             Run("click WatchAdButton");
             Run("click WatchAdButton");
@@ -140,7 +129,7 @@ namespace Tests
         [Fact]
         public void ACampfireBurnsWoodAndCooksRawFish()
         {
-            NewGame();
+            _start.NewGame();
             Give("wood", 3);
             Give("raw_fish", 2);
             for (int i = 0; i < 15; i++) Run("press A");
@@ -160,7 +149,7 @@ namespace Tests
         [Fact]
         public void ABoxKeepsItsItemsOverASave()
         {
-            NewGame();
+            _start.NewGame();
             // What issue 10's placing ends with: the box stands in front of the player, kept with the ground items.
             var placed = GameResourcesManager.InstantiateFromReference("item_box");
             placed.transform.position = new Vector3(0f, 0f, 1.5f);
@@ -190,7 +179,7 @@ namespace Tests
         [Fact]
         public void AGardenBedGrowsAPlantedSeedIntoItsCrop()
         {
-            NewGame();
+            _start.NewGame();
             // What issue 10's placing ends with: the bed stands in front of the player, kept by the farming manager.
             var farming = Game.LevelManager.FarmingManager;
             var bed = farming.PlaceGardenBed(new Vector3(0f, 0f, 1.5f), Vector3.zero, "garden_bed");

@@ -12,6 +12,8 @@ using Host;
 using UnityEngine;
 using Xunit;
 
+using static Tests.GameStart;
+
 namespace Tests
 {
     /// <summary>
@@ -28,38 +30,10 @@ namespace Tests
             _start.Dispose();
         }
 
-        private static GameManager Game { get { return UnityEngine.Object.FindObjectOfType<GameManager>(); } }
-
-        private static PlayerViewController Player { get { return Game.LevelManager.Player; } }
-
-        private static void FramesUntil(Func<bool> done)
-        {
-            GameStart.Until(done);
-        }
-
-        private static void Click(string name)
-        {
-            Assert.Equal("", GameHost.Execute("click " + name));
-        }
-
-        private void StartToMenu()
-        {
-            _start.ToMenu();
-        }
-
-        private void NewGame()
-        {
-            StartToMenu();
-            Click("NewGameButton");
-            Click("YesButton");
-            FramesUntil(() => Game.CurrentGameState == GameState.LevelInitialized);
-            GameHost.Wait(0.1f);
-        }
-
         // Continue, the dead view's load and travel all end in a level whose saved state is back.
         private static void FramesUntilLevel(string scene)
         {
-            FramesUntil(() => Game.LevelManager.CurrentScene == scene && Game.CurrentGameState >= GameState.LevelResourcesLoaded
+            Until(() => Game.LevelManager.CurrentScene == scene && Game.CurrentGameState >= GameState.LevelResourcesLoaded
                               && Player != null && Player.Inventory != null);
             GameHost.Frame();
         }
@@ -91,7 +65,7 @@ namespace Tests
         [Fact]
         public void ANewGameStartsOnTheMainIslandWithAHookTheStartTimeAndThePrePlacedFoundations()
         {
-            NewGame();
+            _start.NewGame();
 
             Assert.Equal("MainIsland", Game.LevelManager.CurrentScene);
             Assert.True(HasHook(Player));
@@ -106,7 +80,7 @@ namespace Tests
         [Fact]
         public void ASaveLivesThroughARestartAndContinueBringsBackThePlayerOnItsIsland()
         {
-            NewGame();
+            _start.NewGame();
             TravelTo("HarborIsland");
             GameHost.Execute("press W");
             var position = Player.CachedTransform.position;
@@ -115,7 +89,7 @@ namespace Tests
             SaveFromOptions();
             GameHost.Wait(1f);
 
-            StartToMenu();
+            _start.ToMenu();
             Click("ContinueGameButton");
             FramesUntilLevel("HarborIsland");
 
@@ -129,7 +103,7 @@ namespace Tests
         [Fact]
         public void TravelKeepsEachIslandsOwnObjects()
         {
-            NewGame();
+            _start.NewGame();
             var mainIslandFoundations = Constructions();
 
             TravelTo("HarborIsland");
@@ -145,7 +119,7 @@ namespace Tests
         [Fact]
         public void LootCratesSpawnOnTheFarLootZonesOfAnIslandOnLoad()
         {
-            NewGame();
+            _start.NewGame();
             TravelTo("LootIsland");
 
             var crates = UnityEngine.Object.FindObjectsOfType<LootInventoryBox>();
@@ -160,7 +134,7 @@ namespace Tests
         [Fact]
         public void ADayPassesOnTheClockAndTheHudShowsTheNewTime()
         {
-            NewGame();
+            _start.NewGame();
             var clock = Game.LevelManager.WorldController.GameTimeController;
             clock.SetCurrentCycleTime(clock.GetFullCycleTime() - 1f);
 
@@ -175,7 +149,7 @@ namespace Tests
         [Fact]
         public void HungerThirstAndOxygenFallOverTimeAndTheHudBarsFollow()
         {
-            NewGame();
+            _start.NewGame();
 
             GameHost.Wait(10f);
 
@@ -197,7 +171,7 @@ namespace Tests
         [Fact]
         public void DeathShowsTheDeadViewWhichLoadsTheLastSave()
         {
-            NewGame();
+            _start.NewGame();
             SaveFromOptions();
             var saved = Player.CachedTransform.position;
             GameHost.Execute("press W");
@@ -220,7 +194,7 @@ namespace Tests
         [Fact]
         public void KeysMoveThePlayerOpenTheInventoryAndUseWhatIsAhead()
         {
-            NewGame();
+            _start.NewGame();
             var start = Player.CachedTransform.position;
 
             GameHost.Execute("press W");

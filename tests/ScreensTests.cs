@@ -10,6 +10,8 @@ using Host;
 using UnityEngine;
 using Xunit;
 
+using static Tests.GameStart;
+
 namespace Tests
 {
     /// <summary>
@@ -27,24 +29,6 @@ namespace Tests
             _start.Dispose();
         }
 
-        private static GameManager Game { get { return UnityEngine.Object.FindObjectOfType<GameManager>(); } }
-
-        private static PlayerViewController Player { get { return Game.LevelManager.Player; } }
-
-        private static void Click(string name)
-        {
-            Assert.Equal("", GameHost.Execute("click " + name));
-        }
-
-        private void NewGame()
-        {
-            _start.ToMenu();
-            Click("NewGameButton");
-            Click("YesButton");
-            GameStart.Until(() => Game.CurrentGameState == GameState.LevelInitialized);
-            GameHost.Wait(0.1f);
-        }
-
         private static void Send(Component target, string handler)
         {
             Engine.Send(target, handler, (object)null);
@@ -55,7 +39,7 @@ namespace Tests
         [Fact]
         public void TheHelpScreenLoadsTheHelpViewOfAnItemByNameAndBackAndCloseWork()
         {
-            NewGame();
+            _start.NewGame();
             Click("OptionsButton");
             Click("HelpButton");
             Assert.True(Player.MoveController.Locked);
@@ -82,7 +66,7 @@ namespace Tests
         [Fact]
         public void TheTutorialStepsForwardAndBackAndItsLastStepHidesIt()
         {
-            NewGame();
+            _start.NewGame();
             Send(Game.DataManager.SaveLoadManager, "ShowTutorial");
             var tutorial = UnityEngine.Object.FindObjectOfType<TutorialHUDPanel>();
             Func<string> step = () => string.Join(",", tutorial.States.Where(s => s.activeInHierarchy).Select(s => s.name));
@@ -105,7 +89,7 @@ namespace Tests
         [Fact]
         public void TheErrorLogPagesThroughTheLoggedErrors()
         {
-            NewGame();
+            _start.NewGame();
             Debug.LogError("first error");
             Debug.LogError("second error");
             var errors = Game.DataManager.GameErrors;
@@ -123,7 +107,7 @@ namespace Tests
         [Fact]
         public void TheMultiplayerMenuTakesAnIpOnTheKeypadAndHostsALocalServer()
         {
-            NewGame();
+            _start.NewGame();
             var view = (UiIngameMultiplayerView)Game.DisplayManager.ShowView("IngameMultiplayerPanel");
             view.Init(Game);
 
@@ -146,7 +130,7 @@ namespace Tests
         [Fact]
         public void TheBuildingHammerOpensTheConstructionTypePanelWhichSetsWhatIsBuilt()
         {
-            NewGame();
+            _start.NewGame();
             Player.PlayerEquipmentController.SelectItem(FactoryManager.ItemHolderFactory.GetItem("building_hammer", 1));
 
             Click("ConstructionTypeButton");

@@ -14,6 +14,8 @@ using Host;
 using UnityEngine;
 using Xunit;
 
+using static Tests.GameStart;
+
 namespace Tests
 {
     /// <summary>
@@ -27,24 +29,6 @@ namespace Tests
         public void Dispose()
         {
             _start.Dispose();
-        }
-
-        private static GameManager Game { get { return UnityEngine.Object.FindObjectOfType<GameManager>(); } }
-
-        private static PlayerViewController Player { get { return Game.LevelManager.Player; } }
-
-        private void NewGame()
-        {
-            _start.ToMenu();
-            Click("NewGameButton");
-            Click("YesButton");
-            GameStart.Until(() => Game.CurrentGameState == GameState.LevelInitialized);
-            GameHost.Wait(0.1f);
-        }
-
-        private static void Click(string name)
-        {
-            Assert.Equal("", GameHost.Execute("click " + name));
         }
 
         // An item put in a quick slot, as the inventory panel would.
@@ -74,7 +58,7 @@ namespace Tests
         [Fact]
         public void AHatchetFromTheQuickSlotsGathersWoodFromTheZonesTreeUntilItIsGoneAndASpearGathersNothing()
         {
-            NewGame();
+            _start.NewGame();
             PutInQuickSlot(1, "hatchet");
             PutInQuickSlot(2, "spear");
             var tree = UnityEngine.Object.FindObjectsOfType<ResourceProducer>().Single(p => p.ProducerType == ResourceProducerType.Tree);
@@ -116,7 +100,7 @@ namespace Tests
         [Fact]
         public void ATouchOnFloatingDebrisPutsItsWoodInTheInventoryAndRemovesIt()
         {
-            NewGame();
+            _start.NewGame();
             // Debris spawns at two points: a piece of wood that has drifted away from the others.
             SwimmingItemController debris = null;
             GameStart.Until(() => (debris = LoneDebris(SwimmingItemType.Wood)) != null);
@@ -136,7 +120,7 @@ namespace Tests
         [Fact]
         public void TheRodsLineHooksTheNearestFishAndTwoPullsKillItForARawFish()
         {
-            NewGame();
+            _start.NewGame();
             PutInQuickSlot(1, "fishing_rod");
             Click("QuickSlot_1");
             // On the shore, the water three steps ahead.
@@ -171,7 +155,7 @@ namespace Tests
         [Fact]
         public void TheThrownHookLandsInTheWaterAndIsPulledBack()
         {
-            NewGame();
+            _start.NewGame();
             PutInQuickSlot(1, "hook");
             StandAt(10f, 3f);
             Click("QuickSlot_1");
@@ -193,7 +177,7 @@ namespace Tests
         [Fact]
         public void AFoundationPlacedWithTheHammerTakesItsRecipeAndIsSavedAndRebuilt()
         {
-            NewGame();
+            _start.NewGame();
             Player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("wood", 5));
             Player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("rope", 1));
             PutInQuickSlot(1, "building_hammer");
@@ -236,7 +220,7 @@ namespace Tests
         [Fact]
         public void AWindowSnapsToTheWallsPlacerAndBreakingThemGivesTheirRecipesBack()
         {
-            NewGame();
+            _start.NewGame();
             Player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("wood", 3));
             Player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("nail", 2));
             PutInQuickSlot(1, "building_hammer");
@@ -271,7 +255,7 @@ namespace Tests
         [Fact]
         public void AGardenBedIsPlacedFromItsItemWhereThePlayerLooks()
         {
-            NewGame();
+            _start.NewGame();
             PutInQuickSlot(1, "garden_bed");
             StandAt(-10f, 0f);
             Player.MoveController.RotationY = -30f;
@@ -289,7 +273,7 @@ namespace Tests
         [Fact]
         public void ACampfireIsPlacedWhereItsPreviewStandsCarriedElsewhereAndHitUntilItBreaks()
         {
-            NewGame();
+            _start.NewGame();
             PutInQuickSlot(1, "campfire");
             PutInQuickSlot(2, "hatchet");
             StandAt(-10f, 0f);
