@@ -27,11 +27,7 @@ namespace Assets.Scripts.Models.MultiplayerWorld
 
         public static void RemoveWorldItem(WorldItem worldItem)
         {
-            WorldItem registered;
-            if (WorldItemsPool.TryGetValue(worldItem.GlobalId, out registered) && registered == worldItem)
-            {
-                WorldItemsPool.Remove(worldItem.GlobalId);
-            }
+            Remove(WorldItemsPool, worldItem.GlobalId, worldItem);
         }
 
         public static void AddGroundPlacedItem(IBaseInteractive item, int globalId)
@@ -42,11 +38,7 @@ namespace Assets.Scripts.Models.MultiplayerWorld
 
         public static void RemoveGroundPlacedItem(IBaseInteractive item)
         {
-            IBaseInteractive registered;
-            if (GroundPlacedItemsPool.TryGetValue(item.GlobalId, out registered) && registered == item)
-            {
-                GroundPlacedItemsPool.Remove(item.GlobalId);
-            }
+            Remove(GroundPlacedItemsPool, item.GlobalId, item);
         }
 
         public static void AddResourceSpawner(ResourceProducer spawner, int globalId)
@@ -57,11 +49,7 @@ namespace Assets.Scripts.Models.MultiplayerWorld
 
         public static void RemoveResourceSpawner(ResourceProducer spawner)
         {
-            ResourceProducer registered;
-            if (ResourceSpawnersPool.TryGetValue(spawner.GlobalId, out registered) && registered == spawner)
-            {
-                ResourceSpawnersPool.Remove(spawner.GlobalId);
-            }
+            Remove(ResourceSpawnersPool, spawner.GlobalId, spawner);
         }
 
         public static void ClearWorld()
@@ -71,6 +59,16 @@ namespace Assets.Scripts.Models.MultiplayerWorld
             ResourceSpawnersPool.Clear();
             AnimalsPool.Clear();
             _currentFreeId = 1;
+        }
+
+        // Only the object registered under its id leaves the pool, not a later one that took the id over.
+        private static void Remove<T>(Dictionary<int, T> pool, int globalId, T item) where T : class
+        {
+            T registered;
+            if (pool.TryGetValue(globalId, out registered) && ReferenceEquals(registered, item))
+            {
+                pool.Remove(globalId);
+            }
         }
 
         private static int GetGlobalId(int globalId)
