@@ -1,6 +1,6 @@
 // The start: does Unity's part and no more. It names the scenes in build order, creates each scene's root objects
 // from Scenes/NAME.json (the prefab form of stubs/UnityEngine/Resources.cs), loads scene 0 and runs the frames.
-// Commands, one a line: click NAME, drag FROM TO, press KEY, wait SECONDS, show.
+// Commands, one a line: click NAME, drag FROM TO, press KEY, touch X Y [X2 Y2], wait SECONDS, show.
 using System;
 using System.IO;
 using System.Linq;
@@ -86,6 +86,19 @@ namespace Host
                     Input.SetKey(key, true);
                     Frame();
                     Input.SetKey(key, false);
+                    Frame();
+                    return "";
+                case "touch":
+                    // "touch X Y [X2 Y2]": a finger (the mouse button) goes down at screen point X Y, moves to X2 Y2, and lifts.
+                    var p = arg.Split(' ').Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                    Input.SetMouse(true, new Vector3(p[0], p[1], 0));
+                    Frame();
+                    if (p.Length > 3)
+                    {
+                        Input.SetMouse(true, new Vector3(p[2], p[3], 0));
+                        Frame();
+                    }
+                    Input.SetMouse(false, Input.mousePosition);
                     Frame();
                     return "";
                 case "wait":

@@ -53,14 +53,16 @@ namespace Tests
             }
         }
 
-        /// <summary>A new start, run to the menu, then New Game confirmed, until the level is up.</summary>
-        public void NewGame()
+        /// <summary>A new start, run to the menu, then New Game confirmed, until the level is up; the tutorial that
+        /// a new game opens is stepped to its end unless it is kept.</summary>
+        public void NewGame(bool keepTutorial = false)
         {
             ToMenu();
             Click("NewGameButton");
             Click("YesButton");
             Until(() => Game.CurrentGameState == GameState.LevelInitialized);
             GameHost.Wait(0.1f);
+            while (!keepTutorial && UnityEngine.Object.FindObjectOfType<Assets.Scripts.UI.HUD.TutorialHUDPanel>().IsShowing) Click("TutorialHUDPanel/Root/NextButton");
         }
 
         public static GameManager Game { get { return UnityEngine.Object.FindObjectOfType<GameManager>(); } }

@@ -189,6 +189,30 @@ namespace Tests
             Assert.Equal(100f, Player.PlayerStatsManager.Health.CurrentValue);
             Assert.Equal(saved, Player.CachedTransform.position);
             Assert.Null(UnityEngine.Object.FindObjectOfType<UiDeadView>());
+
+            // The options' load view loads it too, and the level it leaves keeps no HUD of its own behind.
+            GameHost.Execute("press W");
+            Click("OptionsButton");
+            Click("LoadButton");
+            Click("LoadGameButton");
+            FramesUntilLevel("MainIsland");
+            Assert.Equal(saved, Player.CachedTransform.position);
+            Assert.Single(UnityEngine.Object.FindObjectsOfType<PlayerMainHUD>());
+            Assert.Single(UnityEngine.Object.FindObjectsOfType<UiIngameOptionsView>());
+        }
+
+        [Fact]
+        public void TheStatsPanelFromTheOptionsListsTheUpgradableSkills()
+        {
+            _start.NewGame();
+            Player.PlayerStatsManager.UpgradableStats["Strength"].AddPoints(0.05f);
+            Click("OptionsButton");
+            Click("StatsButton");
+
+            var screen = GameHost.Show();
+            foreach (var skill in new[] { "Strength", "Agility", "Luck", "Craft" })
+                Assert.Contains("StatTitle: " + skill + "\nStatLevelInfo: Level 1\n", screen);
+            Assert.Contains("StatTitle: Strength\nStatLevelInfo: Level 1\nStatProgressInfo: 0/", screen);
         }
 
         [Fact]

@@ -16,9 +16,7 @@ namespace Tests
 {
     /// <summary>
     /// The remaining screens of a level, from a new game: help, tutorial, error log, the multiplayer menu and the
-    /// construction type panel. No button of the in-game options reaches the help or the error log, and nothing calls
-    /// SaveLoadManager.ShowTutorial: those openers are sent as messages by name (as Unity's SendMessage reaches them);
-    /// nothing in the game opens the multiplayer menu, so the test shows its view as the other in-game views are shown.
+    /// construction type panel.
     /// </summary>
     public class ScreensTests : IDisposable
     {
@@ -28,13 +26,6 @@ namespace Tests
         {
             _start.Dispose();
         }
-
-        private static void Send(Component target, string handler)
-        {
-            Engine.Send(target, handler, (object)null);
-            GameHost.Frame();
-        }
-
 
         [Fact]
         public void TheHelpScreenLoadsTheHelpViewOfAnItemByNameAndBackAndCloseWork()
@@ -66,8 +57,7 @@ namespace Tests
         [Fact]
         public void TheTutorialStepsForwardAndBackAndItsLastStepHidesIt()
         {
-            _start.NewGame();
-            Send(Game.DataManager.SaveLoadManager, "ShowTutorial");
+            _start.NewGame(keepTutorial: true);
             var tutorial = UnityEngine.Object.FindObjectOfType<TutorialHUDPanel>();
             Func<string> step = () => string.Join(",", tutorial.States.Where(s => s.activeInHierarchy).Select(s => s.name));
             Assert.Equal("Step1", step());
@@ -108,8 +98,9 @@ namespace Tests
         public void TheMultiplayerMenuTakesAnIpOnTheKeypadAndHostsALocalServer()
         {
             _start.NewGame();
-            var view = (UiIngameMultiplayerView)Game.DisplayManager.ShowView("IngameMultiplayerPanel");
-            view.Init(Game);
+            Click("OptionsButton");
+            Click("MultiplayerButton");
+            var view = UnityEngine.Object.FindObjectOfType<UiIngameMultiplayerView>();
 
             Click("IngameMultiplayerPanel/Root/ButtonsGrid/ConnectToServerButton");
             foreach (var c in "127.0.0.12") Click("Digit" + (c == '.' ? "Dot" : c.ToString()));

@@ -258,7 +258,8 @@ namespace Tests
             _start.NewGame();
             PutInQuickSlot(1, "garden_bed");
             StandAt(-10f, 0f);
-            Player.MoveController.RotationY = -30f;
+            // A finger moved down on the right half of the screen turns the view down at the ground.
+            GameHost.Execute("touch 900 400 900 300");
 
             Click("QuickSlot_1");
             GameHost.Wait(0.5f);
@@ -289,7 +290,7 @@ namespace Tests
             Assert.Contains(campfire.gameObject, Game.LevelManager.GroundPlacedItemsController.PlacedItems.Keys);
 
             // The player looks down at it; empty hands pick it up and put it down where they carried it.
-            Player.MoveController.RotationY = -30f;
+            GameHost.Execute("touch 900 400 900 340");
             GameHost.Wait(0.2f);
             GameHost.Execute("press Q");
             Assert.Same(Player.CarryObjectPoint.transform, campfire.transform.parent);

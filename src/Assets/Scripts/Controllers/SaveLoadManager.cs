@@ -111,6 +111,7 @@ namespace Assets.Scripts.Controllers
 
                         CreateWorldModel(string.Empty);
                         UpdateWorldModel();
+                        ShowTutorial();
                     }
                     break;
                 case LoadManagerState.LoadingGame:

@@ -14,6 +14,8 @@ namespace Assets.Scripts.UI.Menu {
         }
 
         public void LoadGameButtonClicked(GameObject go) {
+            GameManager.LevelManager.ClearAllSubmanagers();
+            GameManager.DisplayManager.ClearUi();
             GameManager.DisplayManager.LoaderScreen.Show();
             GameManager.DataManager.SaveLoadManager.LoadGame();
             Hide();

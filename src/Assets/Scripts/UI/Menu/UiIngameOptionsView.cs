@@ -58,6 +58,18 @@ namespace Assets.Scripts.UI.Menu
             view.Init(GameManager);
         }
 
+        private void OnStatsClicked(GameObject go) {
+            var view = GameManager.DisplayManager.ShowView("CharacterStatsPanel");
+            view.Init(GameManager);
+            Hide();
+        }
+
+        private void OnMultiplayerClicked(GameObject go) {
+            var view = GameManager.DisplayManager.ShowView("IngameMultiplayerPanel");
+            view.Init(GameManager);
+            Hide();
+        }
+
         private void OnRespawnClicked(GameObject go) {
             GameManager.LevelManager.Player.RespawnController.Respawn();
             Hide();
