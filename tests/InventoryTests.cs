@@ -95,6 +95,22 @@ namespace Tests
         }
 
         [Fact]
+        public void ALearnedBlueprintIsLearnedAgainAfterASave()
+        {
+            _start.NewGame();
+            Assert.True(Player.Interface.InventoryPanel.CraftPanel.AddLearnedItem(FactoryManager.ItemBasePool.GetItem("wood_window")));
+            Run("click OptionsButton");
+            Run("click SaveButton");
+            Run("click YesButton");
+
+            _start.ToMenu();
+            Run("click ContinueGameButton");
+            GameStart.Until(() => Game.CurrentGameState >= GameState.LevelResourcesLoaded && Player != null && Player.Inventory != null);
+            GameHost.Wait(0.1f);
+            Assert.Equal(new[] { "wood_window" }, Player.Interface.InventoryPanel.CraftPanel.LearnedItemsOnly.Select(i => i.Names[0]));
+        }
+
+        [Fact]
         public void APackBoughtForCapsLandsInTheInventoryAndShortCapsAFullInventoryOrTheStoreRefuse()
         {
             _start.NewGame();

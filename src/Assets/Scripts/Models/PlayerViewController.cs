@@ -111,6 +111,7 @@ namespace Assets.Scripts.Models
             model.Stats = PlayerStatsManager.GetStatsModel();
             model.Skills = PlayerStatsManager.GetSkillsModel();
             model.PlayerInventory = Inventory.GetModel();
+            model.LearnedItems = Interface.InventoryPanel.CraftPanel.GetLearnedItems();
             return model;
         }
 
@@ -135,6 +136,8 @@ namespace Assets.Scripts.Models
 
             PlayerStatsManager.RestoreFromModel(model.Stats, model.Skills);
             RestoreInventory(model.PlayerInventory);
+            // The craft panel was made in Init, before the level's save is applied.
+            Interface.InventoryPanel.CraftPanel.AddLearnedItems(model.LearnedItems);
         }
 
         private void RestoreInventory(PlayerInventorySaveModel model)

@@ -16,5 +16,25 @@ namespace Assets.Scripts.Models.SaveModels
                 Items.Add(item);
             }
         }
+        public ListItemBaseSaveModel(JSONObject jsonObj)
+        {
+            Items = new List<ItemHolderSaveModel>();
+            if (jsonObj != null)
+            {
+                foreach (var item in jsonObj.list)
+                {
+                    Items.Add(new ItemHolderSaveModel(item));
+                }
+            }
+        }
+        public JSONObject GetSerializedJson()
+        {
+            JSONObject items = new JSONObject(JSONObject.Type.ARRAY);
+            foreach (var item in Items)
+            {
+                items.Add(item.GetSerializedJson());
+            }
+            return items;
+        }
     }
 }

@@ -19,6 +19,7 @@ namespace Assets.Scripts.Models.SaveModels
         public Dictionary<string, float> Stats;
         public Dictionary<string, float> Skills;
         public PlayerInventorySaveModel PlayerInventory;
+        public ListItemBaseSaveModel LearnedItems = new ListItemBaseSaveModel(new List<string>());
         public PlayerSaveModel(JSONObject jsonObj)
         {
             SaveVersion = MyJsonHelper.GetIntField(jsonObj, "SaveVersion", 1);
@@ -33,6 +34,7 @@ namespace Assets.Scripts.Models.SaveModels
             Stats = MyJsonHelper.GetDictStringFloat(jsonObj, "Stats");
             Skills = MyJsonHelper.GetDictStringFloat(jsonObj, "Skills");
             PlayerInventory = new PlayerInventorySaveModel(jsonObj["PlayerInventory"]);
+            LearnedItems = new ListItemBaseSaveModel(jsonObj["LearnedItems"]);
         }
         public PlayerSaveModel() { }
         public JSONObject GetSerializedJson()
@@ -50,6 +52,7 @@ namespace Assets.Scripts.Models.SaveModels
             MyJsonHelper.AddDictionaryStringFloat(saveJsonObject, Stats, "Stats");
             MyJsonHelper.AddDictionaryStringFloat(saveJsonObject, Skills, "Skills");
             saveJsonObject.AddField("PlayerInventory", PlayerInventory.GetSerializedJson());
+            saveJsonObject.AddField("LearnedItems", LearnedItems.GetSerializedJson());
             return saveJsonObject;
         }
     }
