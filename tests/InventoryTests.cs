@@ -72,6 +72,20 @@ namespace Tests
         }
 
         [Fact]
+        public void ClothingDraggedOnItsEquipmentSlotIsWornAndAnotherSlotRefusesIt()
+        {
+            _start.NewGame();
+            Give("hat", 1);
+            Run("press I");
+
+            Run("drag PlayerInventoryPanel/SlotsGrid/Slot_1 Equipment/BodySlot");
+            Assert.Equal("hat 1", Slot(Player.Inventory, 1));
+            Run("drag PlayerInventoryPanel/SlotsGrid/Slot_1 Equipment/HeadSlot");
+            Assert.Equal("-", Slot(Player.Inventory, 1));
+            Assert.Equal("hat 1", Stack(Player.Inventory.HatSlot));
+        }
+
+        [Fact]
         public void ACraftTakesItsResourcesAndGivesItsResultAndShortResourcesRefuseIt()
         {
             _start.NewGame();

@@ -84,6 +84,13 @@ namespace Assets.Scripts.Controllers.ModelsManager
             }
             Items["construction_custom"] = customConstructions;
 
+            var clothes = new Dictionary<string, ItemBase>();
+            foreach (var data in items["clothing"].ConvertToDictStringObject())
+            {
+                clothes[data.Key] = ItemClothing.GetModel(data.Value);
+            }
+            Items["clothing"] = clothes;
+
             var seedsData = items["seeds"].ConvertToDictStringObject();
             var seeds = new Dictionary<string, ItemBase>();
             foreach (var data in seedsData)
