@@ -132,6 +132,15 @@ namespace Tests
         }
 
         [Fact]
+        public void TheLootCratesOfTheFirstDayHoldOnlyItemsOfTheGame()
+        {
+            _start.NewGame();
+            TravelTo("LootIsland");
+
+            Assert.DoesNotContain(Game.DataManager.GameErrors, e => e.Condition.StartsWith("Item not found"));
+        }
+
+        [Fact]
         public void ADayPassesOnTheClockAndTheHudShowsTheNewTime()
         {
             _start.NewGame();

@@ -108,6 +108,9 @@ namespace Assets.Scripts.Controllers.ModelsManager
             special["spear"] = RaftBaseHandItem.GetModel(specialData["spear"]);
             special["building_hammer"] = RaftBaseHandItem.GetModel(specialData["building_hammer"]);
             special["modern_hammer"] = RaftBaseHandItem.GetModel(specialData["modern_hammer"]);
+            special["stone_hatchet"] = ItemTool.GetModel(specialData["stone_hatchet"]);
+            special["metal_hatchet"] = ItemTool.GetModel(specialData["metal_hatchet"]);
+            special["ammo_colt"] = ItemAmmo.GetModel(specialData["ammo_colt"]);
             Items["special"] = special;
 
 
