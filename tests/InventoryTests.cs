@@ -125,6 +125,26 @@ namespace Tests
         }
 
         [Fact]
+        public void TheInteractiveHudOfABoxListsRealItemsAndCraftsOne()
+        {
+            _start.NewGame();
+            var placed = GameResourcesManager.InstantiateFromReference("item_box");
+            placed.transform.position = new Vector3(0f, 0f, 1.5f);
+            Game.LevelManager.GroundPlacedItemsController.ItemPlaced(FactoryManager.ItemBasePool.GetItem("item_box"), placed);
+            Give("metal_scrap", 1);
+            Run("press E");
+            Run("click DevicesButton");
+            Run("click EnviromentButton");
+            Run("click CraftResourcesButton");
+
+            Run("click InteractiveHudSlot 3");
+            Run("click BottomPartClickable");
+            GameHost.Wait(2.5f);
+            Assert.Equal(0, Player.Inventory.GetAmountResourceByName("metal_scrap"));
+            Assert.Equal(1, Player.Inventory.GetAmountResourceByName("tincan"));
+        }
+
+        [Fact]
         public void APackBoughtForCapsLandsInTheInventoryAndShortCapsAFullInventoryOrTheStoreRefuse()
         {
             _start.NewGame();
