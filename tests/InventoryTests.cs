@@ -72,6 +72,20 @@ namespace Tests
         }
 
         [Fact]
+        public void ClothingDraggedOnItsEquipmentSlotIsWornAndAnotherSlotRefusesIt()
+        {
+            _start.NewGame();
+            Give("hat", 1);
+            Run("press I");
+
+            Run("drag PlayerInventoryPanel/SlotsGrid/Slot_1 Equipment/BodySlot");
+            Assert.Equal("hat 1", Slot(Player.Inventory, 1));
+            Run("drag PlayerInventoryPanel/SlotsGrid/Slot_1 Equipment/HeadSlot");
+            Assert.Equal("-", Slot(Player.Inventory, 1));
+            Assert.Equal("hat 1", Stack(Player.Inventory.HatSlot));
+        }
+
+        [Fact]
         public void ACraftTakesItsResourcesAndGivesItsResultAndShortResourcesRefuseIt()
         {
             _start.NewGame();
@@ -92,6 +106,42 @@ namespace Tests
             Run("click StartCraftButton");
             Assert.Null(Player.CraftController.CurrentCraft);
             Assert.Equal(2, Player.Inventory.GetAmountResourceByName("rope"));
+        }
+
+        [Fact]
+        public void ALearnedBlueprintIsLearnedAgainAfterASave()
+        {
+            _start.NewGame();
+            Assert.True(Player.Interface.InventoryPanel.CraftPanel.AddLearnedItem(FactoryManager.ItemBasePool.GetItem("wood_window")));
+            Run("click OptionsButton");
+            Run("click SaveButton");
+            Run("click YesButton");
+
+            _start.ToMenu();
+            Run("click ContinueGameButton");
+            GameStart.Until(() => Game.CurrentGameState >= GameState.LevelResourcesLoaded && Player != null && Player.Inventory != null);
+            GameHost.Wait(0.1f);
+            Assert.Equal(new[] { "wood_window" }, Player.Interface.InventoryPanel.CraftPanel.LearnedItemsOnly.Select(i => i.Names[0]));
+        }
+
+        [Fact]
+        public void TheInteractiveHudOfABoxListsRealItemsAndCraftsOne()
+        {
+            _start.NewGame();
+            var placed = GameResourcesManager.InstantiateFromReference("item_box");
+            placed.transform.position = new Vector3(0f, 0f, 1.5f);
+            Game.LevelManager.GroundPlacedItemsController.ItemPlaced(FactoryManager.ItemBasePool.GetItem("item_box"), placed);
+            Give("metal_scrap", 1);
+            Run("press E");
+            Run("click DevicesButton");
+            Run("click EnviromentButton");
+            Run("click CraftResourcesButton");
+
+            Run("click InteractiveHudSlot 3");
+            Run("click BottomPartClickable");
+            GameHost.Wait(2.5f);
+            Assert.Equal(0, Player.Inventory.GetAmountResourceByName("metal_scrap"));
+            Assert.Equal(1, Player.Inventory.GetAmountResourceByName("tincan"));
         }
 
         [Fact]
