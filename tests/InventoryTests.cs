@@ -49,6 +49,26 @@ namespace Tests
 
         private static int Money { get { return Game.GameMoney.GetMoneyAmount(); } }
 
+        // What issue 10's placing ends with: a box stands in front of the player, kept with the ground items.
+        private static void PlaceBoxAhead()
+        {
+            var placed = GameResourcesManager.InstantiateFromReference("item_box");
+            placed.transform.position = new Vector3(0f, 0f, 1.5f);
+            Game.LevelManager.GroundPlacedItemsController.ItemPlaced(FactoryManager.ItemBasePool.GetItem("item_box"), placed);
+        }
+
+        // A save from the in-game options, a new start of the program, and Continue until the level is back.
+        private void SaveRestartContinue()
+        {
+            Run("click OptionsButton");
+            Run("click SaveButton");
+            Run("click YesButton");
+            _start.ToMenu();
+            Run("click ContinueGameButton");
+            GameStart.Until(() => Game.CurrentGameState >= GameState.LevelResourcesLoaded && Player != null && Player.Inventory != null);
+            GameHost.Wait(0.1f);
+        }
+
         [Fact]
         public void AStackDraggedOnAnotherSlotMergesMovesOrSwaps()
         {
@@ -113,14 +133,7 @@ namespace Tests
         {
             _start.NewGame();
             Assert.True(Player.Interface.InventoryPanel.CraftPanel.AddLearnedItem(FactoryManager.ItemBasePool.GetItem("wood_window")));
-            Run("click OptionsButton");
-            Run("click SaveButton");
-            Run("click YesButton");
-
-            _start.ToMenu();
-            Run("click ContinueGameButton");
-            GameStart.Until(() => Game.CurrentGameState >= GameState.LevelResourcesLoaded && Player != null && Player.Inventory != null);
-            GameHost.Wait(0.1f);
+            SaveRestartContinue();
             Assert.Equal(new[] { "wood_window" }, Player.Interface.InventoryPanel.CraftPanel.LearnedItemsOnly.Select(i => i.Names[0]));
         }
 
@@ -128,9 +141,7 @@ namespace Tests
         public void TheInteractiveHudOfABoxListsRealItemsAndCraftsOne()
         {
             _start.NewGame();
-            var placed = GameResourcesManager.InstantiateFromReference("item_box");
-            placed.transform.position = new Vector3(0f, 0f, 1.5f);
-            Game.LevelManager.GroundPlacedItemsController.ItemPlaced(FactoryManager.ItemBasePool.GetItem("item_box"), placed);
+            PlaceBoxAhead();
             Give("metal_scrap", 1);
             Run("press E");
             Run("click DevicesButton");
@@ -200,23 +211,13 @@ namespace Tests
         public void ABoxKeepsItsItemsOverASave()
         {
             _start.NewGame();
-            // What issue 10's placing ends with: the box stands in front of the player, kept with the ground items.
-            var placed = GameResourcesManager.InstantiateFromReference("item_box");
-            placed.transform.position = new Vector3(0f, 0f, 1.5f);
-            Game.LevelManager.GroundPlacedItemsController.ItemPlaced(FactoryManager.ItemBasePool.GetItem("item_box"), placed);
+            PlaceBoxAhead();
             Give("rope", 10);
             Run("press E");
             Run("drag PlayerInventoryPanel/SlotsGrid/Slot_1 InventoryBoxPanel/SlotsGrid/Slot_0");
             Assert.Equal("-", Slot(Player.Inventory, 1));
             Run("click InteractiveHUDPanel/Background");
-            Run("click OptionsButton");
-            Run("click SaveButton");
-            Run("click YesButton");
-
-            _start.ToMenu();
-            Run("click ContinueGameButton");
-            GameStart.Until(() => Game.CurrentGameState >= GameState.LevelResourcesLoaded && Player != null && Player.Inventory != null);
-            GameHost.Wait(0.1f);
+            SaveRestartContinue();
             Run("press E");
             var box = UnityEngine.Object.FindObjectsOfType<InventoryBox>().Single(b => b.GetType() == typeof(InventoryBox));
             Assert.Equal("rope 10", Slot(box.GetInventory(), 0));
