@@ -114,7 +114,7 @@ namespace Tests
             Run("click ResourceCategory");
             Run("click CraftSlot 1");
             Run("click PlusButton");
-            Assert.Contains("RecipeLabel_0: item_seaweed 4 (4)", GameHost.Show());
+            Assert.Contains("RecipeLabel_0: Seaweed 4 (4)", GameHost.Show());
 
             Run("click StartCraftButton");
             Assert.Equal(0, Player.Inventory.GetAmountResourceByName("seaweed"));

@@ -72,7 +72,7 @@ namespace Tests
             Assert.Equal(0, Amount("wood"));
 
             Click("QuickSlot_1");
-            Assert.Contains("CentralInfoLabel: item_hatchet", GameHost.Show());
+            Assert.Contains("CentralInfoLabel: Hatchet", GameHost.Show());
             GameHost.Execute("press Q");
             var wood = Amount("wood");
             Assert.InRange(wood, 2, 3);
@@ -187,7 +187,7 @@ namespace Tests
             Assert.Equal(MainHudMode.Construction, Player.Interface.MainHud.HudMode);
             ChooseConstructionType("FoundationModeButton");
             var screen = GameHost.Show();
-            Assert.Contains("NameLabel: item_wood_foundation", screen);
+            Assert.Contains("NameLabel: Wooden foundation", screen);
             Assert.Contains("CountLabel: 5/4", screen);
             Assert.Contains("CountLabel: 1/1", screen);
             Click("CloseWindowButton");
