@@ -66,5 +66,29 @@ namespace Assets.Scripts.Models.Items
         public Dictionary<string, int> LeaveAfterUse { get; protected set; }
 
         public bool IsPackage { get; protected set; }
+
+        // The keys that the item data gives every craftable item: names, texts, icon, prefab, price, craft and stack values.
+        protected void ReadCommonFields(JSONObject jsonObj)
+        {
+            Names = jsonObj.GetListStringField("names");
+            LocalizedName = jsonObj.GetStringField("localized_name");
+            Icon = jsonObj.GetStringField("icon");
+            Prefab = jsonObj.GetStringField("prefab");
+
+            string localizedDesc = jsonObj.GetStringField("localized_description");
+            if (!string.IsNullOrEmpty(localizedDesc))
+            {
+                LocalizedDescription = localizedDesc;
+            }
+
+            ShopPrice = new Controllers.LockedData.LockedInt();
+            ShopPrice.Value = jsonObj.GetIntField("shop_price");
+            CraftTime = jsonObj.GetFloatField("craft_time");
+            CraftPointsToLearn = jsonObj.GetFloatField("craft_points_to_learn");
+            NeedWorkbench = jsonObj.GetBoolField("need_workbench");
+            IsStackable = jsonObj.GetBoolField("is_stackable");
+            MaxInSlot = jsonObj.GetIntField("max_in_slot", 1);
+            Recipe = jsonObj.GetDictStringInt("recipe");
+        }
     }
 }
