@@ -65,6 +65,33 @@ namespace Tests
             while (!keepTutorial && UnityEngine.Object.FindObjectOfType<Assets.Scripts.UI.HUD.TutorialHUDPanel>().IsShowing) Click("TutorialHUDPanel/Root/NextButton");
         }
 
+        /// <summary>A save from the in-game options.</summary>
+        public static void SaveFromOptions()
+        {
+            Click("OptionsButton");
+            Click("SaveButton");
+            Click("YesButton");
+        }
+
+        /// <summary>Frames until the level of a scene is up with its saved state back: after continue, a load or travel.</summary>
+        public static void FramesUntilLevel(string scene)
+        {
+            Until(() => Game.LevelManager.CurrentScene == scene && Game.CurrentGameState >= GameState.LevelResourcesLoaded
+                              && Player != null && Player.Inventory != null);
+            GameHost.Frame();
+        }
+
+        /// <summary>A save from the in-game options, a new start of the program, and Continue until the level is back.</summary>
+        public void SaveRestartContinue()
+        {
+            var scene = Game.LevelManager.CurrentScene;
+            SaveFromOptions();
+            GameHost.Wait(1f);
+            ToMenu();
+            Click("ContinueGameButton");
+            FramesUntilLevel(scene);
+        }
+
         public static GameManager Game { get { return UnityEngine.Object.FindObjectOfType<GameManager>(); } }
 
         public static PlayerViewController Player { get { return Game.LevelManager.Player; } }

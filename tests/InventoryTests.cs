@@ -57,18 +57,6 @@ namespace Tests
             Game.LevelManager.GroundPlacedItemsController.ItemPlaced(FactoryManager.ItemBasePool.GetItem("item_box"), placed);
         }
 
-        // A save from the in-game options, a new start of the program, and Continue until the level is back.
-        private void SaveRestartContinue()
-        {
-            Run("click OptionsButton");
-            Run("click SaveButton");
-            Run("click YesButton");
-            _start.ToMenu();
-            Run("click ContinueGameButton");
-            GameStart.Until(() => Game.CurrentGameState >= GameState.LevelResourcesLoaded && Player != null && Player.Inventory != null);
-            GameHost.Wait(0.1f);
-        }
-
         [Fact]
         public void AStackDraggedOnAnotherSlotMergesMovesOrSwaps()
         {
@@ -133,7 +121,7 @@ namespace Tests
         {
             _start.NewGame();
             Assert.True(Player.Interface.InventoryPanel.CraftPanel.AddLearnedItem(FactoryManager.ItemBasePool.GetItem("wood_window")));
-            SaveRestartContinue();
+            _start.SaveRestartContinue();
             Assert.Equal(new[] { "wood_window" }, Player.Interface.InventoryPanel.CraftPanel.LearnedItemsOnly.Select(i => i.Names[0]));
         }
 
@@ -217,7 +205,7 @@ namespace Tests
             Run("drag PlayerInventoryPanel/SlotsGrid/Slot_1 InventoryBoxPanel/SlotsGrid/Slot_0");
             Assert.Equal("-", Slot(Player.Inventory, 1));
             Run("click InteractiveHUDPanel/Background");
-            SaveRestartContinue();
+            _start.SaveRestartContinue();
             Run("press E");
             var box = UnityEngine.Object.FindObjectsOfType<InventoryBox>().Single(b => b.GetType() == typeof(InventoryBox));
             Assert.Equal("rope 10", Slot(box.GetInventory(), 0));

@@ -30,21 +30,6 @@ namespace Tests
             _start.Dispose();
         }
 
-        // Continue, the dead view's load and travel all end in a level whose saved state is back.
-        private static void FramesUntilLevel(string scene)
-        {
-            Until(() => Game.LevelManager.CurrentScene == scene && Game.CurrentGameState >= GameState.LevelResourcesLoaded
-                              && Player != null && Player.Inventory != null);
-            GameHost.Frame();
-        }
-
-        private static void SaveFromOptions()
-        {
-            Click("OptionsButton");
-            Click("SaveButton");
-            Click("YesButton");
-        }
-
         private static void TravelTo(string island)
         {
             GameHost.Execute("press E");
@@ -86,12 +71,7 @@ namespace Tests
             var position = Player.CachedTransform.position;
             Player.PlayerStatsManager.Thirst.SetValue(42f);
             var day = Game.LevelManager.WorldController.GameTimeController.GetCurrentGameDay();
-            SaveFromOptions();
-            GameHost.Wait(1f);
-
-            _start.ToMenu();
-            Click("ContinueGameButton");
-            FramesUntilLevel("HarborIsland");
+            _start.SaveRestartContinue();
 
             Assert.Equal(position, Player.CachedTransform.position);
             Assert.True(HasHook(Player));

@@ -203,14 +203,7 @@ namespace Tests
             GameHost.Execute("press Q");
             Assert.Equal(3, Constructions().Length);
 
-            Click("OptionsButton");
-            Click("SaveButton");
-            Click("YesButton");
-            GameHost.Wait(1f);
-            _start.ToMenu();
-            Click("ContinueGameButton");
-            GameStart.Until(() => Game.CurrentGameState >= GameState.LevelResourcesLoaded && Player != null && Player.Inventory != null);
-            GameHost.Frame();
+            _start.SaveRestartContinue();
 
             Assert.Contains(placed, Constructions());
             Assert.Equal(3, Constructions().Length);
