@@ -1,6 +1,7 @@
-// Stand-in for NGUI's Localization (global namespace): texts by key for the current language, read from the
-// text asset "Localization" under Resources, a JSON object {"English": {"key": "text", ...}, "Russian": {...}}.
-// A key with no text (or no such asset) gives the key itself.
+// Stand-in for NGUI's Localization and UILocalize (global namespace): texts by key for the current language, read
+// from the text asset "Localization" under Resources, a JSON object {"English": {"key": "text", ...}, "Russian": {...}}.
+// A key with no text (or no such asset) gives the key itself. A change of language sends OnLocalize to every active
+// behaviour; UILocalize sets its label's text from its key then, when it starts and when it is enabled again.
 using System.Collections.Generic;
 using System.Text.Json;
 using UnityEngine;
@@ -10,7 +11,18 @@ public static class Localization
     private static TextAsset _asset;
     private static Dictionary<string, Dictionary<string, string>> _texts = new Dictionary<string, Dictionary<string, string>>();
 
-    public static string language { get; set; } = "English";
+    private static string _language = "English";
+
+    public static string language
+    {
+        get { return _language; }
+        set
+        {
+            if (_language == value) return;
+            _language = value;
+            Engine.Broadcast("OnLocalize");
+        }
+    }
 
     public static string Get(string key)
     {
@@ -30,5 +42,29 @@ public static class Localization
             _texts = JsonSerializer.Deserialize<Dictionary<string, Dictionary<string, string>>>(asset.text);
         }
         return _texts;
+    }
+}
+
+public class UILocalize : MonoBehaviour
+{
+    public string key;
+
+    private bool _started;
+
+    private void Start()
+    {
+        _started = true;
+        OnLocalize();
+    }
+
+    private void OnEnable()
+    {
+        if (_started) OnLocalize();
+    }
+
+    private void OnLocalize()
+    {
+        var label = GetComponent<UILabel>();
+        if (label != null && !string.IsNullOrEmpty(key)) label.text = Localization.Get(key);
     }
 }
