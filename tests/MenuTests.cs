@@ -44,6 +44,24 @@ namespace Tests
         }
 
         [Fact]
+        public void ALanguagePickedOnTheMenuRelabelsItAndIsKeptForTheNextStart()
+        {
+            using (var start = new GameStart())
+            {
+                var gameManager = start.ToMenu();
+                GameStart.Click("LanguageButton");
+                var panel = UnityEngine.Object.FindObjectOfType<UiMainMenuPanel>();
+                Assert.Equal("Новая игра", panel.NewGameButton.GetComponent<UILabel>().text);
+                GameStart.Until(() => gameManager.NetworkService.LocalUserData.Contains("\"CurrentLanguage\":\"Russian\""));
+
+                gameManager = start.ToMenu();
+                Assert.Equal("Russian", gameManager.DataManager.SettingsManager.GetCurrentLanguage());
+                panel = UnityEngine.Object.FindObjectOfType<UiMainMenuPanel>();
+                Assert.Equal("Новая игра", panel.NewGameButton.GetComponent<UILabel>().text);
+            }
+        }
+
+        [Fact]
         public void TheDailyBonusIsClaimedOnceAndNotOfferedAgainThatDay()
         {
             using (var start = new GameStart(withServer: true))

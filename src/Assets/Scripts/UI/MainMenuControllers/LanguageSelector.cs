@@ -20,6 +20,7 @@ namespace Assets.Scripts.UI.MainMenuControllers {
 
         void LanguageButtonClicked(GameObject go) {
             LanguageLabel.text = _gameManager.DataManager.SettingsManager.SetNextLanguage();
+            _gameManager.DataManager.SettingsManager.SendSettings();
         }
     }
 }
