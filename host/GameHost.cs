@@ -82,7 +82,8 @@ namespace Host
                     Frame();
                     return "";
                 case "press":
-                    var key = (KeyCode)Enum.Parse(typeof(KeyCode), arg, true);
+                    KeyCode key;
+                    if (!Enum.TryParse(arg, true, out key)) return "unknown key: " + arg + "\n";
                     Input.SetKey(key, true);
                     Frame();
                     Input.SetKey(key, false);

@@ -4,6 +4,7 @@ using System.Linq;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.World.Boats;
 using Assets.Scripts.Models;
+using Assets.Scripts.Models.Items;
 using Assets.Scripts.Models.MapConstructions;
 using Assets.Scripts.UI.HUD;
 using Assets.Scripts.UI.InventoryControllers;
@@ -97,9 +98,10 @@ namespace Tests
         }
 
         [Fact]
-        public void LootCratesSpawnOnTheFarLootZonesOfAnIslandOnLoad()
+        public void LootCratesSpawnOnTheFarLootZonesOfAnIslandOnLoadNotInANewGame()
         {
             _start.NewGame();
+            Assert.Empty(UnityEngine.Object.FindObjectsOfType<LootInventoryBox>());
             TravelTo("LootIsland");
 
             var crates = UnityEngine.Object.FindObjectsOfType<LootInventoryBox>();
@@ -109,6 +111,24 @@ namespace Tests
             TravelTo("MainIsland");
             var crate = Assert.Single(UnityEngine.Object.FindObjectsOfType<LootInventoryBox>());
             Assert.Equal("FarLootZone", crate.transform.parent.parent.name);
+        }
+
+        [Fact]
+        public void TheFuelCrateGivesAPartFilledGasCanThatKeepsItsFluidThroughASave()
+        {
+            _start.NewGame();
+            TravelTo("LootIsland");
+            // Just south of the fuel crate of the south zone, looking down at it.
+            Player.CachedTransform.position = new Vector3(-10f, 0f, -151.5f);
+            GameHost.Execute("touch 900 400 900 300");
+            GameHost.Execute("press E");
+            GameHost.Execute("drag InventoryBoxPanel/SlotsGrid/Slot_0 PlayerInventoryPanel/SlotsGrid/Slot_1");
+
+            var can = Player.Inventory.Slots[1];
+            Assert.Equal("gas_can_medium", can.Item.Names[0]);
+            Assert.InRange(can.FluidAmount / ((ItemFluidCan) can.Item).CanVolume, 0.1f, 0.7f);
+            _start.SaveRestartContinue();
+            Assert.Equal(can.FluidAmount, Player.Inventory.Slots[1].FluidAmount, 4);
         }
 
         [Fact]
@@ -150,11 +170,18 @@ namespace Tests
             Assert.Equal(stats.Hunger.CurrentValue / 100f, bars.HungerView.FillSprite.fillAmount, 3);
             Assert.Equal(stats.Thirst.CurrentValue / 100f, bars.ThirstView.FillSprite.fillAmount, 3);
 
-            // With the head under water the oxygen runs out, and its bar shows.
-            Player.CachedTransform.position = new Vector3(0f, -1.5f, 30f);
+            // Walked into the sea, the head goes under: the oxygen runs out and its bar shows; back on land it comes back.
+            for (int i = 0; i < 50; i++) GameHost.Execute("press W");
+            Assert.True(Player.IsUnderWater);
             GameHost.Wait(2f);
-            Assert.InRange(stats.O2Level.CurrentValue, 85f, 95f);
+            Assert.InRange(stats.O2Level.CurrentValue, 80f, 95f);
             Assert.True(UnityEngine.Object.FindObjectOfType<UiOxygenLevelView>().RootObj.activeSelf);
+            GameHost.Execute("touch 900 360 1103.3 360");
+            GameHost.Wait(0.5f);
+            for (int i = 0; i < 50; i++) GameHost.Execute("press W");
+            Assert.False(Player.IsUnderWater);
+            GameHost.Wait(1f);
+            Assert.Equal(100f, stats.O2Level.CurrentValue);
         }
 
         [Fact]
@@ -213,6 +240,7 @@ namespace Tests
             GameHost.Execute("press W");
             Assert.True(Player.CachedTransform.position.z > start.z + 0.1f);
             Assert.Equal(start.y, Player.CachedTransform.position.y);
+            Assert.Equal("unknown key: Foo\n", GameHost.Execute("press Foo"));
 
             GameHost.Execute("press I");
             Assert.True(Player.Interface.InventoryPanel.IsShowing);

@@ -91,30 +91,22 @@ namespace Tests
             Assert.InRange(Amount("wood"), 18, 30);
         }
 
-        private static SwimmingItemController LoneDebris(SwimmingItemType type)
-        {
-            var all = UnityEngine.Object.FindObjectsOfType<SwimmingItemController>();
-            return all.FirstOrDefault(d => d.ItemType == type && all.All(o => o == d || (o.transform.position - d.transform.position).magnitude > 2f));
-        }
-
         [Fact]
-        public void ATouchOnFloatingDebrisPutsItsWoodInTheInventoryAndRemovesIt()
+        public void FromTheShoreTapsPickTwoPiecesOfTheDebrisThatTheCurrentCarriesPast()
         {
             _start.NewGame();
-            // Debris spawns at two points: a piece of wood that has drifted away from the others.
-            SwimmingItemController debris = null;
-            GameStart.Until(() => (debris = LoneDebris(SwimmingItemType.Wood)) != null);
-            // The player walks to the shore where the debris drifts by.
-            StandAt(debris.transform.position.x, debris.transform.position.z - 1.5f);
-            var screenPoint = Camera.main.WorldToScreenPoint(debris.transform.position);
+            // At the water's edge, a tap below the middle of the screen reaches the water just ahead.
+            for (int i = 0; i < 30; i++) GameHost.Execute("press W");
+            var seen = new System.Collections.Generic.HashSet<SwimmingItemController>();
+            for (float t = 0; seen.Count(d => d == null) < 2; t += 0.5f)
+            {
+                Assert.True(t < 30f, "no two pieces came within reach in 30 s");
+                seen.UnionWith(UnityEngine.Object.FindObjectsOfType<SwimmingItemController>());
+                GameHost.Execute("touch 640 200");
+                GameHost.Wait(0.4f);
+            }
 
-            Input.SetMouse(true, screenPoint);
-            GameHost.Frame();
-            Input.SetMouse(false, screenPoint);
-            GameHost.Frame();
-
-            Assert.Equal(1, Amount("wood"));
-            Assert.True(debris == null);
+            Assert.True(Player.Inventory.Slots.Where(h => h != null && h.Item.Names[0] != "hook").Sum(h => h.Amount) >= 2);
         }
 
         [Fact]

@@ -3,22 +3,21 @@ using UnityEngine;
 namespace Assets.Scripts.Controllers.CraftResources
 {
     /// <summary>
-    /// Floating debris: drifts on the water until it is picked up or its time is over.
+    /// Floating debris: goes with the sea's current (its prefab's Current, metres a second) until it is picked up
+    /// or its time is over.
     /// </summary>
     public class SwimmingItemController : MonoBehaviour
     {
         public SwimmingItemType ItemType;
+        public Vector3 Current;
 
-        private const float DRIFT_SPEED = 0.5f;
         private const float LIFE_TIME = 120f;
 
-        private Vector3 _driftDirection;
         private float _timeToLive;
         private bool _initialized;
 
         public void Initialize()
         {
-            _driftDirection = new Vector3(Random.Range(-1f, 1f), 0, Random.Range(-1f, 1f)).normalized;
             _timeToLive = LIFE_TIME;
             _initialized = true;
         }
@@ -30,7 +29,7 @@ namespace Assets.Scripts.Controllers.CraftResources
                 return;
             }
 
-            transform.position += _driftDirection * DRIFT_SPEED * Time.deltaTime;
+            transform.position += Current * Time.deltaTime;
 
             _timeToLive -= Time.deltaTime;
             if (_timeToLive <= 0)

@@ -13,7 +13,7 @@ namespace Assets.Scripts.Controllers.Loot
         {
             _gameManager = gameManager;
 
-            LootPoints = new List<LootPoint>(GetComponentsInChildren<LootPoint>());
+            LootPoints = new List<LootPoint>(GetComponentsInChildren<LootPoint>(true));
         }
 
         public void CheckPlayer()

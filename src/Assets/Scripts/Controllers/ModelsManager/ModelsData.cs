@@ -91,6 +91,13 @@ namespace Assets.Scripts.Controllers.ModelsManager
             }
             Items["clothing"] = clothes;
 
+            var fluidCans = new Dictionary<string, ItemBase>();
+            foreach (var data in items["fluid_cans"].ConvertToDictStringObject())
+            {
+                fluidCans[data.Key] = ItemFluidCan.GetModel(data.Value);
+            }
+            Items["fluid_cans"] = fluidCans;
+
             var seedsData = items["seeds"].ConvertToDictStringObject();
             var seeds = new Dictionary<string, ItemBase>();
             foreach (var data in seedsData)

@@ -1,5 +1,7 @@
 namespace Assets.Scripts.Models.Items
 {
+    using WorkWithFiles;
+
     public class ItemFluidCan : ItemBase
     {
         public float CanVolume;
@@ -7,6 +9,16 @@ namespace Assets.Scripts.Models.Items
         public ItemFluidCan() : base()
         {
             this.ItemCategory = ItemCategory.FluidCans;
+        }
+
+        public static ItemFluidCan GetModel(JSONObject jsonObj)
+        {
+            ItemFluidCan retVal = new ItemFluidCan();
+
+            retVal.ReadCommonFields(jsonObj);
+            retVal.CanVolume = jsonObj.GetFloatField("can_volume");
+
+            return retVal;
         }
     }
 }
