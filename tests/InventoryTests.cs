@@ -80,16 +80,24 @@ namespace Tests
         }
 
         [Fact]
-        public void ClothingDraggedOnItsEquipmentSlotIsWornAndAnotherSlotRefusesIt()
+        public void ClothingCraftedFromResourcesIsWornOnItsOwnEquipmentSlotOnlyAndStillAfterASave()
         {
             _start.NewGame();
-            Give("hat", 1);
+            Give("seaweed", 4);
+            Give("rope", 1);
             Run("press I");
+            Run("click ClothingCategory");
+            Assert.Contains("NameLabel: Hat\nNameLabel: Vest\nNameLabel: Pants\nNameLabel: Boots\n", GameHost.Show());
+            Run("click CraftSlot 1");
+            Run("click StartCraftButton");
+            GameHost.Wait(5.5f);
 
             Run("drag PlayerInventoryPanel/SlotsGrid/Slot_1 Equipment/BodySlot");
             Assert.Equal("hat 1", Slot(Player.Inventory, 1));
             Run("drag PlayerInventoryPanel/SlotsGrid/Slot_1 Equipment/HeadSlot");
             Assert.Equal("-", Slot(Player.Inventory, 1));
+            Assert.Equal("hat 1", Stack(Player.Inventory.HatSlot));
+            _start.SaveRestartContinue();
             Assert.Equal("hat 1", Stack(Player.Inventory.HatSlot));
         }
 
