@@ -141,9 +141,10 @@ namespace Tests
             Assert.False(rod.LineInWater);
         }
 
-        private static Vector3[] Constructions()
+        // Each construction of the level as its item and place.
+        private static string[] Constructions()
         {
-            return UnityEngine.Object.FindObjectsOfType<ConstructionObject>().Select(c => c.transform.position).OrderBy(p => p.x).ToArray();
+            return UnityEngine.Object.FindObjectsOfType<ConstructionObject>().Select(c => c.GetSerializedObject()).OrderBy(c => c.Position.x).Select(c => c.BaseItemName + " " + c.Position).ToArray();
         }
 
         private static void ChooseConstructionType(string modeButton)
@@ -175,11 +176,12 @@ namespace Tests
         }
 
         [Fact]
-        public void AFoundationPlacedWithTheHammerTakesItsRecipeAndIsSavedAndRebuilt()
+        public void EachPartOfTheHammerTakesItsRecipeIsRefusedWhenShortAndIsSavedAndRebuilt()
         {
             _start.NewGame();
-            Player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("wood", 5));
+            Player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("wood", 11));
             Player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("rope", 1));
+            Player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("nail", 4));
             PutInQuickSlot(1, "building_hammer");
             StandAt(-10f, 0f);
 
@@ -188,25 +190,35 @@ namespace Tests
             ChooseConstructionType("FoundationModeButton");
             var screen = GameHost.Show();
             Assert.Contains("NameLabel: Wooden foundation", screen);
-            Assert.Contains("CountLabel: 5/4", screen);
+            Assert.Contains("CountLabel: 11/4", screen);
             Assert.Contains("CountLabel: 1/1", screen);
             Click("CloseWindowButton");
             Click("RotateButton");
             var hammer = (ConstructionItemController) Player.PlayerEquipmentController.GetCurrentItemController();
             Assert.Equal(90f, hammer.Ghost.transform.rotation.eulerAngles.y, 2);
             GameHost.Execute("press Q");
+            GameHost.Execute("press Q");
+            Assert.Equal(0, Amount("rope"));
+
+            StandAt(-20f, 0f);
+            ChooseConstructionType("WallWindowModeButton");
+            Assert.Contains("NameLabel: Wooden wall with window", GameHost.Show());
+            Click("CloseWindowButton");
+            GameHost.Execute("press Q");
+            StandAt(-30f, 0f);
+            ChooseConstructionType("StairsModeButton");
+            Click("CloseWindowButton");
+            GameHost.Execute("press Q");
+            GameHost.Execute("press Q");
 
             Assert.Equal(1, Amount("wood"));
-            Assert.Equal(0, Amount("rope"));
-            var placed = new Vector3(-10f, 0f, 4f);
-            Assert.Contains(placed, Constructions());
-            GameHost.Execute("press Q");
-            Assert.Equal(3, Constructions().Length);
+            Assert.Equal(0, Amount("nail"));
+            var built = new[] { "wood_stairs (-30.0, 0.0, 4.0)", "wood_wall_window (-20.0, 0.0, 4.0)", "wood_foundation (-10.0, 0.0, 4.0)", "wood_foundation (-6.0, 0.2, 10.0)", "wood_foundation (-3.0, 0.2, 10.0)" };
+            Assert.Equal(built, Constructions());
 
             _start.SaveRestartContinue();
 
-            Assert.Contains(placed, Constructions());
-            Assert.Equal(3, Constructions().Length);
+            Assert.Equal(built, Constructions());
             Assert.Equal(1, Amount("wood"));
         }
 
