@@ -223,29 +223,41 @@ namespace Tests
         }
 
         [Fact]
-        public void AWindowSnapsToTheWallsPlacerAndBreakingThemGivesTheirRecipesBack()
+        public void AWindowCraftedInTheCraftPanelSnapsToTheWallsPlacerComesBackAfterASaveAndBreakingThemGivesTheirRecipesBack()
         {
             _start.NewGame();
-            Player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("wood", 3));
+            Player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("wood", 5));
+            Player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("rope", 1));
             Player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("nail", 2));
             PutInQuickSlot(1, "building_hammer");
-            PutInQuickSlot(2, "wood_window");
             PutInQuickSlot(3, "hatchet");
+            GameHost.Execute("press I");
+            Click("ConstructionCategory");
+            Click("CraftSlot 4");
+            Click("StartCraftButton");
+            GameHost.Wait(5.5f);
+            Assert.Equal("wood_window", Player.Inventory.Slots[2].Item.Names[0]);
+            GameHost.Execute("drag PlayerInventoryPanel/SlotsGrid/Slot_2 QuickSlot_2");
+            GameHost.Execute("press I");
+
             StandAt(-10f, 0f);
             Click("QuickSlot_1");
             ChooseConstructionType("WallModeButton");
             Click("CloseWindowButton");
             GameHost.Execute("press Q");
-            var wall = UnityEngine.Object.FindObjectsOfType<ConstructionObject>().Single(c => c.transform.position == new Vector3(-10f, 0f, 4f));
             Assert.Equal(0, Amount("wood"));
 
             StandAt(-10f, 2f);
             Click("QuickSlot_2");
             GameHost.Execute("press Q");
-            var window = UnityEngine.Object.FindObjectOfType<ConstructionCustomObject>();
-            Assert.Equal("WindowPlacer", window.transform.parent.name);
             Assert.Null(Player.Inventory.QuickSlots[2]);
 
+            _start.SaveRestartContinue();
+
+            var window = UnityEngine.Object.FindObjectOfType<ConstructionCustomObject>();
+            Assert.Equal("WindowPlacer", window.transform.parent.name);
+            var wall = window.transform.parent.parent.GetComponent<ConstructionObject>();
+            StandAt(-10f, 2f);
             Click("QuickSlot_3");
             for (int i = 0; i < 20 && wall != null; i++)
             {
