@@ -109,6 +109,7 @@ namespace Tests
             Assert.Equal("rope", Player.CraftController.CurrentCraft.ItemName);
             GameHost.Wait(4.5f);
             Assert.Null(Player.CraftController.CurrentCraft);
+            Assert.Contains("StartCraftLabel: Craft\n", GameHost.Show());
             Assert.Equal(2, Player.Inventory.GetAmountResourceByName("rope"));
 
             Run("click StartCraftButton");

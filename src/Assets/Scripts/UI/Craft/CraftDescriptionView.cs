@@ -212,6 +212,7 @@ namespace Assets.Scripts.UI.Craft
                         PlusButton.SetActive(true);
                         MinusButton.SetActive(true);
                         ItemAmountLabel.enabled = true;
+                        StartCraftLabel.text = Localization.Get("ui-start_craft");
                         foreach (var label in RecipeLabels)
                         {
                             label.enabled = true;
