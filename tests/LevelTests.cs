@@ -201,7 +201,9 @@ namespace Tests
             var screen = GameHost.Show();
             foreach (var skill in new[] { "Strength", "Agility", "Luck", "Craft" })
                 Assert.Contains("StatTitle: " + skill + "\nStatLevelInfo: Level 1\n", screen);
-            Assert.Contains("StatTitle: Strength\nStatLevelInfo: Level 1\nStatProgressInfo: 0/", screen);
+            // The 0.05 points fill a twentieth of the first level's bar.
+            var strength = UnityEngine.Object.FindObjectsOfType<Assets.Scripts.UI.PlayerStats.UpgradableStatView>().Single(v => v.StatTitle.text == "Strength");
+            Assert.Equal(0.05f, strength.StatProgressSprite.fillAmount, 3);
         }
 
         [Fact]
