@@ -42,6 +42,16 @@ namespace Assets.Scripts.Controllers.ModelsManager
             InitGameWorldData();
         }
 
+        private static void LoadCategory(JSONObject items, string category, System.Func<JSONObject, ItemBase> getModel)
+        {
+            var models = new Dictionary<string, ItemBase>();
+            foreach (var data in items[category].ConvertToDictStringObject())
+            {
+                models[data.Key] = getModel(data.Value);
+            }
+            Items[category] = models;
+        }
+
         public void InitializeItems()
         {
             var items = new JSONObject(_gameManager.ReferencesManager.References["Items"]);
@@ -77,26 +87,9 @@ namespace Assets.Scripts.Controllers.ModelsManager
             }
             Items["construction"] = constructions;
 
-            var customConstructions = new Dictionary<string, ItemBase>();
-            foreach (var data in items["construction_custom"].ConvertToDictStringObject())
-            {
-                customConstructions[data.Key] = ItemConstructionCustom.GetModel(data.Value);
-            }
-            Items["construction_custom"] = customConstructions;
-
-            var clothes = new Dictionary<string, ItemBase>();
-            foreach (var data in items["clothing"].ConvertToDictStringObject())
-            {
-                clothes[data.Key] = ItemClothing.GetModel(data.Value);
-            }
-            Items["clothing"] = clothes;
-
-            var fluidCans = new Dictionary<string, ItemBase>();
-            foreach (var data in items["fluid_cans"].ConvertToDictStringObject())
-            {
-                fluidCans[data.Key] = ItemFluidCan.GetModel(data.Value);
-            }
-            Items["fluid_cans"] = fluidCans;
+            LoadCategory(items, "construction_custom", ItemConstructionCustom.GetModel);
+            LoadCategory(items, "clothing", ItemClothing.GetModel);
+            LoadCategory(items, "fluid_cans", ItemFluidCan.GetModel);
 
             var seedsData = items["seeds"].ConvertToDictStringObject();
             var seeds = new Dictionary<string, ItemBase>();
