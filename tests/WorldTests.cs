@@ -146,12 +146,14 @@ namespace Tests
         }
 
         [Fact]
-        public void TheThrownHookLandsInTheWaterAndIsPulledBack()
+        public void TheThrownHookLandsInTheWaterAndIsPulledBackWithTheDebrisItTouched()
         {
             _start.NewGame();
             PutInQuickSlot(1, "hook");
-            StandAt(10f, 3f);
+            // Upstream of the debris's spawn points nothing floats.
+            StandAt(40f, 3f);
             Click("QuickSlot_1");
+            var before = Player.Inventory.Slots.Where(h => h != null).Sum(h => h.Amount);
 
             GameHost.Execute("press Q");
             var hookController = (RaftHookController) Player.PlayerEquipmentController.GetCurrentItemController();
@@ -165,6 +167,16 @@ namespace Tests
             GameHost.Execute("press Q");
             GameStart.Until(() => hookController.HookState == RaftHookController.HookMode.Stay, 3f);
             Assert.True(hook == null);
+            Assert.Equal(before, Player.Inventory.Slots.Where(h => h != null).Sum(h => h.Amount));
+
+            // Thrown ahead of a piece that the current brings along the shore, the hook catches it.
+            StandAt(10f, 3f);
+            GameStart.Until(() => UnityEngine.Object.FindObjectsOfType<SwimmingItemController>().Any(d => d.transform.position.x < 13f && d.transform.position.x > 11f), 30f);
+            GameHost.Execute("press Q");
+            GameHost.Wait(4f);
+            GameHost.Execute("press Q");
+            GameStart.Until(() => hookController.HookState == RaftHookController.HookMode.Stay, 3f);
+            Assert.True(Player.Inventory.Slots.Where(h => h != null).Sum(h => h.Amount) > before);
         }
 
         [Fact]

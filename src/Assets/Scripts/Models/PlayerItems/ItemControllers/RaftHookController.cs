@@ -1,3 +1,4 @@
+using Assets.Scripts.Controllers.CraftResources;
 using UnityEngine;
 
 namespace Assets.Scripts.Models.PlayerItems.ItemControllers
@@ -5,10 +6,13 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers
     /// <summary>
     /// The hook on its rope. An attack throws it from the player's eyes along the view (a HookFlightController
     /// that lands where it meets the water); the next attack pulls it back (one that meets no water comes back by itself). While it is out the player's other
-    /// panels wait (HookState is not Stay).
+    /// panels wait (HookState is not Stay). Floating debris that the hook touches while it is out, landed or on its way
+    /// back, is picked as a touch picks it.
     /// </summary>
     public class RaftHookController : BaseItemController
     {
+        private const float CATCH_DISTANCE = 1f;
+
         public enum HookMode
         {
             Stay,
@@ -44,6 +48,17 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers
             if (HookState != HookMode.Stay && Hook.HookState == ItemControllers.HookState.InHand)
             {
                 RemoveHook();
+            }
+
+            if (Hook != null && Hook.HookState != ItemControllers.HookState.FlyForward)
+            {
+                foreach (var swimItem in FindObjectsOfType<SwimmingItemController>())
+                {
+                    if (Vector3.Distance(swimItem.transform.position, Hook.transform.position) < CATCH_DISTANCE)
+                    {
+                        Player.TouchItemPicker.PickItem(swimItem);
+                    }
+                }
             }
         }
 
