@@ -3,6 +3,7 @@ using System.Linq;
 using Assets.Scripts;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.World.Base;
+using Assets.Scripts.Controllers.World.Farming;
 using Assets.Scripts.Models;
 using Assets.Scripts.Models.Interactive;
 using Host;
@@ -172,15 +173,29 @@ namespace Tests
             Assert.Equal(10, Money);
             Assert.Equal(20, Player.Inventory.GetAmountResourceByName("wood"));
 
+            // The single-item shop: a palm seed for 4 caps, then a small garden bed for 20 is refused.
+            Run("click CloseWindowButton");
+            Run("click ItemSingleShopButton");
+            Run("click DevicesButton");
+            Run("click InteractiveHudSlot 6");
+            Run("click BottomPartClickable");
+            Run("click InteractiveHudSlot 3");
+            Run("click BottomPartClickable");
+            Assert.Equal(6, Money);
+            Assert.Equal(new[] { 1, 0 }, new[] { "seed_palm", "garden_bed_small" }.Select(Player.Inventory.GetAmountResourceByName));
+            Run("click InteractiveHUDPanel/Background");
+            Run("click OpenShopButton");
+            Run("click ItemsModeButton");
+
             Run("click WatchAdButton");
             Give("stone", 20 * 20);
             Run("click PacksGrid/slot_1/BuyButton");
-            Assert.Equal(40, Money);
+            Assert.Equal(36, Money);
             Assert.Equal(0, Player.Inventory.GetAmountResourceByName("cooked_fish"));
 
             Run("click MoneyModeButton");
             Run("click ContentGrid/slot_0/BuyButton");
-            Assert.Equal(40, Money);
+            Assert.Equal(36, Money);
             Assert.Contains("WarningText: The purchase failed.", GameHost.Show());
         }
 
@@ -228,15 +243,34 @@ namespace Tests
         public void AGardenBedGrowsAPlantedSeedIntoItsCrop()
         {
             _start.NewGame();
-            // What issue 10's placing ends with: the bed stands in front of the player, kept by the farming manager.
-            var farming = Game.LevelManager.FarmingManager;
-            var bed = farming.PlaceGardenBed(new Vector3(0f, 0f, 1.5f), Vector3.zero, "garden_bed");
-            farming.ItemPlaced(FactoryManager.ItemBasePool.GetItem("garden_bed"), bed.gameObject);
             Give("potato_seeds", 1);
+            Give("garden_bed_small", 1);
+            Give("wood_table", 1);
+            Run("press I");
+            Run("drag PlayerInventoryPanel/SlotsGrid/Slot_2 QuickSlot_2");
+            Run("drag PlayerInventoryPanel/SlotsGrid/Slot_3 QuickSlot_3");
+            Run("press I");
+            // The view turned down at the ground ahead: the small bed placed there, then the table turned to the right.
+            Run("touch 900 400 900 300");
+            Run("click QuickSlot_2");
+            GameHost.Wait(0.5f);
+            Run("press Q");
+            Run("touch 900 300 1001.65 300");
+            Run("click QuickSlot_3");
+            GameHost.Wait(0.5f);
+            Run("press Q");
+
+            _start.SaveRestartContinue();
+            Assert.Equal(new[] { "wood_table" }, Game.LevelManager.GroundPlacedItemsController.PlacedItems.Values);
+            var bed = UnityEngine.Object.FindObjectsOfType<GardenBedController>().Single();
+            Assert.Equal("garden_bed_small", bed.BaseItemName);
+            Run("touch 900 300 798.35 300");
+            Run("touch 900 400 900 300");
             Run("press E");
             Run("drag PlayerInventoryPanel/SlotsGrid/Slot_1 GardenBedPanel/SlotsGrid/Slot_0");
             Run("click PlantButton");
             Assert.Equal("potato", bed.CurrentPlant.PlantName);
+            Assert.Equal("potato(Clone)", bed.PlantPlaceCentral.transform.GetChild(0).name);
             Assert.Equal("-", Slot(bed.MainInventory, 0));
 
             // Two hours of real time, which the bed reads from the clock.
