@@ -243,15 +243,24 @@ namespace Tests
             Assert.Equal("wood_window", Player.Inventory.Slots[2].Item.Names[0]);
             GameHost.Execute("drag PlayerInventoryPanel/SlotsGrid/Slot_2 QuickSlot_2");
             GameHost.Execute("press I");
+            Player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("wood", 4));
+            Player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("rope", 1));
 
-            StandAt(-10f, 0f);
+            // Turned east: a foundation on the ground ahead, then, the view a little down, a wall on its west edge,
+            // which the hammer turns 90°.
+            StandAt(-14f, 4f);
+            GameHost.Execute("touch 900 360 1035 360");
             Click("QuickSlot_1");
+            ChooseConstructionType("FoundationModeButton");
+            Click("CloseWindowButton");
+            GameHost.Execute("press Q");
             ChooseConstructionType("WallModeButton");
             Click("CloseWindowButton");
+            GameHost.Execute("touch 900 360 900 300");
             GameHost.Execute("press Q");
             Assert.Equal(0, Amount("wood"));
 
-            StandAt(-10f, 2f);
+            GameHost.Execute("touch 900 360 900 420");
             Click("QuickSlot_2");
             GameHost.Execute("press Q");
             Assert.Null(Player.Inventory.QuickSlots[2]);
@@ -261,7 +270,9 @@ namespace Tests
             var window = UnityEngine.Object.FindObjectOfType<ConstructionCustomObject>();
             Assert.Equal("WindowPlacer", window.transform.parent.name);
             var wall = window.transform.parent.parent.GetComponent<ConstructionObject>();
-            StandAt(-10f, 2f);
+            Assert.Equal(-11.5f, wall.transform.position.x, 2);
+            Assert.Equal(90f, wall.transform.eulerAngles.y, 2);
+            StandAt(-12.5f, 4f);
             Click("QuickSlot_3");
             for (int i = 0; i < 20 && wall != null; i++)
             {

@@ -1,4 +1,5 @@
-// Stand-in for Unity's physics (UnityEngine): colliders are boxes aligned to the world axes; Raycast tests them,
+// Stand-in for Unity's physics (UnityEngine): colliders are boxes that turn with their object, each tested as the
+// world-axis box that holds it (exact for quarter turns); Raycast tests them,
 // CharacterController.Move moves its transform and stops on what is below it, and triggers send
 // OnTriggerEnter/OnTriggerExit when boxes start or stop overlapping. No rigid-body simulation.
 using System;
@@ -35,9 +36,15 @@ namespace UnityEngine
         /// <summary>The world box: for a plain collider, the object's scale around its position.</summary>
         internal virtual void Box(out Vector3 min, out Vector3 max)
         {
-            var half = transform.lossyScale * 0.5f;
-            min = transform.position - Abs(half);
-            max = transform.position + Abs(half);
+            var half = Turned(transform.lossyScale * 0.5f);
+            min = transform.position - half;
+            max = transform.position + half;
+        }
+
+        /// <summary>The half extents, along the world axes, of a box with these local half extents turned with the object.</summary>
+        internal Vector3 Turned(Vector3 half)
+        {
+            return Abs(transform.right) * Math.Abs(half.x) + Abs(transform.up) * Math.Abs(half.y) + Abs(transform.forward) * Math.Abs(half.z);
         }
 
         internal static Vector3 Abs(Vector3 v) { return new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z)); }
@@ -53,7 +60,7 @@ namespace UnityEngine
         internal override void Box(out Vector3 min, out Vector3 max)
         {
             var c = transform.TransformPoint(center);
-            var half = Abs(Vector3.Scale(transform.lossyScale, size) * 0.5f);
+            var half = Turned(Vector3.Scale(transform.lossyScale, size) * 0.5f);
             min = c - half;
             max = c + half;
         }
