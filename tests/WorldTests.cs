@@ -44,6 +44,11 @@ namespace Tests
             return Player.Inventory.GetAmountResourceByName(item);
         }
 
+        private static int Carried()
+        {
+            return Player.Inventory.Slots.Where(h => h != null).Sum(h => h.Amount);
+        }
+
         private static void StandAt(float x, float z)
         {
             Player.CachedTransform.position = new Vector3(x, 0f, z);
@@ -153,7 +158,7 @@ namespace Tests
             // Upstream of the debris's spawn points nothing floats.
             StandAt(40f, 3f);
             Click("QuickSlot_1");
-            var before = Player.Inventory.Slots.Where(h => h != null).Sum(h => h.Amount);
+            var before = Carried();
 
             GameHost.Execute("press Q");
             var hookController = (RaftHookController) Player.PlayerEquipmentController.GetCurrentItemController();
@@ -167,7 +172,7 @@ namespace Tests
             GameHost.Execute("press Q");
             GameStart.Until(() => hookController.HookState == RaftHookController.HookMode.Stay, 3f);
             Assert.True(hook == null);
-            Assert.Equal(before, Player.Inventory.Slots.Where(h => h != null).Sum(h => h.Amount));
+            Assert.Equal(before, Carried());
 
             // Thrown ahead of a piece that the current brings along the shore, the hook catches it.
             StandAt(10f, 3f);
@@ -176,7 +181,7 @@ namespace Tests
             GameHost.Wait(4f);
             GameHost.Execute("press Q");
             GameStart.Until(() => hookController.HookState == RaftHookController.HookMode.Stay, 3f);
-            Assert.True(Player.Inventory.Slots.Where(h => h != null).Sum(h => h.Amount) > before);
+            Assert.True(Carried() > before);
         }
 
         [Fact]
