@@ -119,6 +119,31 @@ namespace Tests
         }
 
         [Fact]
+        public void TheMapFromTheOptionsMarksWhereThePlayerStandsAndFacesAndCloseHidesIt()
+        {
+            _start.NewGame();
+            Action openAndCheck = () =>
+            {
+                Click("OptionsButton");
+                Click("MapButton");
+                var point = UnityEngine.Object.FindObjectOfType<UIMapPanel>().PlayersPoint.transform;
+                var at = Player.CachedTransform.position;
+                // 334 units of half size: (1080 / 2 - 100) * 0.76, the UI height DisplayManager sets for the stand-in's 16:9 screen.
+                Assert.Equal(at.x / 3826 * 334, point.localPosition.x, 4);
+                Assert.Equal(at.z / 3826 * 334, point.localPosition.y, 4);
+                Assert.Equal((360 - Player.CachedTransform.eulerAngles.y) % 360, point.localEulerAngles.z, 2);
+                Click("UIMapPanel/Root/CloseButton");
+                Assert.Null(UnityEngine.Object.FindObjectOfType<UIMapPanel>());
+            };
+            for (var i = 0; i < 10; i++) GameHost.Execute("press W");
+            openAndCheck();
+            GameHost.Execute("touch 900 360 1035 360");
+            for (var i = 0; i < 10; i++) GameHost.Execute("press W");
+            Assert.True(Player.CachedTransform.position.x > 1f);
+            openAndCheck();
+        }
+
+        [Fact]
         public void TheBuildingHammerOpensTheConstructionTypePanelWhichSetsWhatIsBuilt()
         {
             _start.NewGame();

@@ -70,6 +70,12 @@ namespace Assets.Scripts.UI.Menu
             Hide();
         }
 
+        private void OnMapClicked(GameObject go) {
+            var view = GameManager.DisplayManager.ShowView("UIMapPanel");
+            view.Init(GameManager);
+            Hide();
+        }
+
         private void OnRespawnClicked(GameObject go) {
             GameManager.LevelManager.Player.RespawnController.Respawn();
             Hide();
