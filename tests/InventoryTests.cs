@@ -124,6 +124,13 @@ namespace Tests
             Run("click StartCraftButton");
             Assert.Null(Player.CraftController.CurrentCraft);
             Assert.Equal(2, Player.Inventory.GetAmountResourceByName("rope"));
+
+            // A second craft adds to the stack of rope, and the HUD tells what it added.
+            Give("seaweed", 4);
+            Run("click StartCraftButton");
+            GameHost.Wait(4.5f);
+            Assert.Equal("rope 4", Slot(Player.Inventory, 1));
+            Assert.Contains("AmountLabel: +2\n", GameHost.Show());
         }
 
         [Fact]
@@ -197,6 +204,15 @@ namespace Tests
             Run("click ContentGrid/slot_0/BuyButton");
             Assert.Equal(36, Money);
             Assert.Contains("WarningText: The purchase failed.", GameHost.Show());
+
+            // Full but for one slot and two quick slots, the inventory takes a pack of three stacks.
+            Run("click ItemsModeButton");
+            Run("click WatchAdButton");
+            for (int i = 0; i < 15; i++) Player.Inventory.Slots[i] = i == 14 ? null : FactoryManager.ItemHolderFactory.GetItem("stone", 20);
+            for (int i = 0; i < 5; i++) Player.Inventory.QuickSlots[i] = i < 3 ? FactoryManager.ItemHolderFactory.GetItem("stone", 20) : null;
+            Run("click PacksGrid/slot_0/BuyButton");
+            Assert.Equal(16, Money);
+            Assert.Equal(new[] { "wood 20", "rope 10", "nail 10" }, new[] { Slot(Player.Inventory, 14), Stack(Player.Inventory.QuickSlots[3]), Stack(Player.Inventory.QuickSlots[4]) });
         }
 
         [Fact]
@@ -243,7 +259,7 @@ namespace Tests
         public void AGardenBedGrowsAPlantedSeedIntoItsCrop()
         {
             _start.NewGame();
-            Give("potato_seeds", 1);
+            Give("potato_seeds", 2);
             Give("garden_bed_small", 1);
             Give("wood_table", 1);
             Run("press I");
@@ -271,10 +287,14 @@ namespace Tests
             Run("click PlantButton");
             Assert.Equal("potato", bed.CurrentPlant.PlantName);
             Assert.Equal("potato(Clone)", bed.PlantPlaceCentral.transform.GetChild(0).name);
-            Assert.Equal("-", Slot(bed.MainInventory, 0));
+            Assert.Equal("potato_seeds 1", Slot(bed.MainInventory, 0));
 
-            // Two hours of real time, which the bed reads from the clock.
+            // Two hours of real time, which the bed reads from the clock; the crop waits for the seed left in the slot to be taken.
             bed.PlantTime = DateTime.Now.AddHours(-2.1);
+            GameHost.Wait(2.1f);
+            Assert.Equal("potato_seeds 1", Slot(bed.MainInventory, 0));
+            Run("drag GardenBedPanel/SlotsGrid/Slot_0 PlayerInventoryPanel/SlotsGrid/Slot_1");
+            Assert.Equal("potato_seeds 1", Slot(Player.Inventory, 1));
             GameHost.Wait(2.1f);
 
             Assert.Null(bed.CurrentPlant);

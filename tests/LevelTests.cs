@@ -252,5 +252,33 @@ namespace Tests
             GameHost.Execute("press E");
             Assert.True(UnityEngine.Object.FindObjectOfType<WorldMapPanel>().IsShowing);
         }
+
+        [Fact]
+        public void OnAPhoneAFirstFingerOnTheLeftHalfWalksAheadWithoutTurningAndStandingStillWalksNothing()
+        {
+            Application.isMobilePlatform = true;
+            try
+            {
+                _start.NewGame();
+                GameHost.Wait(1f);
+                Assert.Equal(0f, Player.PlayerWalked);
+                var start = Player.CachedTransform.position;
+                var heading = Player.CachedTransform.eulerAngles.y;
+
+                foreach (var touch in new[] { TouchPhase.Began, TouchPhase.Moved, TouchPhase.Ended })
+                {
+                    Input.touches = new[] { new Touch { fingerId = 0, phase = touch, position = new Vector2(300, touch == TouchPhase.Began ? 300 : 400) } };
+                    GameHost.Frame();
+                }
+                Assert.Equal(heading, Player.CachedTransform.eulerAngles.y, 2);
+                Assert.True(Player.CachedTransform.position.z > start.z);
+                Assert.Equal(Player.CachedTransform.position.z - start.z, Player.PlayerWalked, 3);
+            }
+            finally
+            {
+                Application.isMobilePlatform = false;
+                Input.touches = new Touch[0];
+            }
+        }
     }
 }

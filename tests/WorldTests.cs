@@ -68,6 +68,7 @@ namespace Tests
             PutInQuickSlot(2, "spear");
             var tree = UnityEngine.Object.FindObjectsOfType<ResourceProducer>().Single(p => p.ProducerType == ResourceProducerType.Tree);
             Assert.Contains(tree, WorldObjectsPool.ResourceSpawnersPool.Values);
+            var stock = tree.Products.Single().Value;
             StandAt(tree.transform.position.x, tree.transform.position.z - 2f);
             var strength = Player.PlayerStatsManager.UpgradableStats["Strength"].CurrentValue;
             var agility = Player.PlayerStatsManager.UpgradableStats["Agility"].CurrentValue;
@@ -93,7 +94,30 @@ namespace Tests
             GameHost.Wait(1.2f);
             Assert.True(tree == null);
             Assert.DoesNotContain(tree, WorldObjectsPool.ResourceSpawnersPool.Values);
-            Assert.InRange(Amount("wood"), 18, 30);
+            Assert.Equal(stock, Amount("wood"));
+        }
+
+        [Fact]
+        public void AStoneOnTheGroundIsPickedOnceAndItsPooledObjectServesTheNextPlacerThatComesNear()
+        {
+            _start.NewGame();
+            var placers = UnityEngine.Object.FindObjectOfType<Assets.Scripts.Controllers.World.Spawn.WorldItemsSpawnZone>().WorldItemsPlacers;
+            var first = placers[0];
+            var second = placers[1];
+            Func<Vector3, WorldItem> stoneAt = at => UnityEngine.Object.FindObjectsOfType<WorldItem>().Single(w => w.transform.position == at);
+            Assert.True(stoneAt(first.Position).Use(Player));
+            Assert.True(first.IsCollected);
+
+            // Ten metres south of the first: standing 55 m north of the first, the second is out of reach and
+            // gives its stone back to the pool; back at the second, it takes a pooled stone, which is picked too.
+            second.Position = first.Position + new Vector3(0f, 0f, -10f);
+            StandAt(first.Position.x, first.Position.z + 55f);
+            GameHost.Wait(1.1f);
+            StandAt(second.Position.x, second.Position.z);
+            GameHost.Wait(1.1f);
+            Assert.True(stoneAt(second.Position).Use(Player));
+            Assert.True(second.IsCollected);
+            Assert.Equal(2, Amount("stone"));
         }
 
         [Fact]

@@ -57,8 +57,8 @@ namespace Assets.Scripts.Controllers
     public float Speed { get; set; }
     public float SensivityMult { get; set; }
     private Vector3 _manualViewVector = new Vector3();
-    private int _rightFingerId;
-    private int _leftFingerId;
+    private int _rightFingerId = -1;
+    private int _leftFingerId = -1;
     private bool _isSwimming;
 
     public void Initialize()
@@ -106,7 +106,7 @@ namespace Assets.Scripts.Controllers
 
       var move = MoveDirection*Time.smoothDeltaTime;
       CharacterContr.Move(move);
-      _playerViewController.PlayerWalked += move.magnitude;
+      _playerViewController.PlayerWalked += new Vector3(move.x, 0, move.z).magnitude;
 
       PlayMoveSounds();
       Jump = false;
@@ -259,7 +259,7 @@ namespace Assets.Scripts.Controllers
       {
         RotationY = Mathf.Clamp(RotationY, MinimumY, MaximumY);
         transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(0, _originalRotation + RotationX, 0), 0.8f);
-        CameraPivot.localRotation = Quaternion.Slerp(CameraPivot.localRotation, Quaternion.Euler(CameraPivot.localRotation.x - RotationY, 0, 0), 0.8f);
+        CameraPivot.localRotation = Quaternion.Slerp(CameraPivot.localRotation, Quaternion.Euler(-RotationY, 0, 0), 0.8f);
       }
       
       RotateSkyCamera();

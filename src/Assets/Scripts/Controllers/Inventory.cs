@@ -238,7 +238,7 @@ namespace Assets.Scripts.Controllers
                             }
                         }
                         
-                        for (int i = 0; i < QuickSlots.Count; i++)
+                        for (int i = 0; amount > 0 && i < QuickSlots.Count; i++)
                         {
                             ItemHolder ih = QuickSlots[i];
                             if (ih == null || ih.Item == null)
@@ -285,7 +285,7 @@ namespace Assets.Scripts.Controllers
                         }
                     }
                     
-                    for (int i = 0; i < QuickSlots.Count; i++)
+                    for (int i = 0; amount > 0 && i < QuickSlots.Count; i++)
                     {
                         ItemHolder ih = QuickSlots[i];
                         if (ih == null || ih.Item == null)

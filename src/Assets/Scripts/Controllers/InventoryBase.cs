@@ -128,6 +128,7 @@ namespace Assets.Scripts.Controllers
         {
             if (item.IsStackable)
             {
+                int combined = amount;
                 // try to combine with existing
                 foreach (ItemHolder itemHolder in Slots)
                 {
@@ -147,6 +148,20 @@ namespace Assets.Scripts.Controllers
                                 amount -= amountToAdd;
                             }
                         }
+                    }
+                }
+
+                combined -= amount;
+                if (combined > 0)
+                {
+                    NeedsRefresh = true;
+                    if (OnChange != null)
+                    {
+                        OnChange();
+                    }
+                    if (PlayerInventory && OnItemAdded != null)
+                    {
+                        OnItemAdded(item.Names[0], combined);
                     }
                 }
 

@@ -32,6 +32,10 @@ namespace Assets.Scripts.Controllers.Effects
 			{
 				StopCoroutine(_disableCoroutine);
 			}
+			if (_enableCoroutine != null)
+			{
+				StopCoroutine(_enableCoroutine);
+			}
 			_enableCoroutine = StartCoroutine(EnableEffectCoroutine(effectValue, adjustTime));
 		}
 

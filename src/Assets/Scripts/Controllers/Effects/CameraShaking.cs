@@ -22,8 +22,8 @@ namespace Assets.Scripts.Controllers.Effects
                     _shake = false;
                 x += 0.1f;
                 val = Curve.Evaluate(x * speed);
-                var currentQ = ShakedCamera.transform.rotation;
-                ShakedCamera.transform.Rotate(currentQ.x, currentQ.y, val);
+                var currentAngles = ShakedCamera.transform.localEulerAngles;
+                ShakedCamera.transform.localEulerAngles = new Vector3(currentAngles.x, currentAngles.y, val);
             }
             else
                 x = 0.0f;

@@ -44,6 +44,7 @@ namespace Assets.Scripts.Controllers.ScriptedScenes
                 timeChange += Time.deltaTime;
                 yield return new WaitForEndOfFrame();
             }
+            mat.color = new Color(mat.color.r, mat.color.g, mat.color.b, to);
         }
 
         public void StartEngineFailureSounds()

@@ -28,7 +28,7 @@ namespace Assets.Scripts.Controllers.ScriptedScenes
         {
             StartCoroutine(ChangeAlpha(fadeInTime, 0f, 1f));
             yield return new WaitForSeconds(fadeInTime + showTime);
-            StartCoroutine(ChangeAlpha(fadeOutTime, 1f, 0f));
+            yield return StartCoroutine(ChangeAlpha(fadeOutTime, 1f, 0f));
 
             Text.enabled = false;
         }
@@ -43,6 +43,7 @@ namespace Assets.Scripts.Controllers.ScriptedScenes
                 timeChange += Time.deltaTime;
                 yield return new WaitForEndOfFrame();
             }
+            Text.color = new Color(Text.color.r, Text.color.g, Text.color.b, to);
         }
     }
 }

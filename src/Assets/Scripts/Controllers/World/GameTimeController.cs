@@ -50,7 +50,7 @@ namespace Assets.Scripts.Controllers.World
             {
                 _currentCycleTime -= _fullCycleTime;
                 _currentDay++;
-                if (_currentDay > _daysInYear)
+                if (_currentDay >= _daysInYear)
                 {
                     _currentDay = 0;
                 }

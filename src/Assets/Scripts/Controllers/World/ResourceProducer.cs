@@ -71,12 +71,12 @@ namespace Assets.Scripts.Controllers.World
         {
             if (item.Value > 0)
             {
+                count = Math.Min(count, item.Value);
                 int newValue = item.Value - count;
                 Products[idx] = new KeyValuePair<ItemBase, int>(item.Key, newValue);
                 if (newValue <= 0 && SelfDestroyWhenEmpty)
                 {
                     StartCoroutine(SelfDestroy());
-                    return null;
                 }
                 return new ItemHolder(item.Key, count);
             }

@@ -104,7 +104,7 @@ namespace Assets.Scripts.Controllers.World.Farming
                     IsGrowUpFinished = false;
                 }
             }
-            else if (!IsGrowUpFinished)
+            else if (!IsGrowUpFinished && MainInventory.Slots[0] == null)
             {
                 _gameManager.LevelManager.Player.PlayerFarmed += 1;
                 ItemHolder itemHolder = Models.FactoryManager.ItemHolderFactory.GetItem(CurrentPlant.FinalItemName,
@@ -169,7 +169,7 @@ namespace Assets.Scripts.Controllers.World.Farming
 
         public void Hit(ItemBase item, float damageCoeff)
         {
-            StrengthPoints -= item.DamagePoints;
+            StrengthPoints -= item.DamagePoints * damageCoeff;
             if (StrengthPoints <= 0f)
             {
                 SelfDestroy();

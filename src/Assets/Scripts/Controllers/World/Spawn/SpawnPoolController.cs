@@ -246,6 +246,7 @@ namespace Assets.Scripts.Controllers.World.Spawn
                     {
                         AddFreeWorldItem(placer.Key);
                         placer.Key.IsCollected = true;
+                        _worldItemPlacers.Remove(placer.Key);
                         return true;
                     }
                 }

@@ -25,7 +25,7 @@ namespace Assets.Scripts.Controllers.World.Spawn
                     {
                         WorldItemSpawnPlacer itemPlacerObj = new WorldItemSpawnPlacer();
                         Vector3 itemPos = ZoneApi.GetRandomPointVector3();
-                        itemPos.y = Terrain.activeTerrain.SampleHeight(itemPos) + 0.1f;
+                        itemPos.y = Terrain.activeTerrain.SampleHeight(itemPos) + Terrain.activeTerrain.transform.position.y + 0.1f;
                         itemPlacerObj.Position = itemPos;
                         itemPlacerObj.ItemName = itemPlacer.WorldItemToSpawn.ItemType;
                         WorldItemsPlacers.Add(itemPlacerObj);

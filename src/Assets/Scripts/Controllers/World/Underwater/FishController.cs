@@ -55,7 +55,7 @@ namespace Assets.Scripts.Controllers.World.Underwater
         {
             _fishHp -= weapon.DamagePoints * damageCoeff;
 
-            if (_fishHp < 0 && !IsDead)
+            if (_fishHp <= 0 && !IsDead)
             {
                 OnDeath();
             }
@@ -71,7 +71,7 @@ namespace Assets.Scripts.Controllers.World.Underwater
             if (IsDead)
                 return;
 
-            if (_fishHp < 0 && !IsDead)
+            if (_fishHp <= 0 && !IsDead)
             {
                 OnDeath();
                 return;
@@ -147,7 +147,7 @@ namespace Assets.Scripts.Controllers.World.Underwater
             RaycastHit hit;
             if(Physics.Raycast(r, out hit, _travelRange))
             {
-                _travelRange = (hit.point - _startPoint).magnitude - 0.2f;
+                _travelRange = Mathf.Max(0f, (hit.point - _startPoint).magnitude - 0.2f);
             }
 
             _targetPoint = _startPoint + direction * _travelRange;
