@@ -108,6 +108,8 @@ namespace Tests
             _start.NewGame();
             Give("seaweed", 4);
             Run("press I");
+            Run("click PlusButton");
+            Assert.Empty(Game.DataManager.GameErrors);
             Run("click ResourceCategory");
             Run("click CraftSlot 1");
             Run("click PlusButton");
@@ -133,6 +135,8 @@ namespace Tests
             Assert.True(Player.Interface.InventoryPanel.CraftPanel.AddLearnedItem(FactoryManager.ItemBasePool.GetItem("wood_window")));
             _start.SaveRestartContinue();
             Assert.Equal(new[] { "wood_window" }, Player.Interface.InventoryPanel.CraftPanel.LearnedItemsOnly.Select(i => i.Names[0]));
+            // The window is also a default blueprint: it keeps its one slot.
+            Assert.Equal(Player.PlayerParams.DefaultBlueprints.Count, Player.Interface.InventoryPanel.CraftPanel.Grid.transform.childCount);
         }
 
         [Fact]

@@ -123,7 +123,9 @@ namespace Assets.Scripts.UI.Craft
         private void OnPlusClicked(GameObject go)
         {
             // The amount wraps around within 1 to 100. Plus at 100 goes back to 1, and minus at 1
-            // goes to 100.
+            // goes to 100. Before a recipe is chosen there is no amount to change.
+            if (_viewState == CraftDescriptionViewState.Cleared)
+                return;
             _itemAmount += 1;
 
             if (_itemAmount > 100)
@@ -136,6 +138,8 @@ namespace Assets.Scripts.UI.Craft
 
         private void OnMinusClicked(GameObject go)
         {
+            if (_viewState == CraftDescriptionViewState.Cleared)
+                return;
             _itemAmount -= 1;
 
             if (_itemAmount < 1)

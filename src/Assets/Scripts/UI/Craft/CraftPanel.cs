@@ -144,7 +144,7 @@ namespace Assets.Scripts.UI.Craft
 
         public void AddLearnedItems(ListItemBaseSaveModel inputList)
         {
-            // Replaces the learned list and appends its items to _items without a duplicate check.
+            // Replaces the learned list and appends to _items, with a slot, those not shown yet.
             // Names that the item pool cannot resolve are skipped.
             LearnedItemsOnly = new List<ItemBase>();
 
@@ -154,22 +154,24 @@ namespace Assets.Scripts.UI.Craft
 
                 if (i != null)
                 {
-                    _items.Add(i);
+                    if (!_items.Contains(i))
+                        _items.Add(i);
                     LearnedItemsOnly.Add(i);
                 }
             }
 
             foreach (var item in LearnedItemsOnly)
             {
+                if (_itemsGo.ContainsKey(item))
+                    continue;
                 GameObject newSlot = GameResourcesManager.AddChildFromReference(Grid.gameObject, "CraftSlot");
                 _itemsGo[item] = newSlot.GetComponent<CraftSlotController>();
                 _itemsGo[item].Init(item, _gameManager);
                 newSlot.GetComponent<UIDragScrollView>().scrollView = ScrollView;
             }
 
-            // With null, no button matches, so every button shows as inactive while the slots stay
-            // filtered by the previously chosen category.
-            SelectCategory(null);
+            // Reselecting the first category shows or hides the new slots to match that category.
+            SelectCategory(_buttonsList[0].gameObject);
 
             Grid.Reposition();
             ScrollView.ResetPosition();
