@@ -179,6 +179,7 @@ namespace Tests
 
             // The single-item shop: a palm seed for 4 caps, then a small garden bed for 20 is refused.
             Run("click CloseWindowButton");
+            Assert.Single(Game.GameMoney.OnMoneyChanged.GetInvocationList());
             Run("click ItemSingleShopButton");
             Run("click DevicesButton");
             Run("click InteractiveHudSlot 6");

@@ -91,6 +91,7 @@ namespace Tests
             Assert.Empty(Constructions());
             Assert.Single(UnityEngine.Object.FindObjectsOfType<PlayerMainHUD>());
             Assert.Equal(new Vector3(10, 0, -10), Player.CachedTransform.position);
+            Assert.Single(Game.GameMoney.OnMoneyChanged.GetInvocationList());
 
             TravelTo("MainIsland");
             Assert.Equal(mainIslandFoundations, Constructions());

@@ -24,5 +24,10 @@ namespace Assets.Scripts.UI.HUD
         {
             GoldAmountLabel.text = goldAmount.ToString();
         }
+
+        private void OnDestroy()
+        {
+            GameManager.GameMoney.OnMoneyChanged -= OnMoneyChanged;
+        }
     }
 }

@@ -27,7 +27,7 @@ namespace Assets.Scripts.UI.Menu
             GameManager.ShopManager.InAppController.InitializeCurrencyDepensiveData();
             //Initialize money Label
             MoneyBalanceLabel.text = GameManager.GameMoney.GetMoneyAmount().ToString();
-            GameManager.GameMoney.OnMoneyChanged += money => { MoneyBalanceLabel.text = money.ToString();};
+            GameManager.GameMoney.OnMoneyChanged += OnMoneyChanged;
 
             //Initialize Inapp slots
             InitInappSlots();
@@ -155,6 +155,14 @@ namespace Assets.Scripts.UI.Menu
         private void CloseWindow(GameObject go) {
             GameManager.AdPlayer.StopAd();
             Destroy(gameObject);
+        }
+
+        private void OnMoneyChanged(int money) {
+            MoneyBalanceLabel.text = money.ToString();
+        }
+
+        private void OnDestroy() {
+            GameManager.GameMoney.OnMoneyChanged -= OnMoneyChanged;
         }
     }
 }
