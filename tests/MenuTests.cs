@@ -74,6 +74,7 @@ namespace Tests
                 var money = gameManager.GameMoney.GetMoneyAmount();
                 Assert.True(gameManager.GiveawayManager.DailyBonusAvailable);
                 GameStart.Click("Day1/GetBonusButton");
+                GameStart.Click("Day1/GetBonusBg");
                 Assert.Equal(money + 20, gameManager.GameMoney.GetMoneyAmount());
                 Assert.Equal("1", PlayerPrefs.GetString("TakedDailyBonus"));
 

@@ -56,6 +56,8 @@ namespace Assets.Scripts.UI.MainMenuControllers {
             }
             _gameManager.ShopManager.InAppController.AddCaps(model.Gift);
             _gameManager.GiveawayManager.DailyBonusAvailable = false;
+            UIEventListener.Get(_currentGetBonusButton).onClick = null;
+            UIEventListener.Get(_currentBgButton).onClick = null;
             StartCoroutine("HideWithDelay", 1.2f);
         }
 
