@@ -52,7 +52,7 @@ namespace Assets.Scripts.Tools
             }
 
             // Remove from the list if looses sight
-            for (int i = 0; i < DetectedTargetsList.Count; i++)
+            for (int i = DetectedTargetsList.Count - 1; i >= 0; i--)
             {
                 Transform target = DetectedTargetsList[i].transform;
 

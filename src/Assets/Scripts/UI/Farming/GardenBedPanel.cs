@@ -50,10 +50,8 @@ namespace Assets.Scripts.UI.Farming
             {
                 if (_gardenBed.CurrentPlant != null)
                 {
-                    // A plant that has finished growing leaves the button as it is, and only an
-                    // empty bed shows it again. The activeSelf checks avoid calling SetActive on
-                    // every update.
-                    if (!_gardenBed.IsGrowUpFinished && PlantButton.activeSelf)
+                    // The activeSelf checks avoid calling SetActive on every update.
+                    if (PlantButton.activeSelf)
                     {
                         PlantButton.SetActive(false);
                     }

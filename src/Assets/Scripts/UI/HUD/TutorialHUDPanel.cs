@@ -24,7 +24,9 @@ namespace Assets.Scripts.UI.HUD
             if (CurrentState == States.Count - 1)
             {
                 Hide();
+                DisableState();
                 CurrentState = 0;
+                EnableState();
                 return;
             }
             if (CurrentState < States.Count)

@@ -37,7 +37,7 @@ namespace Assets.Scripts.UI.InventoryControllers
 			}
 
 
-			for (int i = 0; i < SlotsCount; i++)
+			for (int i = 0; i < slotsAmount; i++)
 			{
 				GameObject slotObj = GameResourcesManager.AddChildFromReference(SlotsGrid.gameObject, "InventorySlot");
 				slotObj.name = "Slot_" + i;

@@ -44,6 +44,7 @@ namespace Assets.Scripts.UI.Menu {
                 RecipeItemsGrid.gameObject.SetActive(true);
                 RecipeItems[0].gameObject.SetActive(false);
                 RecipeItems[1].gameObject.SetActive(false);
+                RecipeItems[2].gameObject.SetActive(false);
 
                 int index = 0;
                 foreach(KeyValuePair<string, int> recipePair in item.Recipe) {

@@ -28,6 +28,7 @@ namespace Assets.Scripts.UI.Menu {
         #endregion
 
         private void RefreshStatus() {
+            MyIpAdressLabel.gameObject.SetActive(false);
             if (GameManager.MultiplayerManager.MainMultiplayerController.IsOnline()) {
                 if (GameManager.MultiplayerManager.MainMultiplayerController.MpState == MultiplayerControllerState.Host) {
                     MyIpAdressLabel.gameObject.SetActive(true);
