@@ -39,6 +39,11 @@ namespace Tests
         {
             GameHost.Start();
             var gameManager = UnityEngine.Object.FindObjectOfType<GameManager>();
+            // The game waits for the login's answer, or its failure, which comes in real time as on a device.
+            var realTime = GameHost.RealTime;
+            GameHost.RealTime = true;
+            Until(() => gameManager.NetworkService != null && gameManager.NetworkService.ReadyToPlay);
+            GameHost.RealTime = realTime;
             Until(() => gameManager.CurrentGameState == GameState.MainMenu && UnityEngine.Object.FindObjectsOfType<Transform>().Any(t => t.name == "MainMenuPanel"));
             GameHost.Frame();
             return gameManager;

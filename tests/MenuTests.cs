@@ -1,9 +1,13 @@
 using System;
+using System.IO;
 using System.Linq;
+using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.GameReferences;
 using Assets.Scripts.Controllers.GiveawaySystem;
 using Assets.Scripts.Controllers.MainManagers;
 using Assets.Scripts.Models;
 using Assets.Scripts.UI.MainMenuControllers;
+using Host;
 using UnityEngine;
 using Xunit;
 
@@ -81,6 +85,41 @@ namespace Tests
                 Assert.False(gameManager.GiveawayManager.DailyBonusAvailable);
                 Assert.Equal(DailyBonusState.Taked, gameManager.GiveawayManager.DailyBonusesModels[0].State);
                 Assert.Null(UnityEngine.Object.FindObjectOfType<UiDailyBonusPanel>());
+            }
+        }
+
+        [Fact]
+        public void AReferenceLoadThatFailsKeepsTheVersionOfTheLocalSet()
+        {
+            using (var start = new GameStart(withServer: true))
+            {
+                var gameManager = start.ToMenu();
+                GameStart.Until(() => gameManager.NetworkService.User.IsLoggedIn);
+                gameManager = start.ToMenu();
+                Assert.Equal(1, PlayerPrefs.GetInt("ReferenceVersion"));
+
+                // The references are loaded again, as at a start, with the server gone after the login.
+                start.Server.Stop();
+                gameManager.StartCoroutine("LoadReferencesCoroutine");
+                GameStart.Until(() => gameManager.RefLoadStatus == RefLoadStatus.Abort);
+                Assert.Equal(1, PlayerPrefs.GetInt("ReferenceVersion"));
+            }
+        }
+
+        [Fact]
+        public void AReferenceSetThatCannotBeWrittenStillLetsTheStartReachTheMenu()
+        {
+            using (var start = new GameStart(withServer: true))
+            {
+                var gameManager = start.ToMenu();
+                GameStart.Until(() => gameManager.NetworkService.User.IsLoggedIn);
+                // The next start downloads the server's set, which cannot be written where it goes; once the
+                // download is in, the waits for the write run faster than real time.
+                Directory.CreateDirectory(gameManager.ReferencesManager.LocalRefsPath);
+                GameHost.Start();
+                GameStart.Until(() => GameStart.Game.RefLoadStatus == RefLoadStatus.RefsFileLoaded);
+                GameHost.RealTime = false;
+                GameStart.Until(() => GameStart.Game.CurrentGameState == GameState.MainMenu, 60f);
             }
         }
 

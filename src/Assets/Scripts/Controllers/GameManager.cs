@@ -89,7 +89,7 @@ namespace Assets.Scripts.Controllers
     private IEnumerator WaitForReadyToPlay()
     {
       Debug.Log("WAIT ReadyToPlay?");
-      var timeout = 1f;
+      var timeout = 30f;
       var initialTimeOut = timeout;
       while (timeout > 0 && !NetworkService.ReadyToPlay)
       {
@@ -207,15 +207,20 @@ namespace Assets.Scripts.Controllers
         }
         else if (RefLoadStatus == RefLoadStatus.RefsFileLoaded)
         {
-          while (RefLoadStatus != RefLoadStatus.RefsFileWritten)
+          timeout = 20;
+          while (RefLoadStatus != RefLoadStatus.RefsFileWritten && timeout > 0)
           {
             yield return new WaitForEndOfFrame();
+            timeout -= Time.deltaTime;
             Debug.Log("WAIT fileWritten?");
           }
 
           Debug.Log("STOP fileWritten!");
-          Debug.Log("SET local ReferenceVersion = " + ReferencesManager.RemoteRefVersion);
-          PlayerPrefs.SetInt("ReferenceVersion", ReferencesManager.RemoteRefVersion);
+          if (RefLoadStatus == RefLoadStatus.RefsFileWritten)
+          {
+            Debug.Log("SET local ReferenceVersion = " + ReferencesManager.RemoteRefVersion);
+            PlayerPrefs.SetInt("ReferenceVersion", ReferencesManager.RemoteRefVersion);
+          }
         }
         else
         {
@@ -236,8 +241,11 @@ namespace Assets.Scripts.Controllers
       }
       else
       {
-        Debug.Log("SET local ReferenceVersion = " + ReferencesManager.RemoteRefVersion);
-        PlayerPrefs.SetInt("ReferenceVersion", ReferencesManager.RemoteRefVersion);
+        if (RefLoadStatus == RefLoadStatus.RefsFileWritten)
+        {
+          Debug.Log("SET local ReferenceVersion = " + ReferencesManager.RemoteRefVersion);
+          PlayerPrefs.SetInt("ReferenceVersion", ReferencesManager.RemoteRefVersion);
+        }
         ReferencesManager.LoadLocalReferences();
       }
       OnReferencesLoaded();
