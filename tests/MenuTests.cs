@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Assets.Scripts.Controllers;
@@ -85,6 +86,28 @@ namespace Tests
                 Assert.False(gameManager.GiveawayManager.DailyBonusAvailable);
                 Assert.Equal(DailyBonusState.Taked, gameManager.GiveawayManager.DailyBonusesModels[0].State);
                 Assert.Null(UnityEngine.Object.FindObjectOfType<UiDailyBonusPanel>());
+            }
+        }
+
+        [Fact]
+        public void TheServerTimeIsReadOnADeviceOfAnotherCalendar()
+        {
+            var culture = CultureInfo.DefaultThreadCurrentCulture;
+            try
+            {
+                using (new GameStart(withServer: true))
+                {
+                    // The Date header read on a device whose culture counts years on another calendar.
+                    CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("th-TH");
+                    ServerTimeManager.CurrentServerTime = null;
+                    ServerTimeManager.GetServerTimeAsync();
+                    GameStart.Until(() => ServerTimeManager.CurrentServerTime != null);
+                    Assert.InRange(ServerTimeManager.CurrentServerTime.Value, DateTime.Now.AddMinutes(-5), DateTime.Now.AddMinutes(5));
+                }
+            }
+            finally
+            {
+                CultureInfo.DefaultThreadCurrentCulture = culture;
             }
         }
 

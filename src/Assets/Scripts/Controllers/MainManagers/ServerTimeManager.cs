@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using RestSharp;
 using UnityEngine;
@@ -63,7 +64,10 @@ namespace Assets.Scripts.Controllers.MainManagers
                 {
                     return;
                 }
-                DateTime.TryParse(dt.Value.ToString().Replace("\"", string.Empty), out time);
+                if (!DateTime.TryParse(dt.Value.ToString().Replace("\"", string.Empty), CultureInfo.InvariantCulture, DateTimeStyles.None, out time))
+                {
+                    return;
+                }
                 CurrentServerTime = time;
                 Debug.Log("GOT Google TIME");
             });
@@ -102,8 +106,10 @@ namespace Assets.Scripts.Controllers.MainManagers
                 if (!string.IsNullOrEmpty(s))
                 {
                     DateTime time;
-                    DateTime.TryParse(s, out time);
-                    return time;
+                    if (DateTime.TryParse(s, out time))
+                    {
+                        return time;
+                    }
                 }
                 return null;
             }
