@@ -157,9 +157,13 @@ namespace Tests
                 achievements.Increment(AchievementType.Lumberjack, 7);
                 achievements.SaveLocalAchievements();
 
+                // Still signed in at the next start: the stored progress goes to the platform, and an unearned
+                // achievement stays locked.
+                var platform = (GooglePlayGames.PlayGamesPlatform)Social.Active;
                 gameManager = start.ToMenu();
                 var json = gameManager.DataManager.SocialManager.AchievementsController.GetSerializedJson();
                 Assert.Equal(7, (int)json["Lumberjack"]["CurrentValue"].n);
+                Assert.False(platform.Progress.ContainsKey("ACHIEVEMENT_ID_FIREMAGE"));
             }
         }
     }

@@ -103,7 +103,10 @@ namespace Assets.Scripts.Models
                                 achievement.Value.GoolgeID, increment, success => { });
                             break;
                         default:
-                            Social.ReportProgress(achievement.Value.GoolgeID, 100, success => { });
+                            if (achievement.Value.CurrentValue >= achievement.Value.TargetValue)
+                            {
+                                Social.ReportProgress(achievement.Value.GoolgeID, 100, success => { });
+                            }
                             break;
                     }
                 }
