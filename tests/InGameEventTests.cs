@@ -34,5 +34,17 @@ namespace Tests
             Assert.Equal(EventState.InProgress, e.EventState);
             Assert.Equal(2, e.Started);
         }
+
+        [Fact]
+        public void AnEventStoppedWhileInProgressRunsItsStopAction()
+        {
+            Engine.Reset();
+            var e = new CountingEvent();
+            e.StartEvent();
+            for (int i = 0; i < 3; i++) { Engine.Step(1f); e.ManualUpdate(); }
+            e.StopEvent();
+            Assert.Equal(EventState.Disabled, e.EventState);
+            Assert.Equal(1, e.Stopped);
+        }
     }
 }

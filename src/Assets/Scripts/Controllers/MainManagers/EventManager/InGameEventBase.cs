@@ -95,6 +95,10 @@ namespace Assets.Scripts.Controllers.MainManagers.EventManager
 
         public virtual void StopEvent()
         {
+            if (EventState == EventState.InProgress)
+            {
+                StopEventAction();
+            }
             EventState = EventState.Disabled;
         }
 
