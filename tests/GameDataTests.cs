@@ -1,5 +1,6 @@
 using Assets.Scripts.Controllers.ModelsManager;
 using Assets.Scripts.Models;
+using Assets.Scripts.Models.Items;
 using System.Linq;
 using Xunit;
 
@@ -26,6 +27,13 @@ namespace Tests
                 Assert.Same(ModelsData.AllItems["hatchet"], stack.Item);
                 Assert.Equal(stack.Item.MaxConditionPoints, stack.Condition);
             }
+        }
+
+        [Fact]
+        public void AConstructionItemKeepsItsFencePillarOrDoorType()
+        {
+            Assert.Equal(new[] { ConstructionObjectType.FoundationFence, ConstructionObjectType.Pillar, ConstructionObjectType.Door },
+                new[] { "foundation_fence", "pillar", "door" }.Select(t => ItemConstruction.GetModel(new JSONObject("{\"construction_type\":\"" + t + "\"}")).ConstructionType));
         }
     }
 }

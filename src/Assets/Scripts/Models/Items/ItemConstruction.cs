@@ -108,6 +108,18 @@ namespace Assets.Scripts.Models.Items
             {
                 retVal.ConstructionType = ConstructionObjectType.FoundationFenceRounded;
             }
+            else if (constructionType == "foundation_fence")
+            {
+                retVal.ConstructionType = ConstructionObjectType.FoundationFence;
+            }
+            else if (constructionType == "pillar")
+            {
+                retVal.ConstructionType = ConstructionObjectType.Pillar;
+            }
+            else if (constructionType == "door")
+            {
+                retVal.ConstructionType = ConstructionObjectType.Door;
+            }
 
             if (jsonObj.HasField("positions"))
             {
