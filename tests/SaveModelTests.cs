@@ -49,13 +49,14 @@ namespace Tests
                 SceneName = "MainIsland",
                 ConstructionObjects = new List<ConstructionObjectSaveModel> { construction },
                 GroundItems = new List<GroundItemSaveModel> { groundItem },
-                GardenBeds = new List<GardenBedSaveModel> { gardenBed }
+                GardenBeds = new List<GardenBedSaveModel> { gardenBed },
+                Cars = new List<CarSaveModel> { new CarSaveModel(new JSONObject("{\"Fuel\":0.5}")) }
             };
             var allScenes = new AllScenesSaveModel();
             allScenes.ScenesData["MainIsland"] = scene;
             var save = new SaveModel
             {
-                PlayerSaveModel = new PlayerSaveModel { SaveVersion = 2, CurrentScene = "MainIsland", CurrentGameDay = 130, PlayerInventory = inventory },
+                PlayerSaveModel = new PlayerSaveModel { SaveVersion = 2, CurrentScene = "MainIsland", CurrentGameDay = 130, TotalSecondsPlayed = 3600, LastAirDropDay = 125, PlayerInventory = inventory },
                 AllScenesSaveModel = allScenes
             };
 
@@ -65,6 +66,7 @@ namespace Tests
             var player = loaded.PlayerSaveModel;
             Assert.Equal(2, player.SaveVersion);
             Assert.Equal(130, player.CurrentGameDay);
+            Assert.Equal((3600, 125), (player.TotalSecondsPlayed, player.LastAirDropDay));
             Assert.Equal(2, player.PlayerInventory.ItemsInSlots.Count);
             var wood = player.PlayerInventory.ItemsInSlots[0];
             Assert.Equal(("wood", 12, 2, 75.5f, 0.25f), (wood.ItemName, wood.Amount, wood.AmmoAmount, wood.Condition, wood.FluidAmount));
@@ -90,6 +92,7 @@ namespace Tests
             var bed = Assert.Single(loadedScene.GardenBeds);
             Assert.Equal(("garden_bed", "carrot", plantTime, new Vector3(7, 8, 9), new Vector3(0, 180, 0)), (bed.BaseItemName, bed.CurrentPlant, bed.StartTime, bed.Position, bed.Rotation));
             Assert.Empty(bed.InventoryList.InventoryList);
+            Assert.Equal("{\"Fuel\":0.5}", Assert.Single(loadedScene.Cars).GetSerializedJson().ToString());
         }
     }
 }

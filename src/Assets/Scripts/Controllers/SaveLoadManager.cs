@@ -215,6 +215,7 @@ namespace Assets.Scripts.Controllers
             SaveGame();
 
             GameWorldModel.PlayerSaveModel.CurrentScene = sceneName;
+            SaveLocalProgress();
             SceneManager.LoadScene(sceneName, LoadSceneMode.Single);
         }
 

@@ -11,7 +11,7 @@ namespace Assets.Scripts.Models.SaveModels
         public List<ConstructionObjectSaveModel> ConstructionObjects;
         public List<GroundItemSaveModel> GroundItems;
         public List<GardenBedSaveModel> GardenBeds;
-        public List<CarSaveModel> Cars;
+        public List<CarSaveModel> Cars = new List<CarSaveModel>();
         public SceneSaveModel(JSONObject sceneSaveJsonObject, string sceneName)
         {
             SceneName = sceneName;
@@ -72,6 +72,13 @@ namespace Assets.Scripts.Models.SaveModels
                 gardenBeds.Add(construction.GetSerializedJson());
             }
             saveJsonObject.AddField("GardenBeds", gardenBeds);
+
+            JSONObject cars = new JSONObject(JSONObject.Type.ARRAY);
+            foreach (var item in Cars)
+            {
+                cars.Add(item.GetSerializedJson());
+            }
+            saveJsonObject.AddField("Cars", cars);
             return saveJsonObject;
         }
     }
