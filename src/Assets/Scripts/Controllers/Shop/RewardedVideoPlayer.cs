@@ -67,6 +67,7 @@ namespace Assets.Scripts.Controllers.Shop
             if (_playAdCoroutine != null)
             {
                 StopCoroutine(_playAdCoroutine);
+                _tryingToStartAd = false;
             }
         }
 
@@ -130,7 +131,10 @@ namespace Assets.Scripts.Controllers.Shop
             }
 
             //Analytic.
-            _gameManager.DataManager.Analytics.LogEvent("Watch video", "Watch video", "Watch video", 1);
+            if (result == ShowResult.Finished)
+            {
+                _gameManager.DataManager.Analytics.LogEvent("Watch video", "Watch video", "Watch video", 1);
+            }
         }
     }
 }
