@@ -123,12 +123,11 @@ namespace Assets.Scripts.Models
 
         public void Hit(ItemBase item, float damageCoeff)
         {
-            // Undestroyable boxes ignore hits entirely; otherwise DamagePoints are subtracted
-            // without damageCoeff.
+            // Undestroyable boxes ignore hits entirely.
             if (Undestroyable)
                 return;
 
-            StrengthPoints -= item.DamagePoints;
+            StrengthPoints -= item.DamagePoints * damageCoeff;
             if (StrengthPoints <= 0)
             {
                 SelfDestroy();

@@ -366,7 +366,7 @@ namespace Assets.Scripts.Multiplayer
         {
             MyParticipantId = GetMyParticipantId();
             List<Participant> list = GetAllPlayers();
-            for (int i = 0; i < list.Count - 1; i++)
+            for (int i = 0; i < list.Count; i++)
             {
                 string participantId = list[i].ParticipantId;
                 if (participantId == MyParticipantId)

@@ -41,7 +41,7 @@ namespace Assets.Scripts.Models.Interactive
 
         public void Hit(ItemBase item, float damageCoeff)
         {
-            StrengthPoints -= item.DamagePoints;
+            StrengthPoints -= item.DamagePoints * damageCoeff;
 
             if (StrengthPoints <= 0)
             {

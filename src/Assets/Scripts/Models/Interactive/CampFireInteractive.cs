@@ -264,12 +264,12 @@ namespace Assets.Scripts.Models.Interactive
         }
 
         /// <summary>
-        /// Subtracts the item's DamagePoints without applying damageCoeff; at zero or below, the
+        /// Subtracts the item's DamagePoints times damageCoeff; at zero or below, the
         /// campfire is removed through the world objects creator.
         /// </summary>
         public void Hit(ItemBase item, float damageCoeff)
         {
-            StrengthPoints -= item.DamagePoints;
+            StrengthPoints -= item.DamagePoints * damageCoeff;
             if (StrengthPoints <= 0)
             {
                 SelfDestroy();

@@ -239,12 +239,12 @@ namespace Assets.Scripts.Models.Interactive
         }
 
         /// <summary>
-        /// DamagePoints are subtracted without damageCoeff; at zero or below, the furnace is
+        /// DamagePoints times damageCoeff are subtracted; at zero or below, the furnace is
         /// removed through the world objects creator.
         /// </summary>
         public void Hit(ItemBase item, float damageCoeff)
         {
-            StrengthPoints -= item.DamagePoints;
+            StrengthPoints -= item.DamagePoints * damageCoeff;
             if (StrengthPoints <= 0)
             {
                 SelfDestroy();

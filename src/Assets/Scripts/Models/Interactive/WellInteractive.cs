@@ -131,7 +131,7 @@ namespace Assets.Scripts.Models.Interactive
 
         public void Hit(ItemBase item, float damageCoeff)
         {
-            StrengthPoints -= item.DamagePoints;
+            StrengthPoints -= item.DamagePoints * damageCoeff;
 
             // A crowbar overrides the damage result with -1, so the check below always removes the
             // well.

@@ -74,7 +74,7 @@ namespace Assets.Scripts.Models.MapConstructions
 
         public void Hit(ItemBase item, float damage)
         {
-            _hp -= item.DamagePoints;
+            _hp -= item.DamagePoints * damage;
             if (item.Names.Contains("crowbar"))
                 _hp = -1;
             if (_hp < 0)
