@@ -1,9 +1,14 @@
 using System;
+using System.Globalization;
+using System.IO;
 using System.Linq;
+using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.GameReferences;
 using Assets.Scripts.Controllers.GiveawaySystem;
 using Assets.Scripts.Controllers.MainManagers;
 using Assets.Scripts.Models;
 using Assets.Scripts.UI.MainMenuControllers;
+using Host;
 using UnityEngine;
 using Xunit;
 
@@ -86,6 +91,63 @@ namespace Tests
         }
 
         [Fact]
+        public void TheServerTimeIsReadOnADeviceOfAnotherCalendar()
+        {
+            var culture = CultureInfo.DefaultThreadCurrentCulture;
+            try
+            {
+                using (new GameStart(withServer: true))
+                {
+                    // The Date header read on a device whose culture counts years on another calendar.
+                    CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("th-TH");
+                    ServerTimeManager.CurrentServerTime = null;
+                    ServerTimeManager.GetServerTimeAsync();
+                    GameStart.Until(() => ServerTimeManager.CurrentServerTime != null);
+                    Assert.InRange(ServerTimeManager.CurrentServerTime.Value, DateTime.Now.AddMinutes(-5), DateTime.Now.AddMinutes(5));
+                }
+            }
+            finally
+            {
+                CultureInfo.DefaultThreadCurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void AReferenceLoadThatFailsKeepsTheVersionOfTheLocalSet()
+        {
+            using (var start = new GameStart(withServer: true))
+            {
+                var gameManager = start.ToMenu();
+                GameStart.Until(() => gameManager.NetworkService.User.IsLoggedIn);
+                gameManager = start.ToMenu();
+                Assert.Equal(1, PlayerPrefs.GetInt("ReferenceVersion"));
+
+                // The references are loaded again, as at a start, with the server gone after the login.
+                start.Server.Stop();
+                gameManager.StartCoroutine("LoadReferencesCoroutine");
+                GameStart.Until(() => gameManager.RefLoadStatus == RefLoadStatus.Abort);
+                Assert.Equal(1, PlayerPrefs.GetInt("ReferenceVersion"));
+            }
+        }
+
+        [Fact]
+        public void AReferenceSetThatCannotBeWrittenStillLetsTheStartReachTheMenu()
+        {
+            using (var start = new GameStart(withServer: true))
+            {
+                var gameManager = start.ToMenu();
+                GameStart.Until(() => gameManager.NetworkService.User.IsLoggedIn);
+                // The next start downloads the server's set, which cannot be written where it goes; once the
+                // download is in, the waits for the write run faster than real time.
+                Directory.CreateDirectory(gameManager.ReferencesManager.LocalRefsPath);
+                GameHost.Start();
+                GameStart.Until(() => GameStart.Game.RefLoadStatus == RefLoadStatus.RefsFileLoaded);
+                GameHost.RealTime = false;
+                GameStart.Until(() => GameStart.Game.CurrentGameState == GameState.MainMenu, 60f);
+            }
+        }
+
+        [Fact]
         public void AnAchievementsProgressIsStoredAndReadBack()
         {
             using (var start = new GameStart(withServer: true))
@@ -96,9 +158,13 @@ namespace Tests
                 achievements.Increment(AchievementType.Lumberjack, 7);
                 achievements.SaveLocalAchievements();
 
+                // Still signed in at the next start: the stored progress goes to the platform, and an unearned
+                // achievement stays locked.
+                var platform = (GooglePlayGames.PlayGamesPlatform)Social.Active;
                 gameManager = start.ToMenu();
                 var json = gameManager.DataManager.SocialManager.AchievementsController.GetSerializedJson();
                 Assert.Equal(7, (int)json["Lumberjack"]["CurrentValue"].n);
+                Assert.False(platform.Progress.ContainsKey("ACHIEVEMENT_ID_FIREMAGE"));
             }
         }
     }
