@@ -73,6 +73,11 @@ namespace Tests
             {
                 start.ToMenu();
                 GameStart.Until(() => ServerTimeManager.CurrentServerTime != null);
+                // A level entered before the server's time came in leaves the first launch to the next one.
+                var time = ServerTimeManager.CurrentServerTime;
+                ServerTimeManager.CurrentServerTime = null;
+                ServerTimeManager.SetFirstLaunchTime();
+                ServerTimeManager.CurrentServerTime = time;
                 ServerTimeManager.SetFirstLaunchTime();
 
                 var gameManager = start.ToMenu();

@@ -20,7 +20,7 @@ namespace Assets.Scripts.Controllers.MainManagers
         }
         public static void SetFirstLaunchTime()
         {
-            if (!PlayerPrefs.HasKey("FirstLaunchTime"))
+            if (!PlayerPrefs.HasKey("FirstLaunchTime") && CurrentServerTime != null)
             {
                 Debug.Log(string.Format("SET FIRST LAUNCH TIME - {0}", CurrentServerTime));
                 PlayerPrefs.SetString("FirstLaunchTime", CurrentServerTime.ToString());
