@@ -19,7 +19,7 @@ namespace Tests
         }
 
         [Fact]
-        public void AnEventStartsAfterItsDelayStopsAfterItsDurationAndRepeats()
+        public void AnEventStartsAfterItsDelayStopsAfterItsDurationRepeatsAndRunsItsStopActionWhenStoppedInProgress()
         {
             Engine.Reset();
             var e = new CountingEvent();
@@ -33,18 +33,11 @@ namespace Tests
             for (int i = 0; i < 7; i++) { Engine.Step(1f); e.ManualUpdate(); }
             Assert.Equal(EventState.InProgress, e.EventState);
             Assert.Equal(2, e.Started);
-        }
 
-        [Fact]
-        public void AnEventStoppedWhileInProgressRunsItsStopAction()
-        {
-            Engine.Reset();
-            var e = new CountingEvent();
-            e.StartEvent();
-            for (int i = 0; i < 3; i++) { Engine.Step(1f); e.ManualUpdate(); }
+            // Stopped while in progress, it runs its stop action.
             e.StopEvent();
             Assert.Equal(EventState.Disabled, e.EventState);
-            Assert.Equal(1, e.Stopped);
+            Assert.Equal(2, e.Stopped);
         }
     }
 }
