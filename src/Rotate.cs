@@ -15,9 +15,7 @@ public class Rotate : MonoBehaviour
 
     private void Update()
     {
-        ref var currentAngle = ref this.angle;
-        float num = currentAngle.y + (Time.deltaTime * 100f);
-        currentAngle.y = num;
+        this.angle.y += Time.deltaTime * 100f;
         this.transform.eulerAngles = this.angle;
     }
 }
