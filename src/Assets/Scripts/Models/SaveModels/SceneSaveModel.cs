@@ -28,16 +28,16 @@ namespace Assets.Scripts.Models.SaveModels
             }
             if (sceneSaveJsonObject.HasField("GroundItems"))
             {
-                foreach (var construction in sceneSaveJsonObject["GroundItems"].list)
+                foreach (var groundItem in sceneSaveJsonObject["GroundItems"].list)
                 {
-                    GroundItems.Add(new GroundItemSaveModel(construction));
+                    GroundItems.Add(new GroundItemSaveModel(groundItem));
                 }
             }
             if (sceneSaveJsonObject.HasField("GardenBeds"))
             {
-                foreach (var construction in sceneSaveJsonObject["GardenBeds"].list)
+                foreach (var gardenBed in sceneSaveJsonObject["GardenBeds"].list)
                 {
-                    GardenBeds.Add(new GardenBedSaveModel(construction));
+                    GardenBeds.Add(new GardenBedSaveModel(gardenBed));
                 }
             }
             if (sceneSaveJsonObject.HasField("Cars"))
@@ -60,16 +60,16 @@ namespace Assets.Scripts.Models.SaveModels
             saveJsonObject.AddField("ConstructionObjects", constructionsObjectJSON);
 
             JSONObject groundItems = new JSONObject(JSONObject.Type.ARRAY);
-            foreach (var construction in GroundItems)
+            foreach (var groundItem in GroundItems)
             {
-                groundItems.Add(construction.GetSerializedJson());
+                groundItems.Add(groundItem.GetSerializedJson());
             }
             saveJsonObject.AddField("GroundItems", groundItems);
 
             JSONObject gardenBeds = new JSONObject(JSONObject.Type.ARRAY);
-            foreach (var construction in GardenBeds)
+            foreach (var gardenBed in GardenBeds)
             {
-                gardenBeds.Add(construction.GetSerializedJson());
+                gardenBeds.Add(gardenBed.GetSerializedJson());
             }
             saveJsonObject.AddField("GardenBeds", gardenBeds);
 
