@@ -142,8 +142,8 @@ namespace Assets.Scripts.Models.Interactive
                 ItemHolder slot = SourceInventory.Slots[i];
                 if (slot != null && slot.Amount > 0 && slot.Item is ItemResource)
                 {
-                    var food = slot.Item as ItemResource;
-                    if (food.Conversion != null && food.Conversion.ConverterType == "furnace")
+                    var resource = slot.Item as ItemResource;
+                    if (resource.Conversion != null && resource.Conversion.ConverterType == "furnace")
                     {
                         smthComplete = true;
                         // Each slot converts at most one unit per call from shared energy. At
@@ -152,7 +152,7 @@ namespace Assets.Scripts.Models.Interactive
                         if (_energyAccumulated >= 10)
                         {
                             _energyAccumulated -= 10;
-                            foreach (var convert in food.Conversion.ConvertResult)
+                            foreach (var convert in resource.Conversion.ConvertResult)
                             {
                                 if (!PlaceResult(FactoryManager.ItemHolderFactory.GetItem(convert.Key, convert.Value))) return;
                             }
