@@ -173,7 +173,7 @@ namespace Assets.Scripts.Models.Interactive
         {
             // Set when any slot holds campfire-convertible food, whether or not there was enough
             // energy to convert it.
-            var smthComplete = false;
+            var hasSomethingToCook = false;
             for (int i = 0; i < SourceInventory.Slots.Count; i++)
             {
                 ItemHolder slot = SourceInventory.Slots[i];
@@ -183,7 +183,7 @@ namespace Assets.Scripts.Models.Interactive
 
                     if (food.Conversion != null && food.Conversion.ConverterType == "campfire")
                     {
-                        smthComplete = true;
+                        hasSomethingToCook = true;
                         // Each eligible slot converts at most one unit per call, and all slots
                         // draw on the same energy. With 25 energy and two food slots, only the
                         // first converts and 5 carries over. One wood alone gives about 10 energy,
@@ -209,7 +209,7 @@ namespace Assets.Scripts.Models.Interactive
             }
             // With nothing to cook, the energy is thrown away, so fuel burned before food is added
             // never counts toward cooking.
-            if (!smthComplete)
+            if (!hasSomethingToCook)
             {
                 _energyAccumulated = 0;
             }

@@ -134,7 +134,7 @@ namespace Assets.Scripts.Models.Interactive
 
         private void RefreshCooking()
         {
-            var smthComplete = false;
+            var hasSomethingToSmelt = false;
             // Only ItemResource items are considered, and only those whose conversion names
             // "furnace".
             for (int i = 0; i < SourceInventory.Slots.Count; i++)
@@ -145,7 +145,7 @@ namespace Assets.Scripts.Models.Interactive
                     var resource = slot.Item as ItemResource;
                     if (resource.Conversion != null && resource.Conversion.ConverterType == "furnace")
                     {
-                        smthComplete = true;
+                        hasSomethingToSmelt = true;
                         // Each slot converts at most one unit per call from shared energy. At
                         // about 10.01 energy, the first eligible slot smelts, 0.01 carries over,
                         // and later slots wait for the next burn-out.
@@ -168,7 +168,7 @@ namespace Assets.Scripts.Models.Interactive
             }
             // Energy is reset when nothing is smeltable, so burning wood alone never stores energy
             // for later.
-            if (!smthComplete)
+            if (!hasSomethingToSmelt)
             {
                 _energyAccumulated = 0;
             }
