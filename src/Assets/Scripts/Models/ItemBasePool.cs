@@ -45,8 +45,6 @@ namespace Assets.Scripts.Models
 
         public ItemBase GetItem(string itemId)
         {
-            ItemBase retVal = null;
-
             if (Controllers.ModelsManager.ModelsData.AllItems.ContainsKey(itemId))
             {
                 return Controllers.ModelsManager.ModelsData.AllItems[itemId];
@@ -58,7 +56,7 @@ namespace Assets.Scripts.Models
             }
 
             Debug.LogError("Item not found : " + itemId);
-            return retVal;
+            return null;
         }
     }
 }
