@@ -134,7 +134,7 @@ namespace Assets.Scripts.Models.Interactive
 
         private void RefreshCooking()
         {
-            var smthComplete = false;
+            var hasSomethingToSmelt = false;
             // Only ItemResource items are considered, and only those whose conversion names
             // "furnace".
             for (int i = 0; i < SourceInventory.Slots.Count; i++)
@@ -142,17 +142,17 @@ namespace Assets.Scripts.Models.Interactive
                 ItemHolder slot = SourceInventory.Slots[i];
                 if (slot != null && slot.Amount > 0 && slot.Item is ItemResource)
                 {
-                    var food = slot.Item as ItemResource;
-                    if (food.Conversion != null && food.Conversion.ConverterType == "furnace")
+                    var resource = slot.Item as ItemResource;
+                    if (resource.Conversion != null && resource.Conversion.ConverterType == "furnace")
                     {
-                        smthComplete = true;
+                        hasSomethingToSmelt = true;
                         // Each slot converts at most one unit per call from shared energy. At
                         // about 10.01 energy, the first eligible slot smelts, 0.01 carries over,
                         // and later slots wait for the next burn-out.
                         if (_energyAccumulated >= 10)
                         {
                             _energyAccumulated -= 10;
-                            foreach (var convert in food.Conversion.ConvertResult)
+                            foreach (var convert in resource.Conversion.ConvertResult)
                             {
                                 if (!PlaceResult(FactoryManager.ItemHolderFactory.GetItem(convert.Key, convert.Value))) return;
                             }
@@ -168,7 +168,7 @@ namespace Assets.Scripts.Models.Interactive
             }
             // Energy is reset when nothing is smeltable, so burning wood alone never stores energy
             // for later.
-            if (!smthComplete)
+            if (!hasSomethingToSmelt)
             {
                 _energyAccumulated = 0;
             }
