@@ -312,7 +312,7 @@ namespace Assets.Scripts.Controllers
     /// <param name="level">0-система, 1-меню, 3 и выше-игровые уровни.</param>
     private void OnLevelWasLoaded(int level)
     {
-      if (level == 1)
+      if (level == SaveLoadManager.SCENE_MAIN_MENU)
       {
         var selector = FindObjectOfType<BackgroundCameraSelector>();
         selector.Initialize();
@@ -324,12 +324,12 @@ namespace Assets.Scripts.Controllers
         UiMenuPanel.ClearAllPanels();
         UiMenuPanel.ShowPanel("MainMenuPanel");
       }
-      else if (level == 2)
+      else if (level == SaveLoadManager.SCENE_INTRO)
       {
         CurrentGameState = GameState.IntroScene;
         UiMenuPanel.ClearAllPanels();
       }
-      else if (level >= 3)
+      else if (level >= SaveLoadManager.SCENE_MAIN_ISLAND)
       {
         CurrentGameState = GameState.LevelWasLoaded;
         LevelManager.LevelWasLoaded();
