@@ -116,8 +116,6 @@ namespace Assets.Scripts.Controllers.MainManagers
             _gameManager.DataManager.SocialManager.RatingsController.DeserializeRatingsToModel();
             LoadCurrentIslandObjects();
 
-            WaterVolumeController water = FindObjectOfType<WaterVolumeController>();
-
             _gameManager.InGameEventManager.Init(_gameManager);
             _gameManager.InGameEventManager.StartEvent(EventManager.InGameEvents.DroneFlying);
         }
@@ -153,7 +151,7 @@ namespace Assets.Scripts.Controllers.MainManagers
             var prePlaced = FindObjectOfType<PrePlacedConstructions>();
             if (prePlaced != null)
             {
-                var baseItem = FactoryManager.ItemBasePool.GetItem("wood_foundation") as ItemBase;
+                var baseItem = FactoryManager.ItemBasePool.GetItem("wood_foundation");
                 var objects = prePlaced.GetComponentsInChildren<ConstructionObject>();
                 if (objects != null)
                 {
