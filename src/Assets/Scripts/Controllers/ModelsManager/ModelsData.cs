@@ -126,8 +126,7 @@ namespace Assets.Scripts.Controllers.ModelsManager
 
             foreach (var catItemsPair in Items)
             {
-                var items1 = catItemsPair.Value;
-                foreach (var item in items1)
+                foreach (var item in catItemsPair.Value)
                 {
                     foreach (var name in item.Value.Names)
                     {
