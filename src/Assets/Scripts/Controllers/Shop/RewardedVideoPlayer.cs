@@ -35,11 +35,7 @@ namespace Assets.Scripts.Controllers.Shop
             {
                 if (!Advertisement.isInitialized)
                 {
-                    string gameId = null;
-                    
-                    gameId = androidGameId;
-                    
-                    Advertisement.Initialize(gameId, testMode);
+                    Advertisement.Initialize(androidGameId, testMode);
                 }
             }
         }
