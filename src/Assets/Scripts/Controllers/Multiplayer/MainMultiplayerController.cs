@@ -102,7 +102,7 @@ namespace Assets.Scripts.Controllers.Multiplayer
         private void SendWorldInformation()
         {
             List<Controllers.World.Base.WorldItem> worldItems = new List<Controllers.World.Base.WorldItem>(MultiplayerModels.MultiplayerWorld.WorldObjectsPool.WorldItemsPool.Values);
-            var wisJon = FactoryManager.JsonMessageFactory.BuildMessage("JM_CreateWorldItem", worldItems, null);
+            var worldItemsJson = FactoryManager.JsonMessageFactory.BuildMessage("JM_CreateWorldItem", worldItems, null);
 
             Dictionary<IBaseInteractive, ItemBase> interactiveObjects = new Dictionary<IBaseInteractive, ItemBase>();
             foreach (KeyValuePair<GameObject, string> pair in GameManager.LevelManager.GroundPlacedItemsController.PlacedItems)
