@@ -55,8 +55,8 @@ namespace Assets.Scripts.Controllers.World.Spawn
             var playerViewController = _gameManager.LevelManager.Player;
             if (playerViewController != null && playerViewController.PlayerEquipmentController != null)
             {
-                var curIetmController = playerViewController.PlayerEquipmentController.GetCurrentItemController();
-                if (curIetmController is RaftFishingRodController)
+                var currentItemController = playerViewController.PlayerEquipmentController.GetCurrentItemController();
+                if (currentItemController is RaftFishingRodController)
                 {
                     UpdateDistToFishingRod();
                 }
