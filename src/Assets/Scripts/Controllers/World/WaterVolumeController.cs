@@ -84,12 +84,12 @@ namespace Assets.Scripts.Controllers.World
             if (_hiQualityWater)
             {
                 var waterMeshTransform = WaterMeshHiQuality.transform;
-                var oldLerp = waterMeshTransform.localEulerAngles;
+                var meshAngles = waterMeshTransform.localEulerAngles;
                 var rqw = WaterMeshHiQuality.gameObject.GetComponent<RenderQueueWaterEditor>();
 
                 if (enableMesh)
                 {
-                    oldLerp.z = 0f;
+                    meshAngles.z = 0f;
                     rqw.renderQueueIndex = 2800;
                     RenderSettings.fog = false;
                     WaterMeshHiQuality.material.SetFloat("Density", 1.05f);
@@ -99,7 +99,7 @@ namespace Assets.Scripts.Controllers.World
                 }
                 else
                 {
-                    oldLerp.z = 180f;
+                    meshAngles.z = 180f;
                     rqw.renderQueueIndex = -1;
                     RenderSettings.fogMode = FogMode.Linear;
                     RenderSettings.fogStartDistance = 0;
@@ -112,7 +112,7 @@ namespace Assets.Scripts.Controllers.World
                     WaterMeshHiQuality.gameObject.transform.localPosition = newpos;
                 }
 
-                WaterMeshHiQuality.gameObject.transform.localEulerAngles = oldLerp;
+                WaterMeshHiQuality.gameObject.transform.localEulerAngles = meshAngles;
             }
             else
             {
