@@ -28,7 +28,7 @@ namespace Assets.Scripts.Controllers
     private Vector2 _rightStickDelta;
     private Vector3 _currentMousePos;
     private Vector3 _prevMousePos;
-    private Vector3 _velocityJ;
+    private Vector3 _jumpVelocity;
 
     public Transform CameraPivot;
     public CharacterController CharacterContr { get; private set; }
@@ -102,7 +102,7 @@ namespace Assets.Scripts.Controllers
       else
         MovePlayerInWater();
       
-      MoveDirection += _velocityJ;
+      MoveDirection += _jumpVelocity;
 
       var move = MoveDirection*Time.smoothDeltaTime;
       CharacterContr.Move(move);
@@ -238,9 +238,9 @@ namespace Assets.Scripts.Controllers
       }
       else
       {       
-        var x = GetMultipliers(RightFingerInput);
-        RotationX += RightFingerInput.x * FullRotationValue * Mathf.Lerp(1, RotationSpeedMultiplier, x.x) * (1.0f + SensivityMult);
-        RotationY += RightFingerInput.y * FullRotationValue * Mathf.Lerp(1, RotationSpeedMultiplier, x.y) * (1.0f + SensivityMult);
+        var multipliers = GetMultipliers(RightFingerInput);
+        RotationX += RightFingerInput.x * FullRotationValue * Mathf.Lerp(1, RotationSpeedMultiplier, multipliers.x) * (1.0f + SensivityMult);
+        RotationY += RightFingerInput.y * FullRotationValue * Mathf.Lerp(1, RotationSpeedMultiplier, multipliers.y) * (1.0f + SensivityMult);
         RightFingerInput = Vector2.zero;
       }
 
@@ -325,10 +325,10 @@ namespace Assets.Scripts.Controllers
 
     private void MovePlayer()
     {
-      var x = GetMultipliers(LeftFingerInput);
+      var multipliers = GetMultipliers(LeftFingerInput);
       var modifiedLeftStick = LeftFingerInput;
-      modifiedLeftStick.x *= Mathf.Lerp(1, MoveSpeedMultiplier, x.x);
-      modifiedLeftStick.y *= Mathf.Lerp(1, MoveSpeedMultiplier, x.y);
+      modifiedLeftStick.x *= Mathf.Lerp(1, MoveSpeedMultiplier, multipliers.x);
+      modifiedLeftStick.y *= Mathf.Lerp(1, MoveSpeedMultiplier, multipliers.y);
 
       modifiedLeftStick.x += modifiedLeftStick.x * SensivityMult;
       modifiedLeftStick.y += modifiedLeftStick.y * SensivityMult;
@@ -352,21 +352,21 @@ namespace Assets.Scripts.Controllers
       {
         if (Jump && _jumpEnabled)
         {
-          _velocityJ = CharacterContr.velocity/3.0f;
-          _velocityJ.y = JumpSpeed;
+          _jumpVelocity = CharacterContr.velocity/3.0f;
+          _jumpVelocity.y = JumpSpeed;
         }
         else
         {
-          if (_velocityJ.y < Physics.gravity.y * 0.75f)
+          if (_jumpVelocity.y < Physics.gravity.y * 0.75f)
           {
-            _playerViewController.MakeDamage((_velocityJ.y/Physics.gravity.y) * 20);
+            _playerViewController.MakeDamage((_jumpVelocity.y/Physics.gravity.y) * 20);
           }
-          _velocityJ = new Vector3(0, 0, 0);
+          _jumpVelocity = new Vector3(0, 0, 0);
         }
       }
       else
       {
-        _velocityJ.y += Physics.gravity.y * Time.smoothDeltaTime;
+        _jumpVelocity.y += Physics.gravity.y * Time.smoothDeltaTime;
       }
     }
 
@@ -384,7 +384,7 @@ namespace Assets.Scripts.Controllers
         MoveDirection.Normalize();
       }
       else
-        _velocityJ = Vector3.zero;
+        _jumpVelocity = Vector3.zero;
 
       if (LeftFingerInput.y < 0)
         LeftFingerInput.y = 0;
