@@ -11,22 +11,22 @@ namespace Assets.Scripts.Controllers.Effects
         public float speed = 1.0f;
         public bool _shake;
 
-        private float x;
-        private float val;
+        private float _curveTime;
+        private float _rollAngle;
 
         void Update()
         {
             if (_shake)
             {
-                if(x >= 1.0f)
+                if(_curveTime >= 1.0f)
                     _shake = false;
-                x += 0.1f;
-                val = Curve.Evaluate(x * speed);
+                _curveTime += 0.1f;
+                _rollAngle = Curve.Evaluate(_curveTime * speed);
                 var currentAngles = ShakedCamera.transform.localEulerAngles;
-                ShakedCamera.transform.localEulerAngles = new Vector3(currentAngles.x, currentAngles.y, val);
+                ShakedCamera.transform.localEulerAngles = new Vector3(currentAngles.x, currentAngles.y, _rollAngle);
             }
             else
-                x = 0.0f;
+                _curveTime = 0.0f;
         }
 
         public void Shake()
