@@ -57,16 +57,16 @@ namespace Assets.Scripts.Controllers
             foreach (GroundItemSaveModel item in items)
             {
                 ItemHolder ih = FactoryManager.ItemHolderFactory.GetItem(item.BaseItemName, 1);
-                ItemGroundPlaced itemGroudPlaced = ih.Item as ItemGroundPlaced;
-                if (!string.IsNullOrEmpty(itemGroudPlaced.TemplatePrefab))
+                ItemGroundPlaced itemGroundPlaced = ih.Item as ItemGroundPlaced;
+                if (!string.IsNullOrEmpty(itemGroundPlaced.TemplatePrefab))
                 {
-                    GameObject go = GameResourcesManager.InstantiateFromReference(itemGroudPlaced.Prefab, _groundItemsRoot, false);
+                    GameObject go = GameResourcesManager.InstantiateFromReference(itemGroundPlaced.Prefab, _groundItemsRoot, false);
                     Vector3 position = item.Position;
                     position.y += 0.5f;
                     go.transform.position = position;
                     go.transform.rotation = Quaternion.Euler(item.Rotation);
 
-                    ItemPlaced(go, itemGroudPlaced.Names[0]);
+                    ItemPlaced(go, itemGroundPlaced.Names[0]);
 
                     if (item.Hp > 0)
                     {
@@ -91,9 +91,9 @@ namespace Assets.Scripts.Controllers
                     if (item.InventoryList != null && iInventoryThing != null)
                     {
                         List<InventoryBase> invList = new List<InventoryBase>();
-                        foreach (InventoryBaseSaveModel invLists in item.InventoryList.InventoryList)
+                        foreach (InventoryBaseSaveModel invModel in item.InventoryList.InventoryList)
                         {
-                            invList.Add(invLists.BuildInventoryBase());
+                            invList.Add(invModel.BuildInventoryBase());
                         }
                         iInventoryThing.SetInventoryList(invList);
                     }
