@@ -94,8 +94,8 @@ namespace Assets.Scripts.Controllers
 
         private void OnSceneLoadComplete(int loadedScene)
         {
-            var not_load_level_data = _gameManager.CurrentGameState != GameState.LevelResourcesLoaded;
-            if (loadedScene == SCENE_CORE || loadedScene == SCENE_MAIN_MENU || loadedScene == SCENE_INTRO || not_load_level_data)
+            var levelResourcesNotLoaded = _gameManager.CurrentGameState != GameState.LevelResourcesLoaded;
+            if (loadedScene == SCENE_CORE || loadedScene == SCENE_MAIN_MENU || loadedScene == SCENE_INTRO || levelResourcesNotLoaded)
             {
                 return;
             }
