@@ -38,12 +38,12 @@ namespace Assets.Scripts.Controllers.CraftResources
             if(!_initialized) return;
 
             var ray = Camera.main.ViewportPointToRay(new Vector3(touchPos.x / Screen.width, touchPos.y / Screen.height, 0.0f));
-            RaycastHit ray_hit;
-            if (_player.RaycastIgnorePlayer(ray, out ray_hit, 5.0f))
+            RaycastHit rayHit;
+            if (_player.RaycastIgnorePlayer(ray, out rayHit, 5.0f))
             {
-                if (ray_hit.collider != null)
+                if (rayHit.collider != null)
                 {
-                    var hittedObject = ray_hit.collider.gameObject;
+                    var hittedObject = rayHit.collider.gameObject;
                     var hittedSwimItem = hittedObject.GetComponent<SwimmingItemController>();
                     if (hittedSwimItem != null)
                     {
