@@ -27,7 +27,7 @@ namespace Assets.Scripts.UI.HUD
 			while (fadeTime < 0.25f)
 			{
 				fadeTime += Time.deltaTime;
-				WidgetToFade.alpha = fadeTime * 4f * 0.5f;
+				WidgetToFade.alpha = fadeTime * 4f * MAX_ALPHA;
 				yield return new WaitForEndOfFrame();
 			}
 			_canInterrupt = true;
@@ -36,7 +36,7 @@ namespace Assets.Scripts.UI.HUD
 			while (fadeTime > 0f)
 			{
 				fadeTime -= Time.deltaTime;
-				WidgetToFade.alpha = fadeTime * 0.5f;
+				WidgetToFade.alpha = fadeTime * MAX_ALPHA;
 				yield return new WaitForEndOfFrame();
 			}
 			WidgetToFade.alpha = 0f;
