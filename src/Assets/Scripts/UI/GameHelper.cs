@@ -27,10 +27,9 @@ namespace Assets.Scripts.UI
         public static void SetSpriteSizeByHeight(UISprite sprite, int height, int maxWidth = 0)
         {
             sprite.MakePixelPerfect();
-            var origSprite = sprite;
-            var scale = height / (float) origSprite.height;
+            var scale = height / (float) sprite.height;
             sprite.height = height;
-            var width = origSprite.width*scale;
+            var width = sprite.width*scale;
             sprite.width = (int)width;
             if (maxWidth > 0 && sprite.width > maxWidth)
             {

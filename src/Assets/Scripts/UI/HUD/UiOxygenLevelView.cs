@@ -23,8 +23,7 @@ namespace Assets.Scripts.UI.HUD
 		{
 			if (_playerViewController == null) return;
 			Models.PlayerStats.PlayerStatChanging o2Level = _playerViewController.PlayerStatsManager.O2Level;
-			bool flag = o2Level.CurrentValue < 100f;
-			if (flag)
+			if (o2Level.CurrentValue < 100f)
 			{
 				if (!_enabled)
 				{
