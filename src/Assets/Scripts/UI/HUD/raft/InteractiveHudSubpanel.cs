@@ -109,14 +109,14 @@ namespace Assets.Scripts.UI.HUD.raft
 					}
 					break;
 				default:
-					var itemsb = new List<string>()
+					var defaultItems = new List<string>()
 					{
 						"fishing_rod",
 						"hatchet",
 						"hook",
 						"building_hammer"
 					};
-					InitCategorySlots(itemsb);
+					InitCategorySlots(defaultItems);
 					break;
 			}
 
@@ -150,7 +150,7 @@ namespace Assets.Scripts.UI.HUD.raft
             
 		    if (gameObject.activeSelf)
 		    {
-		        StartCoroutine(DalayedGridReposition());
+		        StartCoroutine(DelayedGridReposition());
 		    }
 		    else
 		    {
@@ -158,7 +158,7 @@ namespace Assets.Scripts.UI.HUD.raft
 		    }
 		}
 		
-		private IEnumerator DalayedGridReposition()
+		private IEnumerator DelayedGridReposition()
 		{
 		    yield return new WaitForEndOfFrame();
 		    SlotsGrid.Reposition();
@@ -171,7 +171,7 @@ namespace Assets.Scripts.UI.HUD.raft
 			CustomCraftSlotController craftSlotController = slotGo.GetComponent<CustomCraftSlotController>();
 			craftSlotController.Initialize(itemName);
 
-			UIEventListener.Get(slotGo).onClick += OnItemButtonCliked;
+			UIEventListener.Get(slotGo).onClick += OnItemButtonClicked;
 		}
 
 		public void ClosePanel()
@@ -179,7 +179,7 @@ namespace Assets.Scripts.UI.HUD.raft
 			gameObject.SetActive(false);
 		}
 
-		private void OnItemButtonCliked(GameObject go)
+		private void OnItemButtonClicked(GameObject go)
 		{
 			ItemInfoPanel.ShowPanel(FactoryManager.ItemBasePool.GetItem(go.GetComponent<CustomCraftSlotController>().ItemName));
 		}
