@@ -56,14 +56,14 @@ namespace Assets.Scripts.UI.Menu
 
             // A UICenterOnChild must exist under the scroll view or this line throws. Once
             // subscribed, every centering passes the child's index to the page selector.
-            var uiCenterOnScreen = ScrollView.GetComponentInChildren<UICenterOnChild>();
-            uiCenterOnScreen.CenterOnChildByIndex += PageSelector.SetActiveButton;
+            var centerOnChild = ScrollView.GetComponentInChildren<UICenterOnChild>();
+            centerOnChild.CenterOnChildByIndex += PageSelector.SetActiveButton;
         }
 
         public void InitPageSelector()
         {
-            var uiCenterOnScreen = ScrollView.GetComponentInChildren<UICenterOnChild>();
-            var currentScreen = uiCenterOnScreen.GetClosestChildIndex();
+            var centerOnChild = ScrollView.GetComponentInChildren<UICenterOnChild>();
+            var currentScreen = centerOnChild.GetClosestChildIndex();
 
             // With zero or one page there is nothing to switch between, so the selector is hidden.
             if (GetPagesCount() > 1)
@@ -94,12 +94,12 @@ namespace Assets.Scripts.UI.Menu
                 slotGo.transform.parent = gridLocal.transform;
 
                 //Критически важные моменты для корректного отображения
-                var slotLocalGo = slotGo.GetComponent<UIWidget>();
-                if (slotLocalGo != null)
+                var slotWidget = slotGo.GetComponent<UIWidget>();
+                if (slotWidget != null)
                 {
                     // Forced to the cell size so each slot fills its cell the same way whatever
                     // the prefab size.
-                    slotLocalGo.SetDimensions(CELL_WIDTH, CELL_HEIGHT);
+                    slotWidget.SetDimensions(CELL_WIDTH, CELL_HEIGHT);
                 }
 
                 var dragComponent = slotGo.GetComponent<UIDragScrollView>();
@@ -152,11 +152,11 @@ namespace Assets.Scripts.UI.Menu
                     objectToPlace.transform.parent = screen.Key.transform;
 
                     //Критически важные моменты для корректного отображения
-                    var slotLocalGo = objectToPlace.GetComponent<UIWidget>();
+                    var slotWidget = objectToPlace.GetComponent<UIWidget>();
 
-                    if (slotLocalGo != null)
+                    if (slotWidget != null)
                     {
-                        slotLocalGo.SetDimensions(CELL_WIDTH, CELL_HEIGHT);
+                        slotWidget.SetDimensions(CELL_WIDTH, CELL_HEIGHT);
                     }
 
                     var dragComponent = objectToPlace.GetComponent<UIDragScrollView>();
@@ -179,14 +179,14 @@ namespace Assets.Scripts.UI.Menu
         {
             var numScreen = _screens.Count;
             var screenGo = new GameObject("screen_" + numScreen);
-            var uiGridGo = screenGo.AddComponent<UIGrid>();
-            uiGridGo.arrangement = UIGrid.Arrangement.Horizontal;
+            var grid = screenGo.AddComponent<UIGrid>();
+            grid.arrangement = UIGrid.Arrangement.Horizontal;
 
-            uiGridGo.maxPerLine = MAX_SLOTS_IN_LINE;
-            uiGridGo.cellWidth = CELL_WIDTH + CELL_WIDTH_OFFSET;
-            uiGridGo.cellHeight = CELL_HEIGHT + CELL_HEIGHT_OFFSET;
-            uiGridGo.pivot = UIWidget.Pivot.Center;
-            uiGridGo.sorting = UIGrid.Sorting.Alphabetic;
+            grid.maxPerLine = MAX_SLOTS_IN_LINE;
+            grid.cellWidth = CELL_WIDTH + CELL_WIDTH_OFFSET;
+            grid.cellHeight = CELL_HEIGHT + CELL_HEIGHT_OFFSET;
+            grid.pivot = UIWidget.Pivot.Center;
+            grid.sorting = UIGrid.Sorting.Alphabetic;
 
 
             screenGo.transform.parent = Root.transform;
@@ -205,8 +205,8 @@ namespace Assets.Scripts.UI.Menu
             // 3840.
             screenGo.transform.localPosition = new Vector3(numScreen*panelSize.x,0,0);
 
-            _screens[uiGridGo] = new List<GameObject>();
-            return uiGridGo;
+            _screens[grid] = new List<GameObject>();
+            return grid;
         }
 
         public void Enable()
@@ -234,7 +234,6 @@ namespace Assets.Scripts.UI.Menu
             if (ScrollView != null && ScrollView.panel != null)
             {
                 var panelTrans = ScrollView.panel.cachedTransform;
-                var go = target.gameObject;
 
                 var offset =
                        panelTrans.InverseTransformPoint(target.position) -
