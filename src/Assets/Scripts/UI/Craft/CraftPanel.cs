@@ -38,11 +38,11 @@ namespace Assets.Scripts.UI.Craft
         private GameManager _gameManager;
 
         /// <summary>
-        /// Holds every item shown, both default and learned. _itemsGo maps each item to its slot.
+        /// Holds every item shown, both default and learned. _itemSlots maps each item to its slot.
         /// </summary>
         private List<ItemBase> _items = new List<ItemBase>();
 
-        private Dictionary<ItemBase, CraftSlotController> _itemsGo = new Dictionary<ItemBase, CraftSlotController>();
+        private Dictionary<ItemBase, CraftSlotController> _itemSlots = new Dictionary<ItemBase, CraftSlotController>();
 
         /// <summary>
         /// Holds only the items learned during play, which is the subset written to and read from
@@ -69,8 +69,8 @@ namespace Assets.Scripts.UI.Craft
             foreach (var item in _items)
             {
                 var newSlot = GameResourcesManager.AddChildFromReference(Grid.gameObject, "CraftSlot");
-                _itemsGo[item] = newSlot.GetComponent<CraftSlotController>();
-                _itemsGo[item].Init(item, _gameManager);
+                _itemSlots[item] = newSlot.GetComponent<CraftSlotController>();
+                _itemSlots[item].Init(item, _gameManager);
 
                 newSlot.GetComponent<UIDragScrollView>().scrollView = ScrollView;
             }
@@ -128,8 +128,8 @@ namespace Assets.Scripts.UI.Craft
             _items.Add(item);
 
             var newSlot = GameResourcesManager.AddChildFromReference(Grid.gameObject, "CraftSlot");
-            _itemsGo[item] = newSlot.GetComponent<CraftSlotController>();
-            _itemsGo[item].Init(item, _gameManager);
+            _itemSlots[item] = newSlot.GetComponent<CraftSlotController>();
+            _itemSlots[item].Init(item, _gameManager);
 
             newSlot.GetComponent<UIDragScrollView>().scrollView = ScrollView;
 
@@ -162,11 +162,11 @@ namespace Assets.Scripts.UI.Craft
 
             foreach (var item in LearnedItemsOnly)
             {
-                if (_itemsGo.ContainsKey(item))
+                if (_itemSlots.ContainsKey(item))
                     continue;
                 GameObject newSlot = GameResourcesManager.AddChildFromReference(Grid.gameObject, "CraftSlot");
-                _itemsGo[item] = newSlot.GetComponent<CraftSlotController>();
-                _itemsGo[item].Init(item, _gameManager);
+                _itemSlots[item] = newSlot.GetComponent<CraftSlotController>();
+                _itemSlots[item].Init(item, _gameManager);
                 newSlot.GetComponent<UIDragScrollView>().scrollView = ScrollView;
             }
 
@@ -179,7 +179,7 @@ namespace Assets.Scripts.UI.Craft
 
         public void OnCraftSlotClicked(ItemBase item)
         {
-            foreach (var controller in _itemsGo)
+            foreach (var controller in _itemSlots)
             {
                 // Items are matched by reference, so only the clicked slot is highlighted and
                 // every other slot is cleared.
@@ -234,9 +234,9 @@ namespace Assets.Scripts.UI.Craft
                 }
             }
 
-            foreach (var go1 in _itemsGo)
+            foreach (var itemSlot in _itemSlots)
             {
-                go1.Value.gameObject.SetActive(go1.Key.CraftCategory == _currentCategory);
+                itemSlot.Value.gameObject.SetActive(itemSlot.Key.CraftCategory == _currentCategory);
             }
 
             Grid.Reposition();
