@@ -21,8 +21,8 @@ namespace Assets.Scripts.UI.HUD
             base.Init(gameManager);
             Hideable = false;
             UIEventListener.Get(CloseButton.gameObject).onPress += CloseButtonPressed;
-            var componentsHalf = (UIRoot.list[0].manualHeight/2);
-            var textureSize = componentsHalf - 100;
+            var halfRootHeight = (UIRoot.list[0].manualHeight/2);
+            var textureSize = halfRootHeight - 100;
             _textureSizeXhalf = Mathf.RoundToInt(textureSize*0.76f);
             _textureSizeYhalf = Mathf.RoundToInt(textureSize*0.76f);
             playerWorldPoint = gameManager.LevelManager.Player.CachedTransform.position;

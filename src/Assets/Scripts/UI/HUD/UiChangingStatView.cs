@@ -9,7 +9,7 @@ namespace Assets.Scripts.UI.HUD
         private PlayerStatChanging _stat;
         private string _maxStatLevel;
         private bool _initialized;
-        public bool TwinnerEnabled;
+        public bool TweenerEnabled;
         private TweenScale _scaleTweener;
 
         public void Init(PlayerStatChanging changingStat)
@@ -25,8 +25,8 @@ namespace Assets.Scripts.UI.HUD
             if (_initialized)
             {
                 FillSprite.fillAmount = _stat.CurrentValue / _stat.MaxValue;
-                TwinnerEnabled = FillSprite.fillAmount <= 0.2f;
-                _scaleTweener.enabled = TwinnerEnabled;
+                TweenerEnabled = FillSprite.fillAmount <= 0.2f;
+                _scaleTweener.enabled = TweenerEnabled;
             }
         }
 
