@@ -44,20 +44,20 @@ namespace Assets.Scripts.UI.ShopUi
             NameLabel.text = Localization.Get(SlotItem.LocalizedName);
             PriceLabel.text = SlotItem.ShopPrice.Value.ToString(); ;
 
-            var implicitItem = SlotItem as ItemShopPackageOfItems;
+            var package = SlotItem as ItemShopPackageOfItems;
             {
                 var slotIndex = 0;
                 // Each entry maps an item key to the amount shown; the key is resolved through the
                 // item pool to get the icon. Children are named slot_0, slot_1 and so on, in
                 // order.
-                foreach (var inPackage in implicitItem.ItemsInPackage)
+                foreach (var inPackage in package.ItemsInPackage)
                 {
                     var go = GameResourcesManager.AddChildFromReference(ItemsGrid.gameObject, "ShopItemPackagePart");
                     go.name = "slot_" + slotIndex;
                     var slot = go.GetComponent<ShopItemPackagePart>();
 
-                    var tempItem = FactoryManager.ItemBasePool.GetItem(inPackage.Key);
-                    slot.Initialize(tempItem.Icon, inPackage.Value);
+                    var packageItem = FactoryManager.ItemBasePool.GetItem(inPackage.Key);
+                    slot.Initialize(packageItem.Icon, inPackage.Value);
                     slotIndex++;
                 }
                 // Repositioned once after all parts are added, so the grid lays them out together.
