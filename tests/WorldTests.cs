@@ -55,6 +55,17 @@ namespace Tests
             GameHost.Frame();
         }
 
+        // Stands 2 m south of a point, turns the view onto it, as a drag on the screen does, and presses E.
+        private static void UseWithEAt(Vector3 point)
+        {
+            StandAt(point.x, point.z - 2f);
+            var toward = point - Player.PlayerCamera.transform.position;
+            Player.MoveController.RotationX += (float) Math.Atan2(toward.x, toward.z) * Mathf.Rad2Deg - Player.CachedTransform.rotation.eulerAngles.y;
+            Player.MoveController.RotationY = (float) Math.Atan2(toward.y, new Vector2(toward.x, toward.z).magnitude) * Mathf.Rad2Deg;
+            GameHost.Wait(0.3f);
+            GameHost.Execute("press E");
+        }
+
         private static float Achievement(string name)
         {
             return Game.DataManager.SocialManager.AchievementsController.GetSerializedJson()[name]["CurrentValue"].n;
@@ -104,9 +115,10 @@ namespace Tests
             var placers = UnityEngine.Object.FindObjectOfType<Assets.Scripts.Controllers.World.Spawn.WorldItemsSpawnZone>().WorldItemsPlacers;
             var first = placers[0];
             var second = placers[1];
-            Func<Vector3, WorldItem> stoneAt = at => UnityEngine.Object.FindObjectsOfType<WorldItem>().Single(w => w.transform.position == at);
-            Assert.True(stoneAt(first.Position).Use(Player));
+            // The stones lie on the ground, not in it: E while looking at each picks it.
+            UseWithEAt(first.Position);
             Assert.True(first.IsCollected);
+            Assert.Equal(1, Amount("stone"));
 
             // Ten metres south of the first: standing 55 m north of the first, the second is out of reach and
             // gives its stone back to the pool; back at the second, it takes a pooled stone, which is picked too.
@@ -115,7 +127,7 @@ namespace Tests
             GameHost.Wait(1.1f);
             StandAt(second.Position.x, second.Position.z);
             GameHost.Wait(1.1f);
-            Assert.True(stoneAt(second.Position).Use(Player));
+            UseWithEAt(second.Position);
             Assert.True(second.IsCollected);
             Assert.Equal(2, Amount("stone"));
         }
