@@ -74,9 +74,9 @@ namespace Assets.Scripts.Models.SaveModels
             saveJsonObject.AddField("GardenBeds", gardenBeds);
 
             JSONObject cars = new JSONObject(JSONObject.Type.ARRAY);
-            foreach (var item in Cars)
+            foreach (var car in Cars)
             {
-                cars.Add(item.GetSerializedJson());
+                cars.Add(car.GetSerializedJson());
             }
             saveJsonObject.AddField("Cars", cars);
             return saveJsonObject;
