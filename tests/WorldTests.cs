@@ -55,10 +55,11 @@ namespace Tests
             GameHost.Frame();
         }
 
-        // Stands 2 m south of a point, turns the view onto it, as a drag on the screen does, and presses E.
-        private static void UseWithEAt(Vector3 point)
+        // Stands 2 m south of a point, or north when another lies south of it, turns the view onto the point, as a drag
+        // on the screen does, and presses E.
+        private static void UseWithEAt(Vector3 point, Vector3 other)
         {
-            StandAt(point.x, point.z - 2f);
+            StandAt(point.x, point.z + (other.z < point.z ? 2f : -2f));
             var toward = point - Player.PlayerCamera.transform.position;
             Player.MoveController.RotationX += (float) Math.Atan2(toward.x, toward.z) * Mathf.Rad2Deg - Player.CachedTransform.rotation.eulerAngles.y;
             Player.MoveController.RotationY = (float) Math.Atan2(toward.y, new Vector2(toward.x, toward.z).magnitude) * Mathf.Rad2Deg;
@@ -115,8 +116,9 @@ namespace Tests
             var placers = UnityEngine.Object.FindObjectOfType<Assets.Scripts.Controllers.World.Spawn.WorldItemsSpawnZone>().WorldItemsPlacers;
             var first = placers[0];
             var second = placers[1];
-            // The stones lie on the ground, not in it: E while looking at each picks it.
-            UseWithEAt(first.Position);
+            // The stones lie on the ground, not in it: E while looking at each, from the side the other does not lie on,
+            // picks it.
+            UseWithEAt(first.Position, second.Position);
             Assert.True(first.IsCollected);
             Assert.Equal(1, Amount("stone"));
 
@@ -127,7 +129,7 @@ namespace Tests
             GameHost.Wait(1.1f);
             StandAt(second.Position.x, second.Position.z);
             GameHost.Wait(1.1f);
-            UseWithEAt(second.Position);
+            UseWithEAt(second.Position, first.Position);
             Assert.True(second.IsCollected);
             Assert.Equal(2, Amount("stone"));
         }
